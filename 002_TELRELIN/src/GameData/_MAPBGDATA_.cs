@@ -1,0 +1,24 @@
+using TELRELIN.Debug;
+using TELRELIN.Debug.Profiler;
+using TELRELIN.Debug.Format;
+using TELRELIN.Debug.Loggers;
+using TELRELIN.Battle;
+
+namespace TELRELIN.GameData
+{
+    /// <summary>
+    /// Background art for a map. Start, end and two middle layers are each given as an atlas and
+    /// sprite pair.
+    /// </summary>
+    public class _MAPBGDATA_ : _GAMEDATA_<_MAPBGDATA_>
+    {
+        public string pStartAtlas = GetString("s_atlas");
+        public string pStartSprite = GetString("s_sprite");
+        public string pEndAtlas = GetString("e_atlas");
+        public string pEndSprite = GetString("e_sprite");
+        public string pMidAtlas1 = GetString("m_atlas_1");
+        public string pMidSprite1 = GetString("m_sprite_1");
+        public string pMidAtlas2 = GetString("m_atlas_2");
+        public string pMidSprite2 = GetString("m_sprite_2");
+    }
+}

@@ -1,0 +1,157 @@
+namespace TELRELIN.Network.Protocols.GameClient.GameServer
+{
+    /// <summary>
+    /// Reports a failed building save with a single 32-bit value, uString.
+    /// </summary>
+    public class M2C_SaveBuildFail : ProtocolBase
+    {
+        public uint uString;
+        /// <summary>
+        /// The constructor fixes ID to this message type.
+        /// </summary>
+        public M2C_SaveBuildFail()
+        {
+            ID = ProtocolID.M2C_SaveBuildFail;
+        }
+        /// <summary>
+        /// Builds a fresh instance from bytes and returns it to the caller.
+        /// </summary>
+        public static M2C_SaveBuildFail Load(byte[] UnpackData)
+        {
+            M2C_SaveBuildFail protocol = new M2C_SaveBuildFail();
+            protocol.Unpack(UnpackData);
+            return protocol;
+        }
+        public static M2C_SaveBuildFail Load(string p)
+        {
+            M2C_SaveBuildFail protocol = new M2C_SaveBuildFail();
+            protocol.Parse(p);
+            return protocol;
+        }
+
+
+        #region Default functions:
+
+        /// <summary>
+        /// 系统自动生成的打包函数.
+        /// </summary>
+        public override void DefaultPack(bool packID)
+        {
+            BinaryPacker p = new BinaryPacker();
+            if (packID)
+            {
+                // The ID is written only when packID is true; the unpack side must match.
+                p.PackU32((uint)ID);
+            }
+            PackMembers(ref p);
+            Data = p.GetBuffer();
+        }
+
+        public override void PackMembers(ref BinaryPacker packer)
+        {
+            base.PackMembers(ref packer);
+            // uString takes exactly four bytes after the base members.
+            packer.Pack_uint32(uString);
+        }
+
+        /// <summary>
+        /// 系统自动生成的解包函数.
+        /// </summary>
+        /// <param name="UnpackData">要解包的字节流</param>
+        public override void DefaultUnpack(byte[] UnpackData, bool unpackID)
+        {
+            BinaryUnpacker u = new BinaryUnpacker(UnpackData);
+            if (unpackID)
+            {
+                ID = (ProtocolID)u.GetU32();
+            }
+
+            UnpackMembers(ref u);
+
+            // UnpackedIndex records where reading stopped.
+            UnpackedIndex = u.Index;
+        }
+
+        #region Unpack之后,将封装在字节流中的数据取出赋到成员变量中.
+        //由于C#中的结构是传值的,所以为防止因结构过大而带来的性能损失,采用在系统自动生成的命令中封装传递函数获得成员变量的值.
+
+        public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+        {
+            base.UnpackMembers(ref Unpacker);
+            // uString must be read at the same position it was written.
+            uString = Unpacker.Get_uint32();
+        }
+
+
+        #endregion
+
+        #region 系统自动生成的将命令转换成字符串的函数(DebugUse).
+        /// <summary>
+        /// 系统自动生成的将命令转换成字符串的函数.
+        /// </summary>
+        public override string DefaultToString()
+        {
+            string str = base.DefaultToString();
+
+            if (str != string.Empty)
+            {
+                // Base text is wrapped in braces so the parser can skip it.
+                str = "{" + str + "},";
+            }
+
+            // uString is written as hex text, so 255 appears as "ff".
+            str += uString.ToString("x") + ",";
+            return str;
+        }
+        #endregion
+
+        #region 系统自动生成的将字符串转换成命令的函数
+
+        /// <summary>
+        /// 系统自动生成的将字符串转换成命令的函数.
+        /// </summary>
+        /// <param name="p">字符串</param>
+        /// <returns>是否转换成功</returns>
+        public override bool DefaultParse(ref string p)
+        {
+            // An empty string counts as success and leaves uString unchanged.
+            if (p == string.Empty)
+            {
+                return true;
+            }
+
+            if (p[0] == '{')
+            {
+                string str = p.Substring(1);
+
+                if (base.DefaultParse(ref str))
+                {
+                    // The first "}," after the opening brace is taken as the end of the base
+                    // section.
+                    int end = str.IndexOf("},");
+                    if (end >= 0)
+                    {
+                        p = str.Substring(end + 2);
+                    }
+                }
+            }
+            #region 解析
+
+
+            // A failed parse of uString returns false.
+            if (!ParseUInt(ref p, ref uString))
+            {
+                return false;
+            }
+
+            #endregion
+
+            return true;
+        }
+
+        #endregion
+
+        #endregion
+
+    }
+}
