@@ -1,0 +1,4 @@
+// Stand-in for the Unity engine's Android bridge (placeholder until the engine stand-in lands).
+namespace UnityEngine
+{
+}
