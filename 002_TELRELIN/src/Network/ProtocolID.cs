@@ -680,6 +680,8 @@ namespace TELRELIN.Network
 		M2C_GetPayOrderNoResult = 418232408u,
 		A2M_GetPayOrderNoResult = 3101150090u,
 		M2A_GetPayOrderNo = 1616083415u,
+		A2C_ConnectionOK = 1552952547u,
+		A2C_Reconnect = 1552952548u,
 		/// <summary>
 		/// Version is an ordinary member with its own code, just like the message entries. Its
 		/// position at the end has no effect on its value.

@@ -6,6 +6,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 	/// </summary>
 	public class A2C_Note: ProtocolBase
 	{		
+		public const ProtocolID Opcode = ProtocolID.A2C_Note;
 		public uint uNoteID;
 		public string[] Params;
 

@@ -97,9 +97,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         /// <summary>
         /// The vectors start non-null because PackProtocolBase and ToString use them directly.
         /// </summary>
-        public TELRELIN.fVector2 vPos = new TELRELIN.fVector2(0, 0);
+        public fVector2 vPos = new fVector2(0, 0);
 
-        public TELRELIN.fVector2 vTarPos = new TELRELIN.fVector2(0, 0);
+        public fVector2 vTarPos = new fVector2(0, 0);
 
         // 另一英雄ID
         public long lTarHeroID = 0;
@@ -246,8 +246,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             aBSHero = Unpacker.GetArray_ProtocolBase<BattleSendHero>();
             aHeroIDs = Unpacker.GetArray_int64();
             // A new vector replaces the default instance.
-            vPos = Unpacker.GetProtocolBase<TELRELIN.fVector2>(false);
-            vTarPos = Unpacker.GetProtocolBase<TELRELIN.fVector2>(false);
+            vPos = Unpacker.GetProtocolBase<fVector2>(false);
+            vTarPos = Unpacker.GetProtocolBase<fVector2>(false);
             lTarHeroID = Unpacker.Get_int64();
             fMoveTime = Unpacker.Get_single();
             isShowMove = Unpacker.Get_boolean();
@@ -338,9 +338,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
                 return false;
             if (!ParseArray(ref p, out aHeroIDs))
                 return false;
-            if (!ParseProtocol<TELRELIN.fVector2>(ref p, out this.vPos))
+            if (!ParseProtocol<fVector2>(ref p, out this.vPos))
                 return false;
-            if (!ParseProtocol<TELRELIN.fVector2>(ref p, out this.vTarPos))
+            if (!ParseProtocol<fVector2>(ref p, out this.vTarPos))
                 return false;
             if (!ParseLong(ref p, ref this.lTarHeroID))
                 return false;

@@ -1,5 +1,5 @@
 using System;
-using Utility;
+using static TELRELIN.Utility;
 
 namespace TELRELIN.Network.Protocols.GameClient.GameServer
 {

@@ -1,5 +1,5 @@
 using System;
-using Utility;
+using static TELRELIN.Utility;
 using TELRELIN.GameData;
 
 namespace TELRELIN.Network.Protocols.GameClient.GameServer

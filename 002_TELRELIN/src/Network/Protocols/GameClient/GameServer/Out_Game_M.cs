@@ -994,6 +994,7 @@ public class C2A_InputContinueCode : ProtocolBase
 /// </summary>
 public class A2C_InputContinueCode : ProtocolBase
 {
+    public const ProtocolID Opcode = ProtocolID.A2C_InputContinueCode;
     
     public string Account = string.Empty;
     

@@ -3697,6 +3697,18 @@ public static class ProtocolBaseUtillity
 				protocol.Unpack(binary);
 				return protocol;
 			}
+			case  ProtocolID.A2C_ConnectionOK:
+			{
+				A2C_ConnectionOK protocol=new A2C_ConnectionOK();
+				protocol.Unpack(binary);
+				return protocol;
+			}
+			case  ProtocolID.A2C_Reconnect:
+			{
+				A2C_Reconnect protocol=new A2C_Reconnect();
+				protocol.Unpack(binary);
+				return protocol;
+			}
 			default:
 				// An ID with no matching case ends up here. This includes any value added to
 				// ProtocolID without a case above. The result is a bare ProtocolBase that is never

@@ -528,6 +528,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 	/// </summary>
 	public class A2C_EntryWorld : ProtocolBase
 	{
+		public const ProtocolID Opcode = ProtocolID.A2C_EntryWorld;
 		public long login_id;
 		public ushort wPort;
 		public string pInviteID = string.Empty;

@@ -57,7 +57,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             // UnpackedIndex records how far the reader got, so a caller can tell where this
             // message's bytes ended within the buffer.
@@ -161,7 +161,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -268,7 +268,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -405,7 +405,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -520,7 +520,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -611,7 +611,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -725,7 +725,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -843,7 +843,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -939,7 +939,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -1028,7 +1028,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }
@@ -1120,7 +1120,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         {
             BinaryUnpacker Unpaker = new BinaryUnpacker(UnpackData);
             if (unpackID)
-                ID = (TELRELIN.Network.Protocols.ProtocolID)Unpaker.GetU32();
+                ID = (TELRELIN.Network.ProtocolID)Unpaker.GetU32();
             UnpackMembers(ref Unpaker);
             UnpackedIndex = Unpaker.Index;
         }

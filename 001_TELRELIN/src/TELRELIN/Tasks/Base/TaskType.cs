@@ -1,0 +1,10 @@
+namespace TELRELIN.Tasks.Base
+{
+    /// <summary>The kind of a Task; messages are addressed by it.</summary>
+    public enum TaskType
+    {
+        None,
+        Broadcast,
+        FieldTask,
+    }
+}

@@ -1,0 +1,60 @@
+// Namespaces that files import but take nothing from: declared empty so the imports resolve.
+
+// The project's own.
+namespace TELRELIN.Cryptology {}
+namespace TELRELIN.Debug.Format {}
+namespace TELRELIN.Debug.Profiler {}
+namespace TELRELIN.Debug.Loggers {}
+namespace TELRELIN.Network.Structs {}
+namespace TELRELIN.Network.Proto {}
+namespace TELRELIN.Network.Logic {}
+namespace TELRELIN.Network.MFCProtocol {}
+namespace TELRELIN.Network.Protocols.Connect {}
+namespace TELRELIN.Network.Protocols.Database {}
+namespace TELRELIN.Network.Protocols.PublicSocietyServer {}
+namespace TELRELIN.Network.Protocols.HummerNet.Protocol {}
+namespace TELRELIN.Network.Protocols.GameClient.Shared {}
+namespace TELRELIN.Network.Protocols.GameClient.LoginServer {}
+namespace TELRELIN.Network.Protocols.GameClient.GameServer.Common {}
+namespace TELRELIN.Network.Protocols.GameServerToGameClient.GameServer {}
+namespace TELRELIN.UnityFrame.LocalStore {}
+namespace TELRELIN.LitJson {}
+namespace TELRELIN.Protocol {}
+namespace TELRELIN.UI {}
+namespace TELRELIN.Gamescp {}
+namespace TELRELIN.GameWorld {}
+namespace TELRELIN.GameInput {}
+namespace TELRELIN.Localization {}
+namespace TELRELIN.SoundUtility {}
+namespace TELRELIN.Battle.Props {}
+namespace TELRELIN.Battle.Effect {}
+namespace TELRELIN.Battle.BattleAction {}
+namespace TELRELIN.Battle.BattleLog {}
+namespace TELRELIN.Battle.BattleObject {}
+namespace TELRELIN.Battle.BattleState {}
+namespace TELRELIN.GameData.Data_Define {}
+namespace TELRELIN.GameData.Protocol {}
+namespace TELRELIN.GameData.Quest {}
+
+// Outside libraries.
+namespace LitJson {}
+namespace Ionic.Zlib {}
+namespace LuaInterface {}
+namespace SDK.Lib {}
+namespace FYNetworkService.Data {}
+namespace Network.Misc {}
+namespace Effect {}
+namespace com.ootii.Messages {}
+namespace FY.Asset {}
+namespace FY.Common.Hook {}
+namespace FY.Common.Manager {}
+namespace FY.Event {}
+namespace FY.Resource {}
+namespace FY.Table {}
+namespace FY.Helper {}
+namespace FY.Logic {}
+namespace Module.Log {}
+namespace WndMsgID {}
+namespace WndMsgPacket {}
+namespace Base {}
+namespace UnityEngine {}   // until the engine stand-in is merged
