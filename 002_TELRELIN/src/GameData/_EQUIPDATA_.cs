@@ -20,6 +20,10 @@ namespace TELRELIN.GameData
             Bow = 10,
             ShortStaff = 11,
             LongStaff = 12,
+            // The same values under the growth names that EquipDetailWnd uses, two per profession.
+            FORMULA_BALANCED = 1, FORMULA_ATTACK, FORMULA_FAST, FORMULA_FASTCONCENTRATION, FORMULA_RANGE,
+            FORMULA_RANGECONCENTRATION, FORMULA_HEAL, FORMULA_HEALCONCENTRATION, FORMULA_SUPPORT,
+            FORMULA_SUPPORTCONCENTRATION, FORMULA_ATTACKBALANCED1, FORMULA_ATTACKBALANCED2,
         }
         #endregion
 

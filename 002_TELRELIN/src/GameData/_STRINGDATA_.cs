@@ -15,6 +15,10 @@ namespace TELRELIN.GameData
     public class _STRINGDATA_ : _GAMEDATA_<_STRINGDATA_>
     {
         protected static string FilterWord = "";
+        /// <summary>Row ids of the keep-login reward lines that ContinueLogin shows.</summary>
+        public enum STRING_INFO : uint { MEAWARD_01 = 4811, MEWARD_02, MEWARD_03, MEWARD_04, MEWARD_05, MEWARD_07 = 4817, MEWARD_08 }
+        /// <summary>Row ids of the reward dialog texts that TownPatrol shows.</summary>
+        public enum Type : uint { ALERT_REWARD_TITLE = 4821, ALERT_REWARD_REPUTATION, ALERT_REWARD_MONEY, ALERT_REWARD_ITEM, ALERT_REWARD_EQUIP }
         /// <summary>
         /// An unknown key gives an empty string, not null.
         /// </summary>

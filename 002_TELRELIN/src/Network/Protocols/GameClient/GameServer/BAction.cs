@@ -62,6 +62,15 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             Explode
         }
 
+        /// <summary>Type under the names that BattleWnd uses.</summary>
+        public enum BActionType : byte
+        {
+            BATTLE_LOAD_HERODATA = Type.Load_Hero_Data, MOVE_HERO_POS = Type.Hero_Move, HERO_ATTACK = Type.Hero_Attack,
+            SHOT_ARROW = Type.Shot_Arrow, HERO_HIT = Type.Hero_TriggerHit, HERO_SHOW_EXPRESSION = Type.Show_Expression,
+            PLAYER_GET_CHEST = Type.Get_Gift, SHOW_HERO_DATA = Type.Show_Hero_Data, CLEAR_BUFF = Type.Clear_Buff,
+            REVIVE_HERO = Type.Revive_Hero, BOOM = Type.Explode
+        }
+
         /// <summary>
         /// Also a raw byte holding an AttackType value; it is not range-checked.
         /// </summary>

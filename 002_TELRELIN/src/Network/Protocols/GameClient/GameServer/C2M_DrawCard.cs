@@ -36,6 +36,11 @@ public enum Colume
 		SPECIAL_4_TENDRAW,
 		SPECIAL_4_TENDRAWADD,
 		COUNT,
+		// The draw types under the names that MakeHeroWnd (by price) and MakeHeroAnim (by machine) use.
+		ONECOMMON = POINTONEDRAW, TENCOMMON = POINTTENDRAW, ONEUNCOMMON = FREEONEDRAW, TENUNCOMMON = FREETENDRAW,
+		ONERARE = SPECIAL_1_ONEDRAW, TENRARE = SPECIAL_1_TENDRAW,
+		ElvesNormal = POINTONEDRAW, ElvesFriendShip = POINTTENDRAW, FriendNormal = FREEONEDRAW, FriendFriendShip = FREETENDRAW,
+		StarNormal = SPECIAL_1_ONEDRAW, StarFriendShip = SPECIAL_1_TENDRAW,
 };
 
 		/// <summary>

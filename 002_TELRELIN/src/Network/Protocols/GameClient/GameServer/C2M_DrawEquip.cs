@@ -26,7 +26,16 @@ public enum Colume
 		SPECIAL_ONE_DRAW,
 		SPECIAL_TEN_DRAW,
 		COUNT,
+		// The draw types under the names that MakeItemWnd uses.
+		EQUIP_DRAW_1_POINT = POINTONEDRAW, EQUIP_DRAW_11_POINT = POINTTENDRAW, EQUIP_DRAW_1_REP = REPUTATIONONEDRAW,
+		EQUIP_DRAW_11_REP = REPUTATIONTENDRAW, EQUIP_DRAW_GREAT_1_POINT = SPECIAL_ONE_DRAW, EQUIP_DRAW_GREAT_10_POINT = SPECIAL_TEN_DRAW,
 };
+
+		/// <summary>The equipment growth formulas (_EQUIPDATA_.cGrowUpFormula, from 1) in pairs per profession.</summary>
+		public enum GrowUpFormula : byte
+		{
+			SABER = 1, SABER_DEF, RIDER, RIDER_DEF, WIZARD, WIZARD_DEF, GOD, GOD_DEF, VIRGIN, VIRGIN_DEF, ARCHER, ARCHER_DEF
+		}
 
 		/// <summary>
 		/// The order here is the reverse of C2M_DrawCard: type byte first, then ItemUid. Both sides

@@ -153,6 +153,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 	/// </summary>
 	public class C2M_ExploreCmd : ProtocolBase
 	{
+		/// <summary>ExploreCmd.Type under the names that ExploreWnd uses.</summary>
+		public enum emType : byte { SendToExplore = ExploreCmd.Type.Start, Speeding = ExploreCmd.Type.Speed, EndExplore = ExploreCmd.Type.Finish }
 		/// <summary>
 		/// A batch of commands in one message, starting empty rather than null.
 		/// </summary>

@@ -45,6 +45,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         public const int FRIEND_DRAW_EQUIP  = 24;   // 好友抽道具翻倍时间（前端界面5用）
         public const int MINERAL_WAR        = 25;   //矿石战(对战)活动
 		public const int ACTIVITY_WORLD_BOSS = 26;
+		/// <summary>The activity types above under the names that MainScreenControll uses.</summary>
+		public enum ACTIVITY_TYPE : byte { WORLDBOSS = WORLD_BOSS, ACTIVITY_WORLDBOSS = ACTIVITY_WORLD_BOSS }
         public const int SAVE_POINT_ACTIVITY = 27;  //存储的积分换兑积分活动
         public const int SPECIAL_SHOP_ACTIVITY = 28;//特殊商店活动
 		public const int DRAW_DISCOUNT_A    = 29;   //优惠卷等级A

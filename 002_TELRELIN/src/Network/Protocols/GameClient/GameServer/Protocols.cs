@@ -741,7 +741,25 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			Angry = 2,
 			Sad = 3,
 			NoWord = 4,
+			Noword = NoWord,
+			// The event codes that BattleHeroTip hands to BattleWnd.BattleHeroTipCallBack.
+			Battle_Info = 0, Battle_Abort = 1, Battle_Range_Onset = 2, Battle_Release = 3,
+			Battle_Range_Release = 4, Battle_Range_Abort = 5, Battle_Skill_Change = 6,
 		}
+
+        /// <summary>Type under the names that BattleWnd uses.</summary>
+        public enum BattleType : byte
+        {
+            BattleMove = Type.Hero_Move, SkillUse = Type.Use_Hero_Skill, BattleExpression = Type.Show_Expression,
+            BattleExit = Type.Exit, BattleRevive = Type.Revive
+        }
+
+        /// <summary>BAction.AttackType under the names that BattleWnd uses.</summary>
+        public enum AutoUseType : byte
+        {
+            Attack = BAction.AttackType.NormalAttack, Hero = BAction.AttackType.HeroSkill,
+            Equip = BAction.AttackType.EquipSkill, Monster_Skill = BAction.AttackType.MonsterSkill
+        }
 
         public long lPlayerID;
         /// <summary>
