@@ -13,6 +13,10 @@ namespace TELRELIN.Battle
             LEFT_WIN = 3,
             DISCONNECTION = 4,
             NO_RIVAL = 5,
+            // Names that BattleWnd uses for the client's battle state; a battle frozen by a lost
+            // server is DISCONNECTION.
+            State_Start = WAIT_FOR_START, State_Loop = RUN, State_Win = LEFT_WIN, State_Lose = RIGHT_WIN,
+            State_Wait = DISCONNECTION,
         };
 
         public const float BATTLE_START_SHOW = 3.0f;        // 戰鬥開始的演戲時間

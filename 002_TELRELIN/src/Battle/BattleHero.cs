@@ -19,6 +19,8 @@ namespace TELRELIN.Battle
 			UseSkillToPos = 2,
 			Move = 3,
 			Aria = 4, //用于通知客户端做法术技能动画
+			// Names that BattleWnd uses.
+			ActionNone = None, ActionAttack = UseSkillToHero, ActionMove = Move,
 		}
 
 		public enum SkillType : byte
@@ -28,6 +30,8 @@ namespace TELRELIN.Battle
 			HeroSkill = 2,
 			EquipSkill = 3,
 			MonsterSkill = 4,
+			// Names that BattleWnd uses.
+			Normal = NormalAttack, Hero = HeroSkill, Equip = EquipSkill, Monster = MonsterSkill,
 		}
 		
 		public enum Directions

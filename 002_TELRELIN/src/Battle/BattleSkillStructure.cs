@@ -325,6 +325,11 @@ namespace TELRELIN.Battle
             /// 正面效果
             /// </summary>
             Buff,
+
+            // Names that BattleWnd uses: a Stay buff lasts until the same type replaces it, and a
+            // revive clears all.
+            Buff_Not_Clear = Stay,
+            Buff_Recover = All,
         }
 
         /// <summary>
