@@ -855,6 +855,21 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             /// </summary>
             WorkBaseWnd                 = 0X100000000,         
             ExploreWnd                  = 0x200000000,
+
+            // The names that the windows use: each window's own tutorial is its window flag, and the
+            // home screen's steps are the first-play flags.
+            MAP = FIRST_BATTLE, PARTY = TEACH_SET_PARTY, DRAW = TEACH_DRAW_HERO, HEROLV = TEACH_HERO_LVUP,
+            EQUIPITEMRANK = TEACH_CHANGE_EQUIP, TOWN = TEACH_TOWN_LVUP, TOWERLIB = SECOND_BATTLE,
+            PkMode = FightTogetherMapWnd, TF_14 = SupportMapWnd, im_tutor_hero_edit = HeroWnd,
+            TUTOR_RANK_HERO = HeroRankUpWnd, TUTOR_FLAG_HERO_EXCEED = HeroExceedWnd, TF_UPGRADE_EQUIP = EquipMergeWnd,
+            EQUIP_ELEMENT_ENTER = EquipUpdateElementWnd, TT_EQUIPRANKUPWND = EquipRankUpWnd,
+            SELL_EQUIP_WND_OPEN = EquipSellWnd, TUTOR_FLAG_FRIENDLIST = FriendWndList, TUTOR_FLAG_ADDFRIEND = FriendWndApply,
+            TUTOR_FLAG_JIERU = FriendWndInvite, LOTTERY = ShopWnd, TF_QUEST_START = QuestWnd, TUTOR_FLAG_MAIL = MailWnd,
+            TUTOR_FLAG_START_GAME = TownWnd, TUTOR_WEAPON_INTRODUCTION = LibraryWnd, m_Hostel3 = Hostel,
+            Tutor_DefineOfPiggyBanner = GoldChainWnd, FINISH_SHOW_WORKHOUSE = WorkBaseWnd, _ENTER_TO_EXPLORE = ExploreWnd,
+            // Steps with no flag of their own take the next free bits.
+            COOP = 0x400000000, TUTOR_3 = 0x800000000, TF_FIFTH_TIME = 0x1000000000, TF_SIXTH_TIME = 0x2000000000,
+            TF_BACK_EQUIPMENT_MAIN = 0x4000000000, RNAKUP_TUTOR_OVER = 0x8000000000, EXCEED_TUTOR_OVER = 0x10000000000,
         };
 
         //----------------------------------------
