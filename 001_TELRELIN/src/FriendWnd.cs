@@ -461,7 +461,8 @@ public class FriendWnd : BaseWnd
     {
         FRIEND_LIST,
         ADD_FRIEND,
-        OTHER_INVITE
+        OTHER_INVITE,
+        MY_INVITE = FRIEND_LIST, // the name FriendUnit uses for a row of the friend list
     }
 
     enum OrderType : byte

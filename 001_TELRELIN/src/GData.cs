@@ -18,7 +18,8 @@ public static class GData
         TW      =4,
         JP_TEST = 5,
         JP      = 6,
-        CN_TEST = 7
+        CN_TEST = 7,
+        FY = TELRELIN, // the name the title, menu and loading windows use (the connection table's "fy" column)
     }
 
     public enum PatchType
@@ -42,6 +43,7 @@ public static class GData
     {
         Loacl,
         Patch,
+        TestCut = Loacl, // the name GameMainObject uses for loading the bundled settings
     }
 
     public static UIPanel m_MainPanel = null;
@@ -280,6 +282,7 @@ public static class GData
 	{
 		Chinese = 0,
 		Japanese = 1,
+		TChinese = Chinese, // the name TitleControll uses
 	}
 
 	public static SERVERTYPE g_ServerType

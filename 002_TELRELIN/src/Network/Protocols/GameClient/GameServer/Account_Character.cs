@@ -834,6 +834,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             MainMember = 2,
             VicePresident = 3,
             President = 4,
+            // Names that Member uses.
+            Common = SemiMember, Elite = MainMember, ViceLeader = VicePresident, Leader = President,
         }
 
         public long lAccountID;

@@ -43,6 +43,8 @@ public class DB_TOWN_DATA : ProtocolBase
         Treasure,
         Briefcase,
         Replay,
+        // Names that TownPatrol uses: a patrolling hero is a Hero; the others are kinds of their own.
+        Non = None, Simple = Hero, HeroFighting, FightMonster, Benefits,
     }
 	public int nEventTriggerProbability;
 	public uint unEventXID;
