@@ -1675,7 +1675,7 @@ public class MainScreenControll : MonoBehaviour
         // Opens the encounter result only when an encounter award record exists with a non-zero
         // count.
         DB_AWARD_RECORD awardRecord = new DB_AWARD_RECORD();
-        if (!GData.PlayerParams.m_AwardRecords.TryGetValue((byte)DB_AWARD_RECORD.AwardType.Encounter, out awardRecord)
+        if (!GData.PlayerParams.m_AwardRecords.TryGetValue((byte)DB_AWARD_RECORD.AWARD_TYPE.Encounter, out awardRecord)
             || awardRecord.Count == 0)
             return;
         m_NextWnd = EncounterBattleWnd.Create();

@@ -25,7 +25,8 @@ namespace TELRELIN.GameData
         public enum ActType : byte
         {
             Use_Skill = 0x00,
-            Clear_Buff
+            Clear_Buff,
+            UseSkill = Use_Skill, // the name BattleHero uses
         }
 
         public int      iProb       = GetInt("prob");

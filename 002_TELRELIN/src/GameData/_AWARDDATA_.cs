@@ -68,6 +68,20 @@ namespace TELRELIN.GameData
             NEWCOMER_HERORANKUP = 45,	//新手引导 首次进阶引导
             NEWCOMER_EQUIPRANKUP = 46,// 新手先提升装备等级
             NEWCOMER_HEROLEVEL = 47,// 新手的时间
+            // Names that the windows use: the newcomer steps in order, the keep-login award and the
+            // encounter-boss count (also a key of PlayerParams.m_AwardRecords).
+            GOVERNMENT_NEWCOMER_START = NEWCOMER_MAIN_OVER, NEWCOMER_QUEST_1 = NEWCOMER_SUPPORT_OVER,
+            NEWCOMER_QUEST_2 = NEWCOMER_FIGHTTOGETHER_OVER, NEWCOMER_QUEST_3 = NEWCOMER_ACTIVITY_OVER,
+            NEWCOMER_QUEST_4 = NEWCOMER_FAVORITE_OVER, NEWCOMER_QUEST_5 = NEWCOMER_ANY_OVER, NEWCOMER_QUEST_6 = NEWCOMER_GYM,
+            NEWCOMER_QUEST_7 = NEWCOMER_DRAWEQUIP, NEWCOMER_QUEST_8 = NEWCOMER_DRAWHERO, NEWCOMER_QUEST_9 = NEWCOMER_EDITPARTY,
+            NEWCOMER_QUEST_10 = NEWCOMER_EQUIPMERGE, NEWCOMER_QUEST_11 = NEWCOMER_EQUIPCHANGE, NEWCOMER_QUEST_12 = NEWCOMER_STAGE,
+            NEWCOMER_QUEST_13 = NEWCOMER_AWARD_GET, NEWCOMER_QUEST_14 = NEWCOMER_HEROEXCEED, NEWCOMER_QUEST_15 = NEWCOMER_HERORANKUP,
+            NEWCOMER_QUEST_16 = NEWCOMER_EQUIPRANKUP, NEWCOMER_QUEST_17 = NEWCOMER_HEROLEVEL,
+            KeepLogin = KEEP_LOGIN, AFT_MONTHLOGIN = KEEP_LOGIN, AFT_ENCOUNTERBOSSCOUNT = ENCOUNTER,
+            // Kinds that QuestWnd leaves out of its list; no row of this client has them.
+            AFT_ServerValue = 100, AFT_BeatNPC, AFT_Lover, AFT_Marry, AFT_VIP, AFT_HeroEquip_Intensify, AFT_HeroEquip_Reforge,
+            AFT_Hero_Soul, AFT_FamousGeneral, AFT_Menpai, AFT_MenpaiSignIn, AFT_MenpaiDonate, AFT_MenpaiContribute, AFT_MenpaiStudy,
+            AFT_MenpaiFight, AFT_DragonVein, AFT_Lottery, AFT_EquipDevelop, AFT_HeroEquipSys, AFT_EquipDevelopQuality,
         };
 
         /// <summary>

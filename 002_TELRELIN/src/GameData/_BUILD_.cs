@@ -24,6 +24,7 @@ namespace TELRELIN.GameData
             Tower           ,
             Association     ,
             PVP             ,
+            BuildType_GOLD = GoldChain, // the name GoldChainWnd uses
         }
 
         public string	pName			=   GetString("name");

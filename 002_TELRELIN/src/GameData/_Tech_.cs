@@ -15,7 +15,8 @@ namespace TELRELIN.GameData
             ATK = 1,
             DEF = 2,
             MONEY = 3,
-            EXP = 4
+            EXP = 4,
+            TechType_ATK = ATK, TechType_DEF = DEF, TechType_MONEY = MONEY, TechType_EXP = EXP, // the names GoldChainWnd uses
         }
 
         public string		pName		= GetString("name");

@@ -791,7 +791,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             /// The monthly login reward type. Its value 101 must fit in the byte AwardType field,
             /// and it prints as "65" in the hex text form.
             /// </summary>
-            LOGIN_MONTH = 101
+            LOGIN_MONTH = 101,
+            /// <summary>The encounter-boss count, kept under its award kind (_AWARDDATA_.AwardFinType.ENCOUNTER).</summary>
+            Encounter = 28,
         }
 
         public long uid;
