@@ -27,6 +27,8 @@ namespace TELRELIN.GameData
             ///  固定位置 立绘变透明 等待下一句发言用
             /// </summary>
             ORIGIN_SPOT_ALPHA,
+            // Names that DialogWnd uses: a slide in/out and a fade in place.
+            CutIn = CUT_IN_OUT, CutOut = ORIGIN_SPOT_ALPHA,
         }
 
         /// <summary>
@@ -65,7 +67,11 @@ namespace TELRELIN.GameData
             /// <summary>
             ///  黑色全屏 
             /// </summary>
-            FULL_BLACK_ALPHA_IN_AND_OUT
+            FULL_BLACK_ALPHA_IN_AND_OUT,
+            // Names that DialogWnd uses.
+            Shake = SHAKE_ONCE, LeftShake = HERO_PIC_SHAKE_LR_ONCE, UpShake = HERO_PIC_SHAKE_UD_ONCE,
+            EaseFlashWhite = FULL_WHITE_THEN_ALPHA_OUT, EaseFlashBlack = FULL_BLACK_THEN_ALPHA_OUT,
+            FlashWhite = FULL_WHITE_ALPHA_IN_AND_OUT, FlashBlack = FULL_BLACK_ALPHA_IN_AND_OUT,
         }
 
         /// <summary>
@@ -93,6 +99,7 @@ namespace TELRELIN.GameData
             Dot,        // "..."
             QuestionMark,//问号 "?"
             Singing,     //唱歌
+            Empty = None, QMark = QuestionMark, // names that DialogWnd uses
         }
         public string pTitle = GetString("title");
         public string pBGAtlas = GetString("bg_atlas");
@@ -109,6 +116,10 @@ namespace TELRELIN.GameData
             PLAYER,
             INDEX,
             STATEMENT,
+            // Names that DialogWnd and DialogLogUnit use: a hero speaker, the player, a line with no
+            // speaker, a narration.
+            FriendPlayer = HERO, HEROTYPE_NORMAL = HERO, Player = PLAYER, HEROTYPE_MYSELF = PLAYER,
+            NotThing = INDEX, HEROTYPE_NONE = INDEX, Talk = STATEMENT, HEROTYPE_NARRATION = STATEMENT,
         };
 
         public HeroType cHeroType = (HeroType)GetByte("hero_type");
@@ -124,6 +135,7 @@ namespace TELRELIN.GameData
             MID,
             LEFT,
             RIGHT,
+            MIDDLE = MID, // the name DialogWnd uses
         };
         public Pos cPos = (Pos)GetByte("pos");
 
