@@ -38,6 +38,15 @@ namespace TELRELIN.GameData
             EarthQuake = 26, // 地面震动
             ParticleTraceAll = 27, // 粒子追踪参数版
             HitShow = 28, // 击中显示
+            // Names that BattleWnd and HeroObj use. RETURN is the row that parts the attacker's
+            // effects from the defender's; DESTROED marks the made-up row of a unit's removal.
+            ANIMATION_JUMP_ATTACK = AttackerJumpAttack, ANIMATION_ATTACK = AttackerAttack, ANIMATION_CAST = AttackerCast,
+            ANIMATION_HIT = DefenderScale, RETURN = Hit, PARTICLE_EFFECT_ATTACK = CreateAttackerParticle,
+            PARTICLE_EFFECT_HIT = CreateDefenderParticle, WORLD_POINT_EFFECT = CreateWorldParticle,
+            POINT_EFFECT = CreatePointParticle, THROW_EFFECT_HERO = CreateThrowParticle, FLYOBJECT_EFFECT = CreateFlyObjectParticle,
+            PARTICLE_CONTROL_SPRITE_MOVE = ParticleMoveDir, PARTICLE_CONTROL_TRACE_LINEAR = ParticleTraceLinear,
+            PARTICLE_CONTROL_TRACE_PARABOLA = ParticleParabola, PARTICLE_CONTROL_ROTATE = ParticleRotate,
+            PARTICLE_CONTROL_PAUSE = ParticlePause, SOUND = PlaySound, SHOCK = EarthQuake, DESTROED = 100,
         }
         /// <summary>
         /// Holds the key given to the previous row. Rows sharing an id must be contiguous, or the
