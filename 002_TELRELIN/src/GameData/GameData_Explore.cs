@@ -23,6 +23,9 @@ namespace TELRELIN.GameData
 			Thounder , //雷電
 			Light , //光明
 			Hell , //地獄
+			// Names that ExploreWnd uses, after the buttons that pick them; NORMAL_MAP is no map.
+			_TYPE_ICE = Ice, _TYPE_FRAME = Fire, _TYPE_DIANHUA_PLATFORM = Thounder, _TYPE_COCO_ISLAND = Light,
+			_TYPE_HELL_FLOOR = Hell, NORMAL_MAP = 0,
 		}
 
 		public const int MAX_HERO_NUMBER = 5;  //Max hero number we can use.

@@ -30,6 +30,13 @@ namespace TELRELIN.GameData
             Priest = 4,
             Pope = 5,
             Archer = 6,
+            // Names that the windows use for the same professions. HeroInfo and HeroActivity name
+            // them by their icons tmp1..tmp6, one per profession in this order.
+            PT_NONE = None, SABER = Saber, RIDER = Rider, CASTER = Caster, PRIEST = Priest, POPE = Pope, ARCHER = Archer,
+            M_Saber = Saber, M_Rider = Rider, M_Caster = Caster, M_Priest = Priest, M_Pope = Pope, M_Archer = Archer,
+            KNIGHT = Saber, FIGHTER = Rider, ENGINEER = Caster, GAIN = Archer,
+            WARMAIN = Saber, SPELL = Rider, SHOOTER = Caster, WARDEF = Priest, WARATK = Pope, WARADC = Archer,
+            PT_Priest = Saber, PT_Mage = Rider, PT_Archer = Caster, PT_Assassin = Priest, PT_Warrior = Pope, PT_Warlock = Archer,
         }
         #endregion
 
