@@ -28,6 +28,15 @@ namespace TELRELIN.GameData
             PVP,                    //运镖笔试题型
             ActivityWorldBoss,      //活动世界BOSS
             GuildMission,           //公会副本
+            // Names that the windows use for the same lines (the support line is "casttype" and
+            // "MULTI", the hostel's line is the favorite line, the ranked-fight tutorial is PVP).
+            MAIN = Main, MAINSTAGE = Main, Normal = Main, normal = Main, NormalType = Main,
+            SupportType = Support, casttype = Support, MULTI = Support, CHECK_POINT = Support,
+            FightTogetherType = FightTogether, Team = FightTogether, COOP = FightTogether, CO_OP = FightTogether,
+            ACTIVITY = Activity, ActivityMap = Activity, Daily = Activity,
+            FavoriteType = Favorite, HOSTEL = Favorite, Hotel = Favorite, tutorial = PVP,
+            // Stage kinds that ItemWnd names and no line of this client has.
+            Boss = 100, Special, Elite, Wild,
         }
 
         /// <summary>
@@ -38,6 +47,10 @@ namespace TELRELIN.GameData
             One = 0,
             Three,
             Eight,
+            // Names that the activity windows use, by how many players fight: alone, with a
+            // supporting friend, together.
+            BATTLE = One, ActivityNormal = One, FRIEND = Three, ActivitySupportType = Three,
+            TOGETHER = Eight, ActivityFightTogetherType = Eight,
         }
         #endregion
 
