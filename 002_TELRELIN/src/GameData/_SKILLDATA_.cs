@@ -21,6 +21,8 @@ namespace TELRELIN.GameData
             NormalAttackPlural = 4,
             AddHP_Near = 5,
             AddHP_LessHP = 6,
+            // The healers' normal attacks, under the names BattleWnd uses: they pick their own side.
+            Skill_Directly = AddHP_Near, Hit_Distance = AddHP_LessHP,
 
             Explode = 99,
         }
@@ -31,7 +33,10 @@ namespace TELRELIN.GameData
             None = 0,
             MySelf = 1,
             Our = 2,
-            Enemy = 3
+            Enemy = 3,
+            // Names that BattleWnd, BattleHeroTip and HeroObj use.
+            The_Holder_Self = MySelf, Ally = Our, friend_team = Our, friend_team_sp = Our, MEMBER = Our,
+            Enemies = Enemy, hostile_team = Enemy,
         }
 
         //攻击类型（物理攻击，魔法攻击，特殊攻击）
@@ -51,6 +56,12 @@ namespace TELRELIN.GameData
             Circle = 3,     //距离范围
             Line=4,
             Arrow=5,
+            // Names that BattleWnd, BattleHeroTip and HeroObj use. BattleWnd names the targets by
+            // how it picks them: a range around a point, a line to one side, one ally near a point.
+            ER_NONE = None, Not_Effection = None, ER_SINGLE = Single, SINGLE = Single, single = Single, all = All,
+            circle = Circle, Monster_Range = Circle, ER_LINE = Line, Monster_Sell = Line, ER_ARROW = Arrow, Monster_Support = Arrow,
+            // The 2x3 and 3x4 magic circles and the rectangle: kinds that only the hint pictures know.
+            circle23 = 6, circle34 = 7, ER_RECT = 8,
         }
 
         //技能效果类型
@@ -80,6 +91,14 @@ namespace TELRELIN.GameData
             Revive = 21, // 复活
             CallBattleUnit = 22,    //召唤单位
             ChangeFaction = 23, //变身
+            // Names that BattleHero and BattleWnd use for the same effects; each buff's effect
+            // file in BattleWnd (BUFF_EFFECT_*) follows this order.
+            MoveChange = Repel, Poison = Poisoning, Petrified = Petrifaction, Death = Dead, Faint = Dizzy,
+            AddDef = DefAddition, DefenseChange = DefAddition, AddAtk = AtkAddition, AttackChange = AtkAddition,
+            AmberChange = Silence, LeakChange = LessenHurt, CritUpChange = CritAddition, HPAdd = AddHP,
+            HPConversion = AddHPContinue, Clear = ClearBuff, RevivalMagic = Invincible, RevivalPhysics = PhysicalResist,
+            RevivalRecover = MagicResist, MoveChangeToCurrentPos = ChangeFaction,
+            ChangeSpeed = 24, // no skill of this client changes the move speed
         }
 
         //是否阻断普通攻击
