@@ -25,6 +25,12 @@ namespace TELRELIN.GameData
             BattleEXP = 0x8,
             BattleMoney = 0x9,
             BattleItem = 0xa,
+            // Names that TownPatrol uses, by the building each event leads to (1 GYM, 4 workshop,
+            // 5 ship base) or the stages; the two with no screen are kinds of their own.
+            ProductTimeShorten = TrainingAcceleration, ProductNumPlus = TrainingEXP, RecruitCostCash0 = EquipBreakDown,
+            MergeSuccessRatioPlus = EquipMerge, ForgeTimeShorten = ExploreAcceleration, ForgeNumPlus = ExploreTreasure,
+            ChallengeMap85 = BattleEXP, ChallengePet = BattleMoney, ChallengeEquip = BattleItem,
+            WorldBossDamagePlus = 0x10, DiamondGetPlus = 0x11,
         }
 
         public string		stName			= GetString("name");

@@ -192,6 +192,7 @@ namespace TELRELIN.GameData
 			
 			CREATE_ROLE , //新角色建立
 			UI_WND , //特定UI
+			GROUP , // a step sequence that ends by saving its step (TutorialWnd)
 		}
 		
 		public enum ActType : byte
@@ -200,6 +201,7 @@ namespace TELRELIN.GameData
 			
 			NORMAL , //正常
 			DIALOG , //對話
+			TEACH = NORMAL, // the name TutorialWnd uses
 		}
 		
 		public enum ArrowType : byte
@@ -213,6 +215,7 @@ namespace TELRELIN.GameData
 			Left , //左
 			
 			Right , //右
+			NONE = None, UP = Up, DOWN = Down, LEFT = Left, RIGHT = Right, // names TutorialWnd uses
 		}
 		
 		public enum SDState : byte
@@ -223,6 +226,8 @@ namespace TELRELIN.GameData
 			Atk , //攻擊
 			Hurt , //受傷
 			Cast , //攻魔
+			// Names that TutorialWnd uses; TEXT is a still picture with no animation.
+			TEXT = None, STAY = Stay, MOVE = Move, ATTACK = Atk, HURT = Hurt, SKILL = Cast,
 		}
 		
 		#region Other
