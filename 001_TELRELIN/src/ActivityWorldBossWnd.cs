@@ -60,7 +60,7 @@ public class ActivityWorldBossWnd : BaseWnd
     /// The data request goes out before m_BackAction is set, so the reply must not need the back
     /// action until Create returns.
     /// </summary>
-    public static ActivityWorldBossWnd Create(System.Action backAction)
+    public static ActivityWorldBossWnd Create(System.Action backAction = null)
     {
         g_Instance = GData.dataLoadManager.LoadUI<ActivityWorldBossWnd>("THSGUIEx/MapWnd/ActivityWorldBossWnd", true);
         g_Instance.UpWorldBossData();

@@ -92,7 +92,7 @@ public class AlertRewardWnd : MonoBehaviour
                     ItemUnit itemUnit = ItemUnit.Create(this.m_RewardGrid.transform);
                     itemUnit.transform.localPosition = Vector3.zero;
                     itemUnit.transform.localScale = new Vector3(1f, 1f, 1f);
-                    itemUnit.SetData(current, (TELRELIN.Network.Protocols.GameClient.GameServer.DB_ITEM_DATA) null, false);
+                    itemUnit.SetData(current, (Action<ItemUnit>) null, false);
                     ++nNum;
                 }
             }

@@ -268,7 +268,7 @@ public class BattleReportWin : MonoBehaviour
 
     private void OnDialogFinish()
     {
-        StartCoroutine(GData.SetBackgroundMusic("109", IsLooping: true));
+        StartCoroutine(GData.SetBackgroundMusic("109", justPlay: true));
         m_WinPic.gameObject.SetActive(value: false);
         m_BG.gameObject.SetActive(value: true);
         m_Title.SetActive(value: true);

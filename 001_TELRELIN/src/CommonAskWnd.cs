@@ -135,7 +135,7 @@ public class CommonAskWnd :MonoBehaviour
         return ask;
     }
 
-    public static CommonAskWnd CreateCommonAskWnd(string title, string content, Func ok, Func cancel)
+    public static CommonAskWnd CreateCommonAskWnd(string title, string content, Func ok = null, Func cancel = null)
     {
         CommonAskWnd ask = GData.dataLoadManager.LoadUI<CommonAskWnd>("THSGUIEx/Common/AlertWnd", true);
         if (ask == null)
@@ -145,7 +145,7 @@ public class CommonAskWnd :MonoBehaviour
         return CreateCommonAskWnd(title, content, ok, cancel, ask);
     }
 
-    public static CommonAskWnd CreateCommonYesNoWnd(string title, string content, Func ok, Func cancel, bool isBlack = true)
+    public static CommonAskWnd CreateCommonYesNoWnd(string title, string content, Func ok, Func cancel = null, bool isBlack = true)
     {
         CommonAskWnd ask = GData.dataLoadManager.LoadUI<CommonAskWnd>("THSGUIEx/Common/AlertYesNoWnd", true);
         if (ask == null)

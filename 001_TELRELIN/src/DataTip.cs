@@ -53,7 +53,7 @@ public class DataTip : MonoBehaviour
         StartCoroutine(ShowDialogEffect());
     }
 
-    public void SetDataTip(byte tType, string sAtlas, string sPic, string sName, System.Action aBackAction)
+    public void SetDataTip(byte tType, string sAtlas, string sPic, string sName, System.Action aBackAction = null)
     {
         if (tType == 1) m_TitleLabel.text = _STRINGDATA_.GetString(2027);
         else if (tType == 2) m_TitleLabel.text = _STRINGDATA_.GetString(2028);

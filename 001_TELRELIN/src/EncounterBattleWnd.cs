@@ -43,7 +43,7 @@ public class EncounterBattleWnd : BaseWnd
     private int m_iParty;
 
     private int m_ItemKeyID = 204;
-    public static EncounterBattleWnd Create(Action backAction)
+    public static EncounterBattleWnd Create(Action backAction = null)
     {
         g_Instance = GData.dataLoadManager.LoadUI<EncounterBattleWnd>("THSGUIEx/MapWnd/EncounterBattleWnd", true);
         g_Instance.m_BackAction = backAction;

@@ -465,7 +465,7 @@ public class EquipRankUpWnd : BaseWnd
         // The tip is parented to this window so that it is removed together with it.
         Ui.transform.parent = transform;
         Ui.transform.localPosition = new Vector3(0, 0, -200);
-        Ui.SetDataTip((UInt32)2, item.pAtlas, item.pSprite, item.pName, null);
+        Ui.SetDataTip((byte)2, item.pAtlas, item.pSprite, item.pName, null);
     }
 
     #region//成长界面的按钮功能

@@ -214,7 +214,7 @@ public class HeroCard : BaseWnd
     /// effect at 2, stone animation at 3 for duplicates; ends at 3 s, or 4 s for duplicates, or on
     /// any mouse press.
     /// </summary>
-    public IEnumerator ShowCard(bool isRepeat)
+    public IEnumerator ShowCard(bool isRepeat = false)
     {
         float fShowTime = isRepeat ? 4f : 3f;
         float fTime = 0;

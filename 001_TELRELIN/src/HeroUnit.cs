@@ -86,7 +86,7 @@ public class HeroUnit : MonoBehaviour
     /// <summary>
     /// If the hero id has no table entry the tile keeps its previous contents and data.
     /// </summary>
-    public void SetData(DB_HERO_DATA hero, bool bShowInfo)
+    public void SetData(DB_HERO_DATA hero, bool bShowInfo = true)
     {
         _HERODATA_ HeroData = _GAMEDATA_<uint, _HERODATA_>.GetData(hero.heroID);
         if (HeroData == null)

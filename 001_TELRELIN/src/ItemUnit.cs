@@ -52,7 +52,7 @@ public class ItemUnit : MonoBehaviour
     /// <param name="DBitem">道具数据</param>
     /// <param name="Click">点击回调</param>
     /// <param name="showNum">是否显示数量</param>
-    public void SetData(DB_ITEM_DATA DBitem, Action<ItemUnit> Click, bool showNum = false)
+    public void SetData(DB_ITEM_DATA DBitem, Action<ItemUnit> Click = null, bool showNum = false)
     {
         // Null data or data without an item definition leaves the unit as it was, still hidden if
         // it came from Create.

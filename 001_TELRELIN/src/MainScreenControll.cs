@@ -2076,7 +2076,7 @@ public class MainScreenControll : MonoBehaviour
     /// Besides the current window and the stack, this destroys every BaseWnd parented directly to
     /// the main panel or to this object, so overlays close too.
     /// </summary>
-    public void BackToMainScreen(GameObject obj)
+    public void BackToMainScreen(GameObject obj = null)
     {
         
         if (m_NowWnd != null)

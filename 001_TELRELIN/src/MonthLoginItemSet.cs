@@ -122,7 +122,7 @@ public class MonthLoginItemSet : MonoBehaviour
         DB_AWARD_RECORD recvData = new DB_AWARD_RECORD();
         if (GData.PlayerParams.m_AwardRecords.TryGetValue(2, out recvData))
         {
-            UInt32 data = recvData.Count;
+            int data = recvData.Count;
             if (data >= AwardData.Finval)
             {
                 m_OK.gameObject.SetActive(true);

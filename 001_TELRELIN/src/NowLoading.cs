@@ -23,7 +23,7 @@ public class NowLoading : MonoBehaviour
 
    static public NowLoading g_Instance = null;
 
-   static public NowLoading CreateNowLoading( float maxtime , MonoBehaviour target )
+   static public NowLoading CreateNowLoading( float maxtime , MonoBehaviour target = null )
    {
       // While the global switch is set, callers get null and must handle it.
       if( g_DontShow )

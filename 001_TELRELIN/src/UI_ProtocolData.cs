@@ -100,7 +100,7 @@ public class AlertWndForLVUP : MonoBehaviour
     /// </summary>
     public static AlertWndForLVUP CreateCommonAskWnd(string title, int oldlv, int nowlv, AlertWndForLVUP.Func ok, AlertWndForLVUP.Func cancel, AlertWndForLVUP ask)
     {
-        GData.PlayAudioClip("05a2", (System.Action) null);
+        GData.PlayAudioClip("05a2", (UnityEngine.AudioSource) null);
         if ((UnityEngine.Object) ask.m_TitleLabel != (UnityEngine.Object) null)
             ask.m_TitleLabel.text = title;
         long exp1 = TELRELIN.GameData._EXPDATA_.g_EnergyLimit.GetExp(oldlv);

@@ -36,7 +36,7 @@ public class WorldBossWnd : BaseWnd
     /// Posts an update request with zero damage straight away; the reply is expected to arrive
     /// through SetData. The back handler is pushed on the shared back stack.
     /// </summary>
-    public static WorldBossWnd Create(System.Action backAction)
+    public static WorldBossWnd Create(System.Action backAction = null)
     {
         g_Instance = GData.dataLoadManager.LoadUI<WorldBossWnd>("THSGUIEx/MapWnd/WorldBossWnd");
         g_Instance.UpWorldBossData(0);
