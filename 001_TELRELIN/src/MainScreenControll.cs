@@ -2149,6 +2149,11 @@ public class MainScreenControll : MonoBehaviour
         OnPostPacketDelegate(prtcl);
     }
 
+    public void PostPacket<T>(T prtcl) where T : ProtocolBase
+    {
+        PostPacket((ProtocolBase)prtcl);
+    }
+
     public void closerank()
     {
         m_Rankoj.SetActive(false);

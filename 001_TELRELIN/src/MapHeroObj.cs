@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GData;
+using static GData;
 using TELRELIN.CommonFunction;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;

@@ -1,5 +1,5 @@
 using System.Linq;
-using GData;
+using static GData;
 using UnityEngine;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;

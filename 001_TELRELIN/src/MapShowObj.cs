@@ -1,5 +1,5 @@
 using UnityEngine;
-using GData;
+using static GData;
 using TELRELIN.GameData;
 
 /// <summary>

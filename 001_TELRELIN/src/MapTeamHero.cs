@@ -1,4 +1,4 @@
-using GData;
+using static GData;
 using UnityEngine;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
