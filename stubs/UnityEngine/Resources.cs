@@ -1,0 +1,349 @@
+// Stand-in for the Unity engine: Resources.Load (text assets, views = prefab text files, blank
+// placeholders for art), TextAsset, and Instantiate's deep copy of an object tree.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] m_Bytes;
+        public TextAsset() : this(new byte[0]) { }
+        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
+        internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text
+        {
+            get { using (var r = new StreamReader(new MemoryStream(m_Bytes), System.Text.Encoding.UTF8, true)) return r.ReadToEnd(); }
+        }
+        public override string ToString() { return text; }
+    }
+
+    public static class Resources
+    {
+        /// <summary>Folder that Resources.Load reads from.</summary>
+        public static string RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+        static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        static readonly string[] s_TextExtensions = { ".xml", ".txt", ".bytes" };
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            var type = systemTypeInstance ?? typeof(Object);
+            string key = type.FullName + "|" + path;
+            if (s_Loaded.TryGetValue(key, out var cached) && cached) return cached;
+            Object result = null;
+            if (type.IsAssignableFrom(typeof(TextAsset)))
+            {
+                string file = s_TextExtensions.Select(e => FindFile(path + e)).FirstOrDefault(f => f != null);
+                if (file != null) result = new TextAsset(File.ReadAllBytes(file)) { name = LastPart(path) };
+            }
+            if (result == null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+            {
+                string view = FindFile(path + ".prefab");
+                if (view != null)
+                {
+                    var root = Views.Build(LastPart(path), File.ReadAllLines(view));
+                    result = typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) ?? (type.IsAbstract ? null : root.AddComponent(type)) : root;
+                }
+            }
+            if (result == null && type != typeof(TextAsset)) result = Placeholder(path, type);
+            if (result != null) s_Loaded[key] = result;
+            return result;
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+        public static void UnloadAsset(Object assetToUnload) { }
+
+        static string LastPart(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }
+
+        // Unity's resource paths ignore case; the file system may not.
+        static string FindFile(string relative)
+        {
+            string exact = Path.Combine(RootPath, relative);
+            if (File.Exists(exact)) return exact;
+            string dir = RootPath;
+            var parts = relative.Split('/', '\\');
+            for (int i = 0; i < parts.Length; i++)
+            {
+                if (!Directory.Exists(dir)) return null;
+                bool last = i == parts.Length - 1;
+                var entries = last ? Directory.GetFiles(dir) : Directory.GetDirectories(dir);
+                dir = entries.FirstOrDefault(e => string.Equals(Path.GetFileName(e), parts[i], StringComparison.OrdinalIgnoreCase));
+                if (dir == null) return null;
+            }
+            return dir;
+        }
+
+        /// <summary>A blank asset of the asked type: a template GameObject (carrying what GetComponent asks for), a component on one, or an empty asset.</summary>
+        internal static Object Placeholder(string path, Type type)
+        {
+            string name = LastPart(path ?? "");
+            if (type == null || type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(name, true) { m_AutoComponents = true };
+                if (!typeof(Component).IsAssignableFrom(type)) return go;
+                return type.IsAbstract ? null : go.AddComponent(type);
+            }
+            if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
+            Object o;
+            try { o = (Object)Activator.CreateInstance(type, true); }
+            catch (MissingMethodException) { o = (Object)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type); }
+            o.name = name;
+            return o;
+        }
+    }
+
+    /// <summary>Views: prefab text files, and the blank objects that fill a component's unset serialized fields.</summary>
+    internal static class Views
+    {
+        const int MaxDepth = 3;
+        [ThreadStatic] static int s_Depth;
+        [ThreadStatic] static Dictionary<string, string[]> s_View;
+        static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
+
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
+        internal static GameObject Build(string name, string[] lines)
+        {
+            var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
+                            .Where(l => l.Length > 0).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToList();
+            var root = new GameObject(name, true);
+            if (rows.Count == 0) return root;
+            var prevView = s_View; var prevDepth = s_Depth;
+            s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
+            s_Depth = 0;
+            try
+            {
+                foreach (var cn in rows[0])
+                {
+                    var t = ResolveType(cn);
+                    if (t == null) Debug.LogWarning("View " + name + ": no component class " + cn);
+                    else root.AddComponent(t);
+                }
+            }
+            finally { s_View = prevView; s_Depth = prevDepth; }
+            return root;
+        }
+
+        internal static Type ResolveType(string name)
+        {
+            lock (s_Types)
+            {
+                if (s_Types.TryGetValue(name, out var t)) return t;
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                    t = types.FirstOrDefault(x => (x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract);
+                    if (t != null) break;
+                }
+                if (t != null) s_Types[name] = t;
+                return t;
+            }
+        }
+
+        static bool IsObjectRef(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+        static Type ElementType(Type t)
+        {
+            if (t.IsArray) return t.GetElementType();
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return t.GetGenericArguments()[0];
+            return null;
+        }
+
+        internal static void FillFields(Component c)
+        {
+            if (c.m_FieldsFilled) return;
+            c.m_FieldsFilled = true;
+            if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Views).Assembly) return;
+            var view = s_Depth == 0 ? s_View : null;
+            foreach (var f in Serial.Fields(c.GetType(), false))
+            {
+                if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
+                var ft = f.FieldType;
+                string[] spec = null;
+                view?.TryGetValue(f.Name, out spec);
+                var cur = f.GetValue(c);
+                if (IsObjectRef(ft))
+                {
+                    if (cur is Object o ? o : cur != null) continue;
+                    var child = MakeChild(c, f.Name, ft, spec);
+                    if (child != null) f.SetValue(c, child);
+                    continue;
+                }
+                var et = ElementType(ft);
+                if (et == null || !IsObjectRef(et)) continue;
+                int count = 0;
+                if (spec != null && spec.Length > 0) int.TryParse(spec[0], out count);
+                var comps = spec == null ? null : spec.Skip(1).ToArray();
+                var list = cur as IList;
+                if (list != null && (list.Count > 0 || count == 0)) continue;
+                if (ft.IsArray) list = Array.CreateInstance(et, count);
+                else { list = (IList)Activator.CreateInstance(ft); for (int i = 0; i < count; i++) list.Add(null); }
+                for (int i = 0; i < count; i++) list[i] = MakeChild(c, f.Name + i, et, comps);
+                f.SetValue(c, list);
+            }
+        }
+
+        static Object MakeChild(Component owner, string name, Type type, string[] components)
+        {
+            bool addType = type != typeof(GameObject) && type != typeof(Transform) && !type.IsAbstract;
+            if (!addType && type != typeof(GameObject) && type != typeof(Transform) && (components == null || components.Length == 0)) return null;
+            var go = new GameObject(name);
+            go.m_Transform.SetParent(owner.transform, false);
+            s_Depth++;
+            try
+            {
+                if (components != null)
+                    foreach (var cn in components)
+                    {
+                        var t = ResolveType(cn);
+                        if (t != null) go.AddComponent(t);
+                    }
+                if (type == typeof(GameObject)) return go;
+                return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
+            }
+            finally { s_Depth--; }
+        }
+    }
+
+    /// <summary>Which fields Unity would serialize, and Instantiate's copy of them.</summary>
+    internal static class Serial
+    {
+        const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        static readonly Dictionary<(Type, bool), FieldInfo[]> s_Fields = new Dictionary<(Type, bool), FieldInfo[]>();
+        static readonly object Skip = new object();
+
+        /// <summary>Public or [SerializeField] instance fields (and, for copies, auto-property backing fields) of script classes;
+        /// for the engine's own components all their value fields.</summary>
+        internal static FieldInfo[] Fields(Type type, bool forCopy)
+        {
+            lock (s_Fields)
+            {
+                if (s_Fields.TryGetValue((type, forCopy), out var cached)) return cached;
+                var list = new List<FieldInfo>();
+                var engine = typeof(Serial).Assembly;
+                for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                    foreach (var f in t.GetFields(Flags))
+                    {
+                        if (f.IsInitOnly || f.IsLiteral || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                        bool backing = f.Name.EndsWith(">k__BackingField");
+                        if (t.Assembly == engine ? forCopy : (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || (forCopy && backing)))
+                            list.Add(f);
+                    }
+                var arr = list.ToArray();
+                s_Fields[(type, forCopy)] = arr;
+                return arr;
+            }
+        }
+
+        internal static void Copy(object src, object dst, Dictionary<Object, Object> map, int depth)
+        {
+            foreach (var f in Fields(src.GetType(), true))
+            {
+                var v = CopyValue(f.GetValue(src), map, depth);
+                if (v != Skip) f.SetValue(dst, v);
+            }
+        }
+
+        static object CopyValue(object v, Dictionary<Object, Object> map, int depth)
+        {
+            if (v == null) return null;
+            if (v is Object uo) return map.TryGetValue(uo, out var mapped) ? mapped : uo;
+            var t = v.GetType();
+            if (t.IsValueType || v is string) return v;
+            if (depth > 7) return Skip;
+            if (v is Array a)
+            {
+                var na = Array.CreateInstance(t.GetElementType(), a.Length);
+                for (int i = 0; i < a.Length; i++) { var e = CopyValue(a.GetValue(i), map, depth + 1); na.SetValue(e == Skip ? null : e, i); }
+                return na;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t);
+                foreach (var item in (IList)v) { var e = CopyValue(item, map, depth + 1); nl.Add(e == Skip ? null : e); }
+                return nl;
+            }
+            if (t.IsDefined(typeof(SerializableAttribute), false) && !(t.Namespace ?? "").StartsWith("System"))
+            {
+                object n;
+                try { n = Activator.CreateInstance(t, true); }
+                catch (MissingMethodException) { n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t); }
+                Copy(v, n, map, depth + 1);
+                return n;
+            }
+            return Skip;
+        }
+    }
+
+    internal static class Cloner
+    {
+        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        {
+            if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
+            var srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
+            if (srcGo == null)
+            {
+                var copy = original.ShallowCopy();
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            var pairs = new List<KeyValuePair<Component, Component>>();
+            var root = CloneTree(srcGo, null, map, pairs);
+            foreach (var p in pairs)
+            {
+                if (p.Key is Behaviour sb) ((Behaviour)p.Value).m_Enabled = sb.m_Enabled;
+                p.Value.m_FieldsFilled = p.Key.m_FieldsFilled;
+                Serial.Copy(p.Key, p.Value, map, 0);
+            }
+            root.name = srcGo.name + "(Clone)";
+            var st = srcGo.m_Transform; var rt = root.m_Transform;
+            root.m_IsAsset = false;
+            if (parent != null)
+            {
+                rt.m_Parent = parent;
+                parent.m_Children.Add(rt);
+                if (worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
+            }
+            else
+            {
+                PlayerLoop.AddRoot(root);
+                rt.m_LocalPosition = st.position;
+                rt.m_LocalRotation = st.rotation;
+            }
+            if (position.HasValue) rt.position = position.Value;
+            if (rotation.HasValue) rt.rotation = rotation.Value;
+            foreach (var p in pairs) Views.FillFields(p.Value);
+            if (root.activeInHierarchy) PlayerLoop.HierarchyActiveChanged(root, true);
+            return map[original];
+        }
+
+        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            var go = new GameObject(src.name, true)
+            {
+                m_ActiveSelf = src.m_ActiveSelf, layer = src.layer, tag = src.tag, m_AutoComponents = src.m_AutoComponents, isStatic = src.isStatic
+            };
+            var t = go.m_Transform; var st = src.m_Transform;
+            t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;
+            map[src] = go; map[st] = t;
+            if (parent != null) { go.m_IsAsset = false; t.m_Parent = parent; parent.m_Children.Add(t); }
+            foreach (var c in src.m_Components.ToArray())
+            {
+                if (c is Transform || c.m_Destroyed) continue;
+                var nc = PlayerLoop.CreateComponent(c.GetType(), go);
+                map[c] = nc;
+                pairs.Add(new KeyValuePair<Component, Component>(c, nc));
+            }
+            foreach (var child in st.m_Children.ToArray()) CloneTree(child.m_GameObject, t, map, pairs);
+            return go;
+        }
+    }
+}
