@@ -17,11 +17,12 @@ public class EventDelegate
 
 	public void Execute() { if (mCallback != null) mCallback(); }
 
-	/// <summary>Runs each delegate of the list (a copy, so a callback may change the list).</summary>
+	/// <summary>Runs each delegate of the list (a copy, so a callback may change the list). A copied
+	/// tween holds empty entries: callbacks are not copied by Instantiate.</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (EventDelegate del in list.ToArray()) del.Execute();
+		foreach (EventDelegate del in list.ToArray()) if (del != null) del.Execute();
 	}
 }
 
@@ -37,10 +38,15 @@ public abstract class UITweener : MonoBehaviour
 
 	float mFactor;          // 0 = from, 1 = to
 	float mDirection = 1f;  // 1 plays forward, -1 in reverse
+	bool mStarted;          // false until the first frame after a (re)start, which counts no time
+
+	void OnEnable() { mStarted = false; }
 
 	void Update()
 	{
-		float step = duration > 0f ? Time.unscaledDeltaTime / duration : 1f;
+		float delta = mStarted ? Time.unscaledDeltaTime : 0f;
+		mStarted = true;
+		float step = duration > 0f ? delta / duration : 1f;
 		mFactor += step * mDirection;
 
 		if (style == Style.Loop)
@@ -72,6 +78,7 @@ public abstract class UITweener : MonoBehaviour
 	public void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
+		mStarted = false;
 		enabled = true;
 	}
 
@@ -81,6 +88,7 @@ public abstract class UITweener : MonoBehaviour
 	public void ResetToBeginning()
 	{
 		mFactor = mDirection < 0f ? 1f : 0f;
+		mStarted = false;
 		Sample(mFactor);
 	}
 
@@ -99,7 +107,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public void AddOnFinished(EventDelegate.Callback call)
 	{
-		if (!onFinished.Exists(d => d.callback == call)) onFinished.Add(new EventDelegate(call));
+		if (!onFinished.Exists(d => d != null && d.callback == call)) onFinished.Add(new EventDelegate(call));
 	}
 
 	/// <summary>Adds the tween to the object when missing, and plays it once over the duration.</summary>
@@ -110,6 +118,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.duration = duration;
 		comp.mFactor = 0f;
 		comp.mDirection = 1f;
+		comp.mStarted = false;
 		comp.style = Style.Once;
 		comp.method = Method.Linear;
 		comp.enabled = true;
