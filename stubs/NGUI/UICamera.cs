@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+[RequireComponent(typeof(Camera))]
 public class UICamera : MonoBehaviour
 {
 	/// <summary>A pointer's state; there is no pointer here.</summary>
@@ -18,16 +19,12 @@ public class UICamera : MonoBehaviour
 
 	Camera mCam;
 
-	/// <summary>The camera on this object (added when missing, as NGUI requires one).</summary>
+	/// <summary>The camera on this object.</summary>
 	public Camera cachedCamera
 	{
 		get
 		{
-			if (mCam == null)
-			{
-				mCam = GetComponent<Camera>();
-				if (mCam == null) mCam = gameObject.AddComponent<Camera>();
-			}
+			if (mCam == null) mCam = GetComponent<Camera>();
 			return mCam;
 		}
 	}

@@ -49,20 +49,17 @@ public class UIPanel : MonoBehaviour
 	}
 }
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour
 {
 	UIPanel mPanel;
 
-	/// <summary>The panel the view scrolls (added when the object has none, as NGUI requires one).</summary>
+	/// <summary>The panel the view scrolls.</summary>
 	public UIPanel panel
 	{
 		get
 		{
-			if (mPanel == null)
-			{
-				mPanel = GetComponent<UIPanel>();
-				if (mPanel == null) mPanel = gameObject.AddComponent<UIPanel>();
-			}
+			if (mPanel == null) mPanel = GetComponent<UIPanel>();
 			return mPanel;
 		}
 	}

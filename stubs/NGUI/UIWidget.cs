@@ -67,6 +67,7 @@ public class UILabel : UIWidget
 	public int nLines { get { return string.IsNullOrEmpty(text) ? 0 : text.Split('\n').Length; } }
 }
 
+[RequireComponent(typeof(UISprite))]
 public class UISpriteAnimation : MonoBehaviour
 {
 	public string namePrefix = "";
