@@ -1,0 +1,48 @@
+using System.Linq;
+using UnityEngine;
+using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+/// <summary>
+/// 礦物兌換: the exchange part of the main screen (MainScreenControll.ew, shown when
+/// GData.IsExchange). Its button opens the list of _EXCHANGE_DATA_ rows; a tap on a row asks the
+/// server for that exchange (C2M_MineralExchange).
+/// </summary>
+public class ExchangeWindow : MonoBehaviour
+{
+    public GameObject m_ExchangeButton;
+    public GameObject m_ExchangePanel;
+    public UILabel[] m_ExchangeLabels;   //one row an exchange; extra rows are hidden
+    public GameObject m_CloseBtn;
+
+    void Start()
+    {
+        UIEventListener.Get(m_ExchangeButton).onClick = x => OpenExchange();
+        UIEventListener.Get(m_CloseBtn).onClick = x => m_ExchangePanel.SetActive(false);
+        m_ExchangePanel.SetActive(false);
+    }
+
+    private void OpenExchange()
+    {
+        var rows = _GAMEDATA_<uint, _EXCHANGE_DATA_>.GetDataList().ToList();
+        for (int i = 0; i < m_ExchangeLabels.Length; i++)
+        {
+            _EXCHANGE_DATA_ row = rows.ElementAtOrDefault(i);
+            m_ExchangeLabels[i].gameObject.SetActive(row != null);
+            if (row == null)
+            {
+                continue;
+            }
+            _ITEMDATA_ item = _GAMEDATA_<uint, _ITEMDATA_>.GetData(row.unCommodityXID);
+            m_ExchangeLabels[i].gameObject.name = "Exchange_" + row.id;
+            m_ExchangeLabels[i].text = (item != null ? item.pName : row.unCommodityXID.ToString()) + "  " + row.nCost;
+            UIEventListener.Get(m_ExchangeLabels[i].gameObject).onClick = x =>
+            {
+                C2M_MineralExchange send = new C2M_MineralExchange();
+                send.unMiningAreaRewardID = row.id;
+                MainScreenControll.g_Instance.PostPacket(send);
+            };
+        }
+        m_ExchangePanel.SetActive(true);
+    }
+}
