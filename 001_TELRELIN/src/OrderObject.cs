@@ -97,7 +97,7 @@ public class OrderObject : MonoBehaviour
         {
             int index = i;
             OrderButton button = OrderButton.Create(m_ListGrid.transform);
-            button.name = "Order_" + names[i];
+            button.gameObject.name = "Order_" + names[i];
             button.m_ButtonLabel.text = names[i];
             UIEventListener.Get(button.gameObject).onClick = x => SelectOrder(index);
         }
