@@ -4,7 +4,6 @@
 namespace TELRELIN.Cryptology {}
 namespace TELRELIN.Debug.Format {}
 namespace TELRELIN.Debug.Profiler {}
-namespace TELRELIN.Debug.Loggers {}
 namespace TELRELIN.Network.Structs {}
 namespace TELRELIN.Network.Proto {}
 namespace TELRELIN.Network.Logic {}
@@ -57,4 +56,3 @@ namespace Module.Log {}
 namespace WndMsgID {}
 namespace WndMsgPacket {}
 namespace Base {}
-namespace UnityEngine {}   // until the engine stand-in is merged
