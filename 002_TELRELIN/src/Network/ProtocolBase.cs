@@ -184,13 +184,10 @@ public class ProtocolBase
 	}
 
 	public static bool ParseArray(ref string p, out long[] a) { return ParseList(ref p, out a, t => (long)Hex(t)); }
-	public static bool ParseArray(ref string p, out ulong[] a) { return ParseList(ref p, out a, Hex); }
 	public static bool ParseArray(ref string p, out int[] a) { return ParseList(ref p, out a, t => (int)Hex(t)); }
 	public static bool ParseArray(ref string p, out uint[] a) { return ParseList(ref p, out a, t => (uint)Hex(t)); }
 	public static bool ParseArray(ref string p, out short[] a) { return ParseList(ref p, out a, t => (short)Hex(t)); }
-	public static bool ParseArray(ref string p, out ushort[] a) { return ParseList(ref p, out a, t => (ushort)Hex(t)); }
 	public static bool ParseArray(ref string p, out byte[] a) { return ParseList(ref p, out a, t => (byte)Hex(t)); }
-	public static bool ParseArray(ref string p, out bool[] a) { return ParseList(ref p, out a, t => t == "1"); }
 	public static bool ParseArray(ref string p, out float[] a) { return ParseList(ref p, out a, Float); }
 	public static bool ParseArray(ref string p, out string[] a) { return ParseList(ref p, out a, t => t); }
 	public static bool ParseArray(ref string p, out DateTime[] a) { return ParseList(ref p, out a, Time); }
