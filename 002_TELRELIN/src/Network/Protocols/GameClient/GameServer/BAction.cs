@@ -62,6 +62,15 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             Explode
         }
 
+        /// <summary>Type under the names that BattleWnd uses.</summary>
+        public enum BActionType : byte
+        {
+            BATTLE_LOAD_HERODATA = Type.Load_Hero_Data, MOVE_HERO_POS = Type.Hero_Move, HERO_ATTACK = Type.Hero_Attack,
+            SHOT_ARROW = Type.Shot_Arrow, HERO_HIT = Type.Hero_TriggerHit, HERO_SHOW_EXPRESSION = Type.Show_Expression,
+            PLAYER_GET_CHEST = Type.Get_Gift, SHOW_HERO_DATA = Type.Show_Hero_Data, CLEAR_BUFF = Type.Clear_Buff,
+            REVIVE_HERO = Type.Revive_Hero, BOOM = Type.Explode
+        }
+
         /// <summary>
         /// Also a raw byte holding an AttackType value; it is not range-checked.
         /// </summary>
@@ -97,9 +106,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
         /// <summary>
         /// The vectors start non-null because PackProtocolBase and ToString use them directly.
         /// </summary>
-        public TELRELIN.fVector2 vPos = new TELRELIN.fVector2(0, 0);
+        public fVector2 vPos = new fVector2(0, 0);
 
-        public TELRELIN.fVector2 vTarPos = new TELRELIN.fVector2(0, 0);
+        public fVector2 vTarPos = new fVector2(0, 0);
 
         // 另一英雄ID
         public long lTarHeroID = 0;
@@ -246,8 +255,8 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             aBSHero = Unpacker.GetArray_ProtocolBase<BattleSendHero>();
             aHeroIDs = Unpacker.GetArray_int64();
             // A new vector replaces the default instance.
-            vPos = Unpacker.GetProtocolBase<TELRELIN.fVector2>(false);
-            vTarPos = Unpacker.GetProtocolBase<TELRELIN.fVector2>(false);
+            vPos = Unpacker.GetProtocolBase<fVector2>(false);
+            vTarPos = Unpacker.GetProtocolBase<fVector2>(false);
             lTarHeroID = Unpacker.Get_int64();
             fMoveTime = Unpacker.Get_single();
             isShowMove = Unpacker.Get_boolean();
@@ -338,9 +347,9 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
                 return false;
             if (!ParseArray(ref p, out aHeroIDs))
                 return false;
-            if (!ParseProtocol<TELRELIN.fVector2>(ref p, out this.vPos))
+            if (!ParseProtocol<fVector2>(ref p, out this.vPos))
                 return false;
-            if (!ParseProtocol<TELRELIN.fVector2>(ref p, out this.vTarPos))
+            if (!ParseProtocol<fVector2>(ref p, out this.vTarPos))
                 return false;
             if (!ParseLong(ref p, ref this.lTarHeroID))
                 return false;
