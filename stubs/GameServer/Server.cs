@@ -57,10 +57,21 @@ namespace GameServer
 		{
 			if (_GAMEDATA_<uint, _CONNECTION_>.GetData(ConnectionRow) == null)
 			{
-				string path = Path.Combine(AppContext.BaseDirectory, "Resources", "setting", "connection.xml");
+				string path = SettingFile("connection.xml");
 				_GAMEDATA_.LoadDataFromXML1(name => name == "connection" ? new XmlTextReader(path) : null);
 			}
 			return _GAMEDATA_<uint, _CONNECTION_>.GetData(ConnectionRow).wPort;
+		}
+
+		/// <summary>A file of Resources/setting as copied beside the program.</summary>
+		static string SettingFile(string name)
+		{
+			foreach (string dir in new[] { "Resources", Path.Combine("001_TELRELIN", "Resources") })
+			{
+				string path = Path.Combine(AppContext.BaseDirectory, dir, "setting", name);
+				if (File.Exists(path)) return path;
+			}
+			throw new FileNotFoundException("setting not found beside the program", name);
 		}
 
 		void Accept()
