@@ -74,7 +74,7 @@ namespace UnityEngine
         public int priority { get; set; }
     }
 
-    /// <summary>A download: a file path/URL (file://) is read, http(s) is fetched in the background.</summary>
+    /// <summary>A download: a file path/URL (file://) is read, http(s) on this machine is fetched in the background.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
@@ -91,6 +91,8 @@ namespace UnityEngine
             {
                 if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
                 if (!url.StartsWith("http")) return File.ReadAllBytes(url);
+                // Only this machine is reached: addresses written in the code are never called.
+                if (!new Uri(url).IsLoopback) throw new HttpRequestException("Cannot connect to destination host (stand-in reaches 127.0.0.1 only)");
                 var resp = postData == null ? await s_Http.GetAsync(url) : await s_Http.PostAsync(url, new ByteArrayContent(postData));
                 resp.EnsureSuccessStatusCode();
                 return await resp.Content.ReadAsByteArrayAsync();

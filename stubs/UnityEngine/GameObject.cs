@@ -81,9 +81,15 @@ namespace UnityEngine
         public Component[] GetComponents(Type type) { return m_Components.Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray(); }
         public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
+        // Active along its own parents (a template's objects count as active here, as Unity searches a prefab).
+        internal bool ActiveInTree
+        {
+            get { return m_ActiveSelf && !m_Destroyed && (m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.ActiveInTree); }
+        }
+
         internal IEnumerable<GameObject> Subtree(bool includeInactive)
         {
-            if (m_Destroyed || (!includeInactive && !activeInHierarchy)) yield break;
+            if (m_Destroyed || (!includeInactive && !ActiveInTree)) yield break;
             yield return this;
             foreach (var child in m_Transform.m_Children.ToArray())
                 foreach (var g in child.m_GameObject.Subtree(includeInactive)) yield return g;
@@ -103,9 +109,7 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
-            // A template (not in the scene) is searched as if it were active.
-            bool all = includeInactive || (!activeInHierarchy && m_ActiveSelf && PlayerLoop.IsAsset(this));
-            return Subtree(all).SelectMany(g => g.m_Components).Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
+            return Subtree(includeInactive).SelectMany(g => g.m_Components).Where(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
         }
         public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
         public Component GetComponentInParent(Type type)

@@ -46,7 +46,6 @@ namespace UnityEngine
         internal static void AddRoot(GameObject go) { if (!s_Roots.Contains(go)) s_Roots.Add(go); }
         internal static void RemoveRoot(GameObject go) { s_Roots.Remove(go); }
         internal static IEnumerable<GameObject> AllSceneObjects() { return s_Roots.ToArray().SelectMany(r => r.Subtree(true)); }
-        internal static bool IsAsset(GameObject go) { return go.m_Transform.root.m_GameObject.m_IsAsset; }
 
         internal static GameObject FindGameObject(string name)
         {

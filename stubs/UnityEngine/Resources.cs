@@ -231,7 +231,7 @@ namespace UnityEngine
                 for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                     foreach (var f in t.GetFields(Flags))
                     {
-                        if (f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0 || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                        if (f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                         bool backing = f.Name.EndsWith(">k__BackingField");
                         if (t.Assembly == engine ? forCopy : (f.IsPublic || f.IsDefined(typeof(SerializeField), true) || (forCopy && backing)))
                             list.Add(f);
