@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<KeyValuePair<Object, float>> s_PendingDestroys = new List<KeyValuePair<Object, float>>();
         static readonly List<Action> s_NextFrame = new List<Action>();
+        static readonly HashSet<(GameObject, Type)> s_Adding = new HashSet<(GameObject, Type)>();
 
         class InvokeEntry { public MonoBehaviour Owner; public string Method; public float Time; public float Repeat; }
 
@@ -96,10 +97,16 @@ namespace UnityEngine
         {
             if (go == null || go.m_Destroyed || type == null || type.IsAbstract) { Debug.LogError("AddComponent: cannot add " + type); return null; }
             if (type == typeof(Transform)) return go.m_Transform;
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (rt != null && go.GetComponent(rt) == null && !rt.IsAbstract) AddComponent(go, rt);
-            var c = CreateComponent(type, go);
+            if (!s_Adding.Add((go, type))) return null;   // components that require each other
+            Component c;
+            try
+            {
+                foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                    foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                        if (rt != null && go.GetComponent(rt) == null && !rt.IsAbstract) AddComponent(go, rt);
+                c = CreateComponent(type, go);
+            }
+            finally { s_Adding.Remove((go, type)); }
             Views.FillFields(c);
             if (c is MonoBehaviour mb && go.activeInHierarchy) Activate(mb);
             return c;
