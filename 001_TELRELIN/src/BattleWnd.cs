@@ -27,6 +27,10 @@ using TELRELIN.CommonFunction;
 
 public class BattleWnd : MonoBehaviour
 {
+    // The start type sent in C2M_BattleStart.cStartType for each C2M_CreateBattle result:
+    // Success creates (0), JoinBattle joins (1), Reload reloads (2).
+    public enum BType : byte { BT_ATODUNGEON = 0, BT_TUTORIAL = 1, BT_PVP = 2 }
+
     private const float BATTLE_ENCOUNTER_TIME_S = 180f;
     private const float BATTLE_WORLDBOSS_TIME_S = 90f;
     private const float BATTLE_PVP_TIME_S = 90f;

@@ -11,6 +11,9 @@ using System.Collections;
 /// </summary>
 public class DataTip : MonoBehaviour
 {
+    // The tType of SetDataTip: 1 hero, 2 item.
+    public enum IconType { Hero = 1, ITEM = 2 }
+
     ///// <summary>
     ///// 標題
     ///// </summary>

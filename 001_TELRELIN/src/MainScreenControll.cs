@@ -11,6 +11,15 @@ using System.Text;
 
 public class MainScreenControll : MonoBehaviour
 {
+    // Names the windows give to m_DisAbleObj entries: 0 stage ring, 1 bottom buttons, 2 side
+    // buttons, 3 chat and marquee, 4 top bar, 5 window board, 6 menu, 7 home, 8 back.
+    public enum EObj { CARD_BUTTON = 0, BOTTOM_BUTTON = 1, MAIN_ICON = 6, SYSTEM_STATE_BOARD = 5, BACK_BUTTON = 8 }
+    public enum OtherBtnType { RUNE = 1, QUEST = 2, SHOP = 4, OPPONENT_INFO = 5, BACK_MAIN_BTN = 7 }
+    public enum BTN_OBJECT { BOT = 1, TOP = 4, TEAM = 5, SHRINK = 6, PRICKET = 8 }
+    public enum DISABLEOBJ { DISABLEOBJ_BTN_HERO = 4, DISABLEOBJ_BTN_EXIT_TWO = 5, DISABLEOBJ_BTN_SUMMON = 6, DISABLEOBJ_BTN_EXIT = 7, DISABLEOBJ_BTN_BUILD = 8 }
+    public enum DisAbleType { DisAble_leftTop = 4, DisAble_Work = 5, DisAble_Recruit = 6, DisAble_BackHome = 7, DisAble_MainBack = 8 }
+    public static class BUTTON_GROUP { public const int OTHER_TOP_BUTTON = 2, TOWN_CHAT = 3, TOP = 4, ROLE_ICON = 6, QUICK_LINK = 7; }
+
     private const float UPDATE_UI_SEC = 1f;
 
     public enum Action

@@ -5,6 +5,9 @@ using System.Collections;
 
 public class NetworkController : MonoBehaviour
 {
+	// M2C_StartPVPFight.cResult: not queued, the match is made on another server.
+	public enum JoinBattleResult : byte { BATTLE_QUEUED_FALSE = 1 }
+
 	public enum ConnectStatus
     {
         IDLE,
