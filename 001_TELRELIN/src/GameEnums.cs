@@ -129,14 +129,6 @@ public static class BattleData
 }
 
 /// <summary>
-/// Throttle of PlayerParams.CanClickBtn, like the 3 the other buttons pass.
-/// </summary>
-public static class TouchTime
-{
-    public const int OnlyTime = 3;
-}
-
-/// <summary>
 /// Hero ranks (DB_HERO_DATA.rank).
 /// </summary>
 public static class DBPreserveValue_HeroUnitRank
