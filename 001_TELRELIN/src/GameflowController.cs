@@ -145,6 +145,188 @@ public class GameflowController : MonoBehaviour
   }
 
   /// <summary>
+  /// Routes each map-server message to its handler, named after the message (three are named
+  /// differently: M2C_ResponseMapLogin, M2C_ReconnectReceived, M2C_ReloadReceived). Every reply
+  /// closes the loading overlay that PostPacket opened. Messages without a handler are ignored.
+  /// </summary>
+  private void HandleProtocol( ProtocolBase ptl )
+  {
+    NowLoading.DestroyNowLoading();
+
+    switch( ptl.ID )
+    {
+      case ProtocolID.M2C_SelfData: M2C_SelfData( ( M2C_SelfData )ptl ); break;
+      case ProtocolID.M2C_PlayerMail: M2C_PlayerMail( ( M2C_PlayerMail )ptl ); break;
+      case ProtocolID.M2C_ReadMail: M2C_ReadMail( ( M2C_ReadMail )ptl ); break;
+      case ProtocolID.M2C_GetMineralWarData: M2C_GetMineralWarData( ( M2C_GetMineralWarData )ptl ); break;
+      case ProtocolID.M2C_GetMineralWarRankDatas: M2C_GetMineralWarRankDatas( ( M2C_GetMineralWarRankDatas )ptl ); break;
+      case ProtocolID.M2C_MineralWarResult: M2C_MineralWarResult( ( M2C_MineralWarResult )ptl ); break;
+      case ProtocolID.M2C_ReadMailList: M2C_ReadMailList( ( M2C_ReadMailList )ptl ); break;
+      case ProtocolID.M2C_MapLogin: M2C_ResponseMapLogin( ( M2C_MapLogin )ptl ); break;
+      case ProtocolID.M2C_Resources: M2C_Resources( ( M2C_Resources )ptl ); break;
+      case ProtocolID.M2C_UpdateLastUseParty: M2C_UpdateLastUseParty( ( M2C_UpdateLastUseParty )ptl ); break;
+      case ProtocolID.M2C_Note: M2C_Note( ( M2C_Note )ptl ); break;
+      case ProtocolID.M2C_IabNote: M2C_IabNote( ( M2C_IabNote )ptl ); break;
+      case ProtocolID.M2C_Heros: M2C_Heros( ( M2C_Heros )ptl ); break;
+      case ProtocolID.M2C_Equips: M2C_Equips( ( M2C_Equips )ptl ); break;
+      case ProtocolID.M2C_Items: M2C_Items( ( M2C_Items )ptl ); break;
+      case ProtocolID.M2C_Maps: M2C_Maps( ( M2C_Maps )ptl ); break;
+      case ProtocolID.M2C_UpdateMap: M2C_UpdateMap( ( M2C_UpdateMap )ptl ); break;
+      case ProtocolID.M2C_GetRoomObj: M2C_GetRoomObj( ( M2C_GetRoomObj )ptl ); break;
+      case ProtocolID.M2C_GetRoomObjByID: M2C_GetRoomObjByID( ( M2C_GetRoomObjByID )ptl ); break;
+      case ProtocolID.M2C_JoinBattle: M2C_JoinBattle( ( M2C_JoinBattle )ptl ); break;
+      case ProtocolID.M2C_ExploreCmd: M2C_ExploreCmd( ( M2C_ExploreCmd )ptl ); break;
+      case ProtocolID.M2C_UpdateExploreData: M2C_UpdateExploreData( ( M2C_UpdateExploreData )ptl ); break;
+      case ProtocolID.M2C_ExploreFinish: M2C_ExploreFinish( ( M2C_ExploreFinish )ptl ); break;
+      case ProtocolID.M2C_TutorialSaveBuildData: M2C_TutorialSaveBuildData( ( M2C_TutorialSaveBuildData )ptl ); break;
+      case ProtocolID.M2C_SaveBuildData: M2C_SaveBuildData( ( M2C_SaveBuildData )ptl ); break;
+      case ProtocolID.M2C_SaveBuildFail: M2C_SaveBuildFail( ( M2C_SaveBuildFail )ptl ); break;
+      case ProtocolID.M2C_UpgradeBuildData: M2C_UpgradeBuildData( ( M2C_UpgradeBuildData )ptl ); break;
+      case ProtocolID.M2C_DeleteBuildData: M2C_DeleteBuildData( ( M2C_DeleteBuildData )ptl ); break;
+      case ProtocolID.M2C_LoadBuildData: M2C_LoadBuildData( ( M2C_LoadBuildData )ptl ); break;
+      case ProtocolID.M2C_UpdateBuild: M2C_UpdateBuild( ( M2C_UpdateBuild )ptl ); break;
+      case ProtocolID.M2C_TutorialLvUpHero: M2C_TutorialLvUpHero( ( M2C_TutorialLvUpHero )ptl ); break;
+      case ProtocolID.M2C_UpdateGYM: M2C_UpdateGYM( ( M2C_UpdateGYM )ptl ); break;
+      case ProtocolID.M2C_UpdateTech: M2C_UpdateTech( ( M2C_UpdateTech )ptl ); break;
+      case ProtocolID.M2C_UpdateEventBook: M2C_UpdateEventBook( ( M2C_UpdateEventBook )ptl ); break;
+      case ProtocolID.M2C_UpdateCollectEquip: M2C_UpdateCollectEquip( ( M2C_UpdateCollectEquip )ptl ); break;
+      case ProtocolID.M2C_UpdateIabLimit: M2C_UpdateIabLimit( ( M2C_UpdateIabLimit )ptl ); break;
+      case ProtocolID.M2C_TechReset: M2C_TechReset( ( M2C_TechReset )ptl ); break;
+      case ProtocolID.M2C_BreakEquip: M2C_BreakEquip( ( M2C_BreakEquip )ptl ); break;
+      case ProtocolID.M2C_FinishGYM: M2C_FinishGYM( ( M2C_FinishGYM )ptl ); break;
+      case ProtocolID.M2C_LoadHeroData: M2C_LoadHeroData( ( M2C_LoadHeroData )ptl ); break;
+      case ProtocolID.M2C_SendChat: M2C_SendChat( ( M2C_SendChat )ptl ); break;
+      case ProtocolID.M2C_ShowChat: M2C_ShowChat( ( M2C_ShowChat )ptl ); break;
+      case ProtocolID.M2C_GetOtherChatDetailData: M2C_GetOtherChatDetailData( ( M2C_GetOtherChatDetailData )ptl ); break;
+      case ProtocolID.M2C_SetIntroMessage: M2C_SetIntroMessage( ( M2C_SetIntroMessage )ptl ); break;
+      case ProtocolID.M2C_CreateBattle: M2C_CreateBattle( ( M2C_CreateBattle )ptl ); break;
+      case ProtocolID.M2C_BattleStart: M2C_BattleStart( ( M2C_BattleStart )ptl ); break;
+      case ProtocolID.M2C_JoinBattleStart: M2C_JoinBattleStart( ( M2C_JoinBattleStart )ptl ); break;
+      case ProtocolID.M2C_BattleAction: M2C_BattleAction( ( M2C_BattleAction )ptl ); break;
+      case ProtocolID.M2C_BattleEnd: M2C_BattleEnd( ( M2C_BattleEnd )ptl ); break;
+      case ProtocolID.M2C_BattleResult: M2C_BattleResult( ( M2C_BattleResult )ptl ); break;
+      case ProtocolID.M2C_BattleFinish: M2C_BattleFinish( ( M2C_BattleFinish )ptl ); break;
+      case ProtocolID.M2C_ModifyFlag: M2C_ModifyFlag( ( M2C_ModifyFlag )ptl ); break;
+      case ProtocolID.M2C_UpdatePoint: M2C_UpdatePoint( ( M2C_UpdatePoint )ptl ); break;
+      case ProtocolID.M2C_Government: M2C_Government( ( M2C_Government )ptl ); break;
+      case ProtocolID.M2C_ReloadBase: M2C_ReloadBase( ( M2C_ReloadBase )ptl ); break;
+      case ProtocolID.M2C_FriendIDSearch: M2C_FriendIDSearch( ( M2C_FriendIDSearch )ptl ); break;
+      case ProtocolID.M2C_FriendSendGift: M2C_FriendSendGift( ( M2C_FriendSendGift )ptl ); break;
+      case ProtocolID.M2C_Reconnect: M2C_ReconnectReceived( ( M2C_Reconnect )ptl ); break;
+      case ProtocolID.M2C_Reload: M2C_ReloadReceived( ( M2C_Reload )ptl ); break;
+      case ProtocolID.M2C_AddFriendApply: M2C_AddFriendApply( ( M2C_AddFriendApply )ptl ); break;
+      case ProtocolID.M2C_GetCheckFriend: M2C_GetCheckFriend( ( M2C_GetCheckFriend )ptl ); break;
+      case ProtocolID.M2C_CheckAdd: M2C_CheckAdd( ( M2C_CheckAdd )ptl ); break;
+      case ProtocolID.M2C_GetFriend: M2C_GetFriend( ( M2C_GetFriend )ptl ); break;
+      case ProtocolID.M2C_DelFriend: M2C_DelFriend( ( M2C_DelFriend )ptl ); break;
+      case ProtocolID.M2C_DelOtherAdd: M2C_DelOtherAdd( ( M2C_DelOtherAdd )ptl ); break;
+      case ProtocolID.M2C_DelAddFriend: M2C_DelAddFriend( ( M2C_DelAddFriend )ptl ); break;
+      case ProtocolID.M2C_UpdateFriendData: M2C_UpdateFriendData( ( M2C_UpdateFriendData )ptl ); break;
+      case ProtocolID.M2C_GetDrawInfo: M2C_GetDrawInfo( ( M2C_GetDrawInfo )ptl ); break;
+      case ProtocolID.M2C_GetDrawEquipInfo: M2C_GetDrawEquipInfo( ( M2C_GetDrawEquipInfo )ptl ); break;
+      case ProtocolID.M2C_DrawCard: M2C_DrawCard( ( M2C_DrawCard )ptl ); break;
+      case ProtocolID.M2C_DrawEquip: M2C_DrawEquip( ( M2C_DrawEquip )ptl ); break;
+      case ProtocolID.M2C_EnergyResume: M2C_EnergyResume( ( M2C_EnergyResume )ptl ); break;
+      case ProtocolID.M2C_BattleReborn: M2C_BattleReborn( ( M2C_BattleReborn )ptl ); break;
+      case ProtocolID.M2C_HeroExpand: M2C_HeroExpand( ( M2C_HeroExpand )ptl ); break;
+      case ProtocolID.M2C_EquipExpand: M2C_EquipExpand( ( M2C_EquipExpand )ptl ); break;
+      case ProtocolID.M2C_ItemExpand: M2C_ItemExpand( ( M2C_ItemExpand )ptl ); break;
+      case ProtocolID.M2C_FriendExpand: M2C_FriendExpand( ( M2C_FriendExpand )ptl ); break;
+      case ProtocolID.M2C_SellHeros: M2C_SellHeros( ( M2C_SellHeros )ptl ); break;
+      case ProtocolID.M2C_SendGiftItem: M2C_SendGiftItem( ( M2C_SendGiftItem )ptl ); break;
+      case ProtocolID.M2C_UpdateTownData: M2C_UpdateTownData( ( M2C_UpdateTownData )ptl ); break;
+      case ProtocolID.M2C_SetTownTreasure: M2C_SetTownTreasure( ( M2C_SetTownTreasure )ptl ); break;
+      case ProtocolID.M2C_GetTownTreasure: M2C_GetTownTreasure( ( M2C_GetTownTreasure )ptl ); break;
+      case ProtocolID.M2C_SetTowerData: M2C_SetTowerData( ( M2C_SetTowerData )ptl ); break;
+      case ProtocolID.M2C_SetAssociationData: M2C_SetAssociationData( ( M2C_SetAssociationData )ptl ); break;
+      case ProtocolID.M2C_ExchangeCommodity: M2C_ExchangeCommodity( ( M2C_ExchangeCommodity )ptl ); break;
+      case ProtocolID.M2C_HeroAddFeel: M2C_HeroAddFeel( ( M2C_HeroAddFeel )ptl ); break;
+      case ProtocolID.M2C_SellItem: M2C_SellItem( ( M2C_SellItem )ptl ); break;
+      case ProtocolID.M2C_SendOpenBox: M2C_SendOpenBox( ( M2C_SendOpenBox )ptl ); break;
+      case ProtocolID.M2C_UseFragmentItem: M2C_UseFragmentItem( ( M2C_UseFragmentItem )ptl ); break;
+      case ProtocolID.M2C_UseItem: M2C_UseItem( ptl ); break;
+      case ProtocolID.M2C_HeroUpByItem: M2C_HeroUpByItem( ptl ); break;
+      case ProtocolID.M2C_CombineHero: M2C_CombineHero( ( M2C_CombineHero )ptl ); break;
+      case ProtocolID.M2C_RankUpHero: M2C_RankUpHero( ( M2C_RankUpHero )ptl ); break;
+      case ProtocolID.M2C_TeamHero: M2C_TeamHero( ( M2C_TeamHero )ptl ); break;
+      case ProtocolID.M2C_AtouTeamHero: M2C_AtouTeamHero( ( M2C_AtouTeamHero )ptl ); break;
+      case ProtocolID.M2C_UPdateFriendNumber: M2C_UPdateFriendNumber( ( M2C_UPdateFriendNumber )ptl ); break;
+      case ProtocolID.M2C_GetAward: M2C_GetAward( ( M2C_GetAward )ptl ); break;
+      case ProtocolID.M2C_ChangeChatPic: M2C_ChangeChatPic( ( M2C_ChangeChatPic )ptl ); break;
+      case ProtocolID.M2C_VisitFriendTown: M2C_VisitFriendTown( ( M2C_VisitFriendTown )ptl ); break;
+      case ProtocolID.M2C_SaveEventBook: M2C_SaveEventBook( ( M2C_SaveEventBook )ptl ); break;
+      case ProtocolID.M2C_SaveAward: M2C_SaveAward( ( M2C_SaveAward )ptl ); break;
+      case ProtocolID.M2C_GetActivity: M2C_GetActivity( ( M2C_GetActivity )ptl ); break;
+      case ProtocolID.M2C_PointRecord: M2C_PointRecord( ( M2C_PointRecord )ptl ); break;
+      case ProtocolID.M2C_LockHero: M2C_LockHero( ( M2C_LockHero )ptl ); break;
+      case ProtocolID.M2C_InAppBilling: M2C_InAppBilling( ( M2C_InAppBilling )ptl ); break;
+      case ProtocolID.M2C_UpdateMessage: M2C_UpdateMessage( ( M2C_UpdateMessage )ptl ); break;
+      case ProtocolID.M2C_AccountLock: M2C_AccountLock( ( M2C_AccountLock )ptl ); break;
+      case ProtocolID.M2C_GetVItemForCardNo: M2C_GetVItemForCardNo( ( M2C_GetVItemForCardNo )ptl ); break;
+      case ProtocolID.M2C_UpdateAdventurerBook: M2C_UpdateAdventurerBook( ( M2C_UpdateAdventurerBook )ptl ); break;
+      case ProtocolID.M2C_SetIabLimit: M2C_SetIabLimit( ( M2C_SetIabLimit )ptl ); break;
+      case ProtocolID.M2C_GettAdventurerBookBonus: M2C_GettAdventurerBookBonus( ( M2C_GettAdventurerBookBonus )ptl ); break;
+      case ProtocolID.M2C_GetGuildData: M2C_GetGuildData( ( M2C_GetGuildData )ptl ); break;
+      case ProtocolID.M2C_CreateGuild: M2C_CreateGuild( ( M2C_CreateGuild )ptl ); break;
+      case ProtocolID.M2C_SearchGuilds: M2C_SearchGuilds( ( M2C_SearchGuilds )ptl ); break;
+      case ProtocolID.M2C_GuildApply: M2C_GuildApply( ( M2C_GuildApply )ptl ); break;
+      case ProtocolID.M2C_CancelGuildApply: M2C_CancelGuildApply( ( M2C_CancelGuildApply )ptl ); break;
+      case ProtocolID.M2C_GuildApplyCheck: M2C_GuildApplyCheck( ( M2C_GuildApplyCheck )ptl ); break;
+      case ProtocolID.M2C_LeaveTheGuild: M2C_LeaveTheGuild( ( M2C_LeaveTheGuild )ptl ); break;
+      case ProtocolID.M2C_ExpelGuildMember: M2C_ExpelGuildMember( ( M2C_ExpelGuildMember )ptl ); break;
+      case ProtocolID.M2C_ReplaceGuildMaster: M2C_ReplaceGuildMaster( ( M2C_ReplaceGuildMaster )ptl ); break;
+      case ProtocolID.M2C_ExploreResume: M2C_ExploreResume( ( M2C_ExploreResume )ptl ); break;
+      case ProtocolID.M2C_LockFriend: M2C_LockFriend( ( M2C_LockFriend )ptl ); break;
+      case ProtocolID.M2C_DelMail: M2C_DelMail( ( M2C_DelMail )ptl ); break;
+      case ProtocolID.M2C_SendMail: M2C_SendMail( ( M2C_SendMail )ptl ); break;
+      case ProtocolID.M2C_GetMailAward: M2C_GetMailAward( ( M2C_GetMailAward )ptl ); break;
+      case ProtocolID.M2C_GetListMailAward: M2C_GetListMailAward( ( M2C_GetListMailAward )ptl ); break;
+      case ProtocolID.M2C_UpdateAwardRecord: M2C_UpdateAwardRecord( ( M2C_UpdateAwardRecord )ptl ); break;
+      case ProtocolID.M2C_FinishTutorial: M2C_FinishTutorial( ( M2C_FinishTutorial )ptl ); break;
+      case ProtocolID.M2C_HeroExplore: M2C_HeroExplore( ( M2C_HeroExplore )ptl ); break;
+      case ProtocolID.M2C_GetExploreResult: M2C_GetExploreResult( ( M2C_GetExploreResult )ptl ); break;
+      case ProtocolID.M2C_GetExploreTreasure: M2C_GetExploreTreasure( ( M2C_GetExploreTreasure )ptl ); break;
+      case ProtocolID.M2C_FastGet: M2C_FastGet( ( M2C_FastGet )ptl ); break;
+      case ProtocolID.M2C_ProduceContinueCode: M2C_ProduceContinueCode( ( M2C_ProduceContinueCode )ptl ); break;
+      case ProtocolID.M2C_MKCheck: M2C_MKCheck( ( M2C_MKCheck )ptl ); break;
+      case ProtocolID.M2C_SendEnergy: M2C_SendEnergy( ( M2C_SendEnergy )ptl ); break;
+      case ProtocolID.M2C_ReciveEnergy: M2C_ReciveEnergy( ( M2C_ReciveEnergy )ptl ); break;
+      case ProtocolID.M2C_MONTHLOGIN: M2C_MONTHLOGIN( ( M2C_MONTHLOGIN )ptl ); break;
+      case ProtocolID.M2C_GetItemShop: M2C_GetItemShop( ptl ); break;
+      case ProtocolID.M2C_BuyItemShop: M2C_BuyItemShop( ptl ); break;
+      case ProtocolID.M2C_BuyMoney: M2C_BuyMoney( ptl ); break;
+      case ProtocolID.M2C_GetDailyActivityAward: M2C_GetDailyActivityAward( ptl ); break;
+      case ProtocolID.M2C_UpdataDailyActivity: M2C_UpdataDailyActivity( ( M2C_UpdataDailyActivity )ptl ); break;
+      case ProtocolID.M2C_GetRank: M2C_GetRank( ptl ); break;
+      case ProtocolID.M2C_UpdateBirthDate: M2C_UpdateBirthDate( ptl ); break;
+      case ProtocolID.M2C_EquipMerge: M2C_EquipMerge( ( M2C_EquipMerge )ptl ); break;
+      case ProtocolID.M2C_EquipLock: M2C_EquipLock( ( M2C_EquipLock )ptl ); break;
+      case ProtocolID.M2C_RankUpEquip: M2C_RankUpEquip( ( M2C_RankUpEquip )ptl ); break;
+      case ProtocolID.M2C_SellEquipS: M2C_SellEquipS( ( M2C_SellEquipS )ptl ); break;
+      case ProtocolID.M2C_EquipUpdateElement: M2C_EquipUpdateElement( ( M2C_EquipUpdateElement )ptl ); break;
+      case ProtocolID.M2C_EquipExceed: M2C_EquipExceed( ( M2C_EquipExceed )ptl ); break;
+      case ProtocolID.M2C_HeroEquip: M2C_HeroEquip( ( M2C_HeroEquip )ptl ); break;
+      case ProtocolID.M2C_HeroLevelLimitUp: M2C_HeroLevelLimitUp( ( M2C_HeroLevelLimitUp )ptl ); break;
+      case ProtocolID.M2C_SendTutorFlag: M2C_SendTutorFlag( ( M2C_SendTutorFlag )ptl ); break;
+      case ProtocolID.M2C_GetWorldBossRank: M2C_GetWorldBossRank( ( M2C_GetWorldBossRank )ptl ); break;
+      case ProtocolID.M2C_GetActivityWorldBossRank: M2C_GetActivityWorldBossRank( ( M2C_GetActivityWorldBossRank )ptl ); break;
+      case ProtocolID.M2C_UpdateWorldBoss: M2C_UpdateWorldBoss( ( M2C_UpdateWorldBoss )ptl ); break;
+      case ProtocolID.M2C_UpdateActivityWorldBoss: M2C_UpdateActivityWorldBoss( ( M2C_UpdateActivityWorldBoss )ptl ); break;
+      case ProtocolID.M2C_TriggerEncounterBattle: M2C_TriggerEncounterBattle( ( M2C_TriggerEncounterBattle )ptl ); break;
+      case ProtocolID.M2C_UpdateEncounterBoss: M2C_UpdateEncounterBoss( ( M2C_UpdateEncounterBoss )ptl ); break;
+      case ProtocolID.M2C_CheckOpenEncounterBattleItem: M2C_CheckOpenEncounterBattleItem( ( M2C_CheckOpenEncounterBattleItem )ptl ); break;
+      case ProtocolID.M2C_GetEncounterBattleAward: M2C_GetEncounterBattleAward( ( M2C_GetEncounterBattleAward )ptl ); break;
+      case ProtocolID.M2C_GetPVPRank: M2C_GetPVPRank( ( M2C_GetPVPRank )ptl ); break;
+      case ProtocolID.M2C_StartPVPFight: M2C_StartPVPFight( ( M2C_StartPVPFight )ptl ); break;
+      case ProtocolID.M2C_PVPFightResult: M2C_PVPFightResult( ( M2C_PVPFightResult )ptl ); break;
+      case ProtocolID.M2C_LookPVPRankHero: M2C_LookPVPRankHero( ( M2C_LookPVPRankHero )ptl ); break;
+      case ProtocolID.M2C_ClosePVPRoom: M2C_ClosePVPRoom( ( M2C_ClosePVPRoom )ptl ); break;
+      case ProtocolID.M2C_GetPayOrderNoResult: M2C_GetPayOrderNoResult( ( M2C_GetPayOrderNoResult )ptl ); break;
+      default: break;
+    }
+  }
+
+  /// <summary>
   /// Applies the player's own data. LoadSelfData runs before the UI refresh so the town and main
   /// screen read the new values, and the arrival flag is set last.
   /// </summary>
