@@ -10,6 +10,9 @@ using TELRELIN.GameWorld;
 
 public static class GData
 {
+    /// <summary>The game-data tables, reached as GData._GAMEDATA_ by the home screen.</summary>
+    public class _GAMEDATA_<K, T> : TELRELIN.GameData._GAMEDATA_<K, T> where T : class, new() { }
+
     public enum SERVERTYPE: byte
     {
         LOCAL = 1,
