@@ -4,6 +4,7 @@ using TELRELIN;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using UnityEngine;
+using GameData = TELRELIN.GameData;
 
 public class FindItemStageWnd : BaseWnd
 {

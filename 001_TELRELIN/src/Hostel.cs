@@ -9,6 +9,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using GameData = TELRELIN.GameData;
 
 
 public class Hostel : BaseWnd 

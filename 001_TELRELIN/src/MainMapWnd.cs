@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TELRELIN;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
+using GameData = TELRELIN.GameData;
 
 public class MainMapWnd : BaseWnd
 {

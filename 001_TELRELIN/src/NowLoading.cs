@@ -1,5 +1,6 @@
 using UnityEngine;
 using TELRELIN;
+using GameData = TELRELIN.GameData;
 
 /// <summary>
 /// Singleton loading indicator that, once its time limit passes, hides itself and opens a prompt

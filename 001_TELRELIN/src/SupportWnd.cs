@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GameData = TELRELIN.GameData;
 
 /// <summary>
 /// Lobby window with two animated heroes and door tweens; the owner wires behaviour through

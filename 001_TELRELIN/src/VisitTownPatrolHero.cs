@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using TELRELIN;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
+using GameData = TELRELIN.GameData;
 /// <summary>
 /// 小野怪
 /// </summary>

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using TELRELIN;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
+using GameData = TELRELIN.GameData;
 public class VisitTownWnd : BaseWnd
 {
     /// <summary>
