@@ -24,6 +24,8 @@ using HeroState = HeroObj.HeroState;
 using HeroSkillType = TELRELIN.Battle.BattleHero.SkillType;
 using HeroActType = TELRELIN.Battle.BattleHero.ActType;
 using TELRELIN.CommonFunction;
+using Battle = TELRELIN.Battle;
+using Data = TELRELIN.Data;
 
 public class BattleWnd : MonoBehaviour
 {

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 using TELRELIN;
+using TELRELIN.GameData;
 
 /// <summary>
 /// Card that reveals one new equipment item: it glides in, shows rank-coloured effects, then shows

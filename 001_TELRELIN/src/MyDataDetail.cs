@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
-using TELRELIN.Utility;
+using static TELRELIN.Utility;
 using TELRELIN.GameData;
 using TELRELIN.SoundUtility;
 using TELRELIN.Network.Protocols.GameClient;

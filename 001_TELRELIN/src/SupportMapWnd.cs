@@ -14,7 +14,7 @@ using TELRELIN.Battle;
 using TELRELIN.Battle.BattleAction;
 using TELRELIN.Battle.BattleLog;
 using TELRELIN.Battle.BattleObject;
-using TELRELIN.Battle.BattleSkill;
+using static TELRELIN.Battle.BattleSkill;
 using TELRELIN.Battle.BattleState;
 
 public class SupportMapWnd : BaseWnd
