@@ -10,9 +10,6 @@ using TELRELIN.GameWorld;
 
 public static class GData
 {
-    /// <summary>The game-data tables, reached as GData._GAMEDATA_ by the home screen.</summary>
-    public class _GAMEDATA_<K, T> : TELRELIN.GameData._GAMEDATA_<K, T> where T : class, new() { }
-
     public enum SERVERTYPE: byte
     {
         LOCAL = 1,
@@ -546,7 +543,7 @@ public static class GData
     public static GameObject CreateEffectObject(
         string stPath, 
         Transform parentTransform, 
-        float destroyTime, 
+        float destroyTime = 0, 
         Vector3? localPosition = null,
         Vector3? localEulerAngles = null,
         Vector3? localScale = null)

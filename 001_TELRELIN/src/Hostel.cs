@@ -266,25 +266,25 @@ public class Hostel : BaseWnd
             {
                 List<DB_HERO_DATA> dbHeroData = new List<DB_HERO_DATA>();
                 
-                if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.Wei))
+                if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.WoCity))
                 {
                     m_TabLabel[i].text = _STRINGDATA_.GetString(3841);
-                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.Wei);
+                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.WoCity);
                 }
-                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.Shu))
+                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.HengCity))
                 {
                     m_TabLabel[i].text = _STRINGDATA_.GetString(3842);
-                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.Shu);
+                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.HengCity);
                 }
-                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.Wu))
+                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.FlowerCtty))
                 {
                     m_TabLabel[i].text = _STRINGDATA_.GetString(3843);
-                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.Wu);
+                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.FlowerCtty);
                 }
-                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.Qun))
+                else if (TabTypeStrings[index] == Enum.GetName(typeof(GameData._HERODATA_.CountryType), GameData._HERODATA_.CountryType.WensnForest))
                 {
                     m_TabLabel[i].text = _STRINGDATA_.GetString(3844);
-                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.Qun);
+                    dbHeroData = GetHeroByCountry(GameData._HERODATA_.CountryType.WensnForest);
                 }
 
                 m_TabBtn[i].SetActive(true);

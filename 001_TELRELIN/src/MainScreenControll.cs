@@ -378,8 +378,8 @@ public class MainScreenControll : MonoBehaviour
         if (m_IsShowTip == false)
         {
             m_IsShowTip = true;
-            CommonAskWnd.CreateCommonYesNoWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(1011).pString,
-                GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(1023).pString,
+            CommonAskWnd.CreateCommonYesNoWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(1011).pString,
+                _GAMEDATA_<uint, _STRINGDATA_>.GetData(1023).pString,
                 IsQuit, IsCancle, true);
         }
     }
@@ -883,8 +883,8 @@ public class MainScreenControll : MonoBehaviour
         //110關通關解鎖
         if (GData.PlayerParams.m_Maps.Values.FirstOrDefault(r => r.uMapXID == 110) == null)
         {
-            CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
-                GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2119).pString, null, null);
+            CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
+                _GAMEDATA_<uint, _STRINGDATA_>.GetData(2119).pString, null, null);
             return;
         }
 
@@ -910,8 +910,8 @@ public class MainScreenControll : MonoBehaviour
         //110關通關解鎖
         if (GData.PlayerParams.m_Maps.Values.FirstOrDefault(r => r.uMapXID == 110) == null)
         {
-            CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
-                GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2119).pString, null, null);
+            CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
+                _GAMEDATA_<uint, _STRINGDATA_>.GetData(2119).pString, null, null);
             return;
         }
 
@@ -1040,8 +1040,8 @@ public class MainScreenControll : MonoBehaviour
         var ActivityWorldBoss = GData.PlayerParams.m_Activities.Find(r => r.IsActive(GData.ServerTime) && r.type == (byte)DB_ACTIVITY_DATA.ACTIVITY_TYPE.ACTIVITY_WORLDBOSS);
         if (ActivityWorldBoss == null)
         {
-            CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
-                GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(2034).pString, null, null);
+            CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(2010).pString,
+                _GAMEDATA_<uint, _STRINGDATA_>.GetData(2034).pString, null, null);
             return;
         }
         m_NextWnd = ActivityWorldBossWnd.Create();
@@ -1261,7 +1261,7 @@ public class MainScreenControll : MonoBehaviour
             {
                 if (GData.ServerTime.Ticks >= GData.ServerTime.Date.AddHours(3).Ticks)
                 {
-                    m_ChangeTimeAsk = CommonAskWnd.CreateCommonAskWnd(string.Empty, GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(1060).pString, ChangeOK, ChangeOK);
+                    m_ChangeTimeAsk = CommonAskWnd.CreateCommonAskWnd(string.Empty, _GAMEDATA_<uint, _STRINGDATA_>.GetData(1060).pString, ChangeOK, ChangeOK);
                     return;
                 }
             }
@@ -1944,7 +1944,7 @@ public class MainScreenControll : MonoBehaviour
         }
         UIEventListener.Get(m_NewComerHelp.gameObject).onClick = (GameObject x) =>
         {
-            CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
+            CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
                 nowAward.Condition);
         };
         m_NewComerNum.text = _STRINGDATA_.GetString(4804) + " " + iCount + "/" + nowAward.Finval;
@@ -2049,19 +2049,19 @@ public class MainScreenControll : MonoBehaviour
         {
             if (GData.PlayerParams.GetPoint() + GData.PlayerParams.GetFreePoint() < _PRICEDATA_.GetEnergyResume())
             {
-                CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
-                                      GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(339).pString);
+                CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
+                                      _GAMEDATA_<uint, _STRINGDATA_>.GetData(339).pString);
             }
             else
             {
-                string str = string.Format(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(509).pString, _PRICEDATA_.GetEnergyResume());
-                CommonAskWnd.CreateCommonYesNoWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
+                string str = string.Format(_GAMEDATA_<uint, _STRINGDATA_>.GetData(509).pString, _PRICEDATA_.GetEnergyResume());
+                CommonAskWnd.CreateCommonYesNoWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString,
                                        str, EnegyResume);
             }
         }
         else
         {
-            CommonAskWnd.CreateCommonAskWnd(GData._GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString, _STRINGDATA_.GetString(1093));
+            CommonAskWnd.CreateCommonAskWnd(_GAMEDATA_<uint, _STRINGDATA_>.GetData(3006).pString, _STRINGDATA_.GetString(1093));
         }
     }
     bool EnegyResume()

@@ -65,7 +65,7 @@ public class SceneEffect : MonoBehaviour
     IEnumerator ShowPanoramicSceneEffect() //01
     {
         yield return new WaitForSeconds(1);
-        m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, duration: 0, position: new Vector3(0, 0, -160)));
+        m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, destroyTime: 0, localPosition: new Vector3(0, 0, -160)));
     }
 
     /// <summary>
@@ -77,7 +77,7 @@ public class SceneEffect : MonoBehaviour
         yield return new WaitForSeconds(1);
         for (int _nNumber = 0; _nNumber < 4; ++_nNumber)
         {
-            m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, duration: 0, position: new Vector3(0, 270 - 180 * _nNumber, -100 - 17*_nNumber)));
+            m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, destroyTime: 0, localPosition: new Vector3(0, 270 - 180 * _nNumber, -100 - 17*_nNumber)));
         }
     }
 
@@ -99,7 +99,7 @@ public class SceneEffect : MonoBehaviour
             {
                 float fRandomDeltaPositionX = Utility.GetRandomFloat(-80.0f, 80.0f); //每个特效之间的坐标稍微有点不同
                 float fRandomDeltaPositionY = Utility.GetRandomFloat(-80.0f, 80.0f);
-                m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, duration: 3, position: new Vector3(fRandomPositionX + fRandomDeltaPositionX, fRandomPositionY + fRandomDeltaPositionY, -90)));
+                m_EffectObjectList.Add(GData.CreateEffectObject(m_Path, m_ParentTransform, destroyTime: 3, localPosition: new Vector3(fRandomPositionX + fRandomDeltaPositionX, fRandomPositionY + fRandomDeltaPositionY, -90)));
             }
             yield return new WaitForSeconds(fNextCreateTime);
         }

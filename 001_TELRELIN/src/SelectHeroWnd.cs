@@ -13,6 +13,7 @@ using FY.Event;
 using TELRELIN.GameData;
 using TELRELIN.Network.Logic;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
+using TELRELIN.Data;
 using FY.Resource;
 using FY.Table;
 

@@ -126,7 +126,7 @@ public class AlertWndForLVUP : MonoBehaviour
         return ask;
     }
 
-    public static AlertWndForLVUP CreateCommonAskWnd(string title, int oldlv, int nowlv, AlertWndForLVUP.Func ok, AlertWndForLVUP.Func cancel)
+    public static AlertWndForLVUP CreateCommonAskWnd(string title, int oldlv, int nowlv, AlertWndForLVUP.Func ok = null, AlertWndForLVUP.Func cancel = null)
     {
         AlertWndForLVUP component = GData.dataLoadManager.LoadUI<AlertWndForLVUP>("THSGUIEx/Common/AlertWndForLVUP", true);
         if ((UnityEngine.Object)component == (UnityEngine.Object)null)

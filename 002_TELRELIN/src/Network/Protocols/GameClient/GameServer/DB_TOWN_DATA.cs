@@ -44,7 +44,7 @@ public class DB_TOWN_DATA : ProtocolBase
         Briefcase,
         Replay,
         // Names that TownPatrol uses: a patrolling hero is a Hero; the others are kinds of their own.
-        Non = None, Simple = Hero, HeroFighting, FightMonster, Benefits,
+        Non = None, Simple = Hero, HeroFighting = 6, FightMonster = 7, Benefits = 8,
     }
 	public int nEventTriggerProbability;
 	public uint unEventXID;
