@@ -20,7 +20,7 @@ public class AlertRewardWnd : MonoBehaviour
     /// Returns null without loading anything when the type is None, so callers must null-check
     /// before calling SetResource, SetItem or SetEquip.
     /// </summary>
-    public static AlertRewardWnd Create(string stTitle, string stContent, AlertRewardWnd.RewardType rewardType, System.Action okAction, bool isShowCancelButton)
+    public static AlertRewardWnd Create(string stTitle, string stContent, AlertRewardWnd.RewardType rewardType, System.Action okAction = null, bool isShowCancelButton = false)
     {
         if (rewardType == AlertRewardWnd.RewardType.None)
             return null;
