@@ -55,6 +55,11 @@ public static class GData
 	static TELRELIN.GameData._GAMEDATA_.XmlReaderFunc xmlReaderFunc = null;
 
     public static TELRELIN.Data.PlayerParams PlayerParams { get; set; }
+    /// <summary>The player's stage records, as DataTip looks them up by map id.</summary>
+    public static System.Collections.Generic.List<TELRELIN.Network.Protocols.GameClient.GameServer.DB_MAP_DATA> DB_Map
+    {
+        get { return new System.Collections.Generic.List<TELRELIN.Network.Protocols.GameClient.GameServer.DB_MAP_DATA>(PlayerParams.m_Maps.Values); }
+    }
     public static GameObject m_TitleLogo = null;
 
     /// <summary>

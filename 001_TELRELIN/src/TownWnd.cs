@@ -13,6 +13,8 @@ using UnityEngine;
 /// (m_BuildSwitch) decides whether tapping a building enters it or constructs and upgrades it.
 /// </summary>
 public class TownWnd : BaseWnd {
+    /// <summary>The heroes that patrol the town (TownPatrol): the player's heroes by unique id.</summary>
+    public Dictionary<long, DB_HERO_DATA> m_dictHeroIndex { get { return GData.PlayerParams.m_Heros; } }
     public UILabel m_Result;
     public UILabel m_Money;
     public GameObject[] m_BuildButtonObjects;

@@ -563,6 +563,10 @@ namespace TELRELIN.Network.Protocols
                 public DateTime lClearTime = DateTime.MinValue;//Map的破解日期
                 public byte cRank = 0;             //排名
                 public bool bFakeData = false;
+                /// <summary>The stage's story, as DataTip reads it; no reply of this client fills it.</summary>
+                public MAP_STORY_DATA StoryData;
+                /// <summary>A stage the player holds a record of (cleared, or opened as a fake record) is open.</summary>
+                public bool bIsUnlock() { return true; }
 
                 public DB_MAP_DATA()
                 {
