@@ -70,6 +70,10 @@ public class HeroDetailWnd : BaseWnd
     public GameObject m_LeftBtn = null;
     public GameObject m_RightBtn = null;
 	public GameObject m_InfoBtn = null;
+    /// <summary>The idle window whose relife table decides which heroes get the info button; no
+    /// window of this client opens one, so it stays null.</summary>
+    [HideInInspector] public IdleWnd m_IdleWnd;
+    public class IdleWnd { public Dictionary<int, DB_HERO_DATA> m_RelifeDic = new Dictionary<int, DB_HERO_DATA>(); }
     private UIAtlas atlas1 = null;
     private void Awake()
     {
