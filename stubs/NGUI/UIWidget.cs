@@ -49,6 +49,7 @@ public class UILabel : UIWidget
 
 	public string text = "";
 	public int fontSize = 16;
+	public Color effectColor = Color.black;
 	public Overflow overflowMethod = Overflow.ShrinkContent;
 	[SerializeField] uint mStringID;
 
