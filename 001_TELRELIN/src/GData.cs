@@ -10,9 +10,6 @@ using TELRELIN.GameWorld;
 
 public static class GData
 {
-    /// <summary>The game-data tables, reached as GData._GAMEDATA_ by the home screen.</summary>
-    public class _GAMEDATA_<K, T> : TELRELIN.GameData._GAMEDATA_<K, T> where T : class, new() { }
-
     public enum SERVERTYPE: byte
     {
         LOCAL = 1,
@@ -58,6 +55,11 @@ public static class GData
 	static TELRELIN.GameData._GAMEDATA_.XmlReaderFunc xmlReaderFunc = null;
 
     public static TELRELIN.Data.PlayerParams PlayerParams { get; set; }
+    /// <summary>The player's stage records, as DataTip looks them up by map id.</summary>
+    public static System.Collections.Generic.List<TELRELIN.Network.Protocols.GameClient.GameServer.DB_MAP_DATA> DB_Map
+    {
+        get { return new System.Collections.Generic.List<TELRELIN.Network.Protocols.GameClient.GameServer.DB_MAP_DATA>(PlayerParams.m_Maps.Values); }
+    }
     public static GameObject m_TitleLogo = null;
 
     /// <summary>
@@ -546,7 +548,7 @@ public static class GData
     public static GameObject CreateEffectObject(
         string stPath, 
         Transform parentTransform, 
-        float destroyTime, 
+        float destroyTime = 0, 
         Vector3? localPosition = null,
         Vector3? localEulerAngles = null,
         Vector3? localScale = null)
