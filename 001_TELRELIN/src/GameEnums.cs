@@ -100,11 +100,11 @@ public enum E_BattleType : byte
 
 /// <summary>
 /// The key of the encounter battle's record in PlayerParams.m_AwardRecords (the byte
-/// DB_AWARD_RECORD.AwardType; 101 is the monthly login).
+/// DB_AWARD_RECORD.AwardType; 101 is the monthly login), the key GameflowController stores it under.
 /// </summary>
 public enum E_AwardType : byte
 {
-    EncounterBattle = 102,
+    EncounterBattle = TELRELIN.GameData._AWARDDATA_.AwardFinType.AFT_ENCOUNTERBOSSCOUNT,
 }
 
 /// <summary>
