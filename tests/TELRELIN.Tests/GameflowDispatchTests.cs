@@ -10,6 +10,7 @@ public class GameflowDispatchTests
     public void ReplyReachesItsHandler()
     {
         GData.PlayerParams = new PlayerParams();
+        new GameObject("GameMainObject").AddComponent<GameMainObject>();
         var flow = new GameObject("GameflowContObject").AddComponent<GameflowController>();
         var items = new M2C_Items { items = new[] { new DB_ITEM_DATA { lUniqueID = 5, ItemID = 3, Num = 4 } } };
 
