@@ -16,14 +16,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { AndroidSide.Call(methodName, args, typeof(void)); }
         public T Call<T>(string methodName, params object[] args) { return (T)AndroidSide.Call(methodName, args, typeof(T)); }
-        public void CallStatic(string methodName, params object[] args) { AndroidSide.Call(methodName, args, typeof(void)); }
-        public T CallStatic<T>(string methodName, params object[] args) { return (T)AndroidSide.Call(methodName, args, typeof(T)); }
-        public T Get<T>(string fieldName) { return AndroidSide.Field<T>(fieldName); }
         public T GetStatic<T>(string fieldName) { return AndroidSide.Field<T>(fieldName); }
-        public void Set<T>(string fieldName, T val) { }
-        public void SetStatic<T>(string fieldName, T val) { }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
-        public IntPtr GetRawClass() { return IntPtr.Zero; }
         public void Dispose() { }
     }
 
@@ -33,10 +26,10 @@ namespace UnityEngine
     }
 
     /// <summary>The Android activity and publisher SDK as the plug-ins see them.</summary>
-    public static class AndroidSide
+    internal static class AndroidSide
     {
         /// <summary>The account id the publisher's sign-in answers: TELRELIN_ACCOUNT, else "guest".</summary>
-        public static string AccountId
+        internal static string AccountId
         {
             get { var v = Environment.GetEnvironmentVariable("TELRELIN_ACCOUNT"); return string.IsNullOrEmpty(v) ? "guest" : v; }
         }
@@ -69,7 +62,7 @@ namespace UnityEngine
         }
 
         /// <summary>As Unity's UnitySendMessage: SendMessage to the named object (or, without a name, to the one whose script has the method) on the next frame.</summary>
-        public static void UnitySendMessage(string objectName, string methodName, string message)
+        internal static void UnitySendMessage(string objectName, string methodName, string message)
         {
             PlayerLoop.RunNextFrame(() =>
             {

@@ -39,20 +39,6 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime;
-        float m_Until = -1f;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0f) m_Until = Time.realtimeSinceStartup + waitTime;
-                return Time.realtimeSinceStartup < m_Until;
-            }
-        }
-    }
     public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
@@ -66,67 +52,28 @@ namespace UnityEngine
         public override bool keepWaiting { get { return m_Predicate(); } }
     }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>A download: a file path/URL (file://) is read, http(s) on this machine is fetched in the background.</summary>
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
         readonly Task<byte[]> m_Task;
-        public string url { get; private set; }
 
-        public WWW(string url) : this(url, (byte[])null) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, WWWForm form) : this(url, form == null ? null : form.data, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+        public WWW(string url)
         {
-            this.url = url;
             m_Task = Task.Run(async () =>
             {
                 if (url.StartsWith("file://")) return File.ReadAllBytes(new Uri(url).LocalPath);
                 if (!url.StartsWith("http")) return File.ReadAllBytes(url);
                 // Only this machine is reached: addresses written in the code are never called.
-                if (!new Uri(url).IsLoopback) throw new HttpRequestException("Cannot connect to destination host (stand-in reaches 127.0.0.1 only)");
-                var resp = postData == null ? await s_Http.GetAsync(url) : await s_Http.PostAsync(url, new ByteArrayContent(postData));
-                resp.EnsureSuccessStatusCode();
-                return await resp.Content.ReadAsByteArrayAsync();
+                if (!new Uri(url).IsLoopback) throw new HttpRequestException("Cannot connect to destination host (the stand-in reaches 127.0.0.1 only)");
+                return await s_Http.GetByteArrayAsync(url);
             });
         }
 
-        public bool isDone { get { return m_Task.IsCompleted; } }
-        public override bool keepWaiting { get { return !isDone; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public string error
-        {
-            get
-            {
-                if (!isDone || !m_Task.IsFaulted) return null;
-                var e = m_Task.Exception.GetBaseException();
-                return e.Message;
-            }
-        }
-        public byte[] bytes { get { return isDone && m_Task.Status == TaskStatus.RanToCompletion ? m_Task.Result : new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
-        public AssetBundle assetBundle { get { return isDone ? new AssetBundle { name = url } : null; } }
-        public Texture2D texture { get { return new Texture2D(2, 2); } }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
-        public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) { return new WWW(url); }
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
-        public void Dispose() { }
-    }
-
-    public class WWWForm
-    {
-        readonly List<string> m_Fields = new List<string>();
-        public void AddField(string fieldName, string value) { m_Fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", m_Fields)); } }
+        public override bool keepWaiting { get { return !m_Task.IsCompleted; } }
+        public string error { get { return m_Task.IsFaulted ? m_Task.Exception.GetBaseException().Message : null; } }
+        public string text { get { return m_Task.Status == TaskStatus.RanToCompletion ? Encoding.UTF8.GetString(m_Task.Result) : ""; } }
     }
 }

@@ -41,7 +41,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> GetRootGameObjects() { return s_Roots.Where(g => !g.m_Destroyed).ToArray(); }
 
         /// <summary>Runs an action at the start of the next frame, on the main thread (as Unity delivers UnitySendMessage).</summary>
-        public static void RunNextFrame(Action action) { lock (s_NextFrame) s_NextFrame.Add(action); }
+        internal static void RunNextFrame(Action action) { lock (s_NextFrame) s_NextFrame.Add(action); }
 
         // ---- scene ----
         internal static void AddRoot(GameObject go) { if (!s_Roots.Contains(go)) s_Roots.Add(go); }
@@ -102,8 +102,7 @@ namespace UnityEngine
             try
             {
                 foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                    foreach (var rt in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                        if (rt != null && go.GetComponent(rt) == null && !rt.IsAbstract) AddComponent(go, rt);
+                        if (req.m_Type != null && go.GetComponent(req.m_Type) == null && !req.m_Type.IsAbstract) AddComponent(go, req.m_Type);
                 c = CreateComponent(type, go);
             }
             finally { s_Adding.Remove((go, type)); }
@@ -242,7 +241,6 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Owner = b, Method = method, Time = Time.time + time, Repeat = repeat });
         }
         internal static void CancelInvokes(MonoBehaviour b, string method) { s_Invokes.RemoveAll(i => i.Owner == (object)b && (method == null || i.Method == method)); }
-        internal static bool IsInvoking(MonoBehaviour b, string method) { return s_Invokes.Any(i => i.Owner == (object)b && (method == null || i.Method == method)); }
 
         static void RunInvokes()
         {
@@ -304,7 +302,7 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
                 c.m_Wait = y;
                 c.m_WaitFrame = Time.frameCount;
-                c.m_WaitStart = y is WaitForSecondsRealtime ? Time.realtimeSinceStartup : Time.time;
+                c.m_WaitStart = Time.time;
                 return;
             }
         }
@@ -318,10 +316,8 @@ namespace UnityEngine
             switch (w)
             {
                 case WaitForSeconds s: return Time.time >= c.m_WaitStart + s.m_Seconds;
-                case WaitForSecondsRealtime r: return Time.realtimeSinceStartup >= c.m_WaitStart + r.waitTime;
                 case Coroutine other: return other.m_Done;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
-                case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }

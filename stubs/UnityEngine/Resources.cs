@@ -12,15 +12,13 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) : this(System.Text.Encoding.UTF8.GetBytes(text ?? "")) { }
+        internal TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public byte[] bytes { get { return m_Bytes; } }
         public string text
         {
             get { using (var r = new StreamReader(new MemoryStream(m_Bytes), System.Text.Encoding.UTF8, true)) return r.ReadToEnd(); }
         }
-        public override string ToString() { return text; }
     }
 
     public static class Resources
@@ -57,9 +55,7 @@ namespace UnityEngine
             return result;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-        public static void UnloadAsset(Object assetToUnload) { }
 
         static string LastPart(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }
 
@@ -284,7 +280,7 @@ namespace UnityEngine
 
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -305,21 +301,11 @@ namespace UnityEngine
             }
             root.name = srcGo.name + "(Clone)";
             var st = srcGo.m_Transform; var rt = root.m_Transform;
+            // A new root of the scene, where the original is in the world.
             root.m_IsAsset = false;
-            if (parent != null)
-            {
-                rt.m_Parent = parent;
-                parent.m_Children.Add(rt);
-                if (worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
-            }
-            else
-            {
-                PlayerLoop.AddRoot(root);
-                rt.m_LocalPosition = st.position;
-                rt.m_LocalRotation = st.rotation;
-            }
-            if (position.HasValue) rt.position = position.Value;
-            if (rotation.HasValue) rt.rotation = rotation.Value;
+            PlayerLoop.AddRoot(root);
+            rt.m_LocalPosition = st.position;
+            rt.m_LocalRotation = st.rotation;
             foreach (var p in pairs) Views.FillFields(p.Value);
             if (root.activeInHierarchy) PlayerLoop.HierarchyActiveChanged(root, true);
             return map[original];
@@ -329,7 +315,7 @@ namespace UnityEngine
         {
             var go = new GameObject(src.name, true)
             {
-                m_ActiveSelf = src.m_ActiveSelf, layer = src.layer, tag = src.tag, m_AutoComponents = src.m_AutoComponents, isStatic = src.isStatic
+                m_ActiveSelf = src.m_ActiveSelf, layer = src.layer, m_AutoComponents = src.m_AutoComponents
             };
             var t = go.m_Transform; var st = src.m_Transform;
             t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;
