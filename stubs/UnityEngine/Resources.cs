@@ -145,6 +145,12 @@ namespace UnityEngine
         }
 
         static bool IsObjectRef(Type t) { return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t); }
+        /// <summary>A script that keeps its one instance in a static field of its own type (g_Instance...):
+        /// a field of that type points at the one instance, which its owner looks up; no blank copy is made.</summary>
+        static bool IsSingleton(Type t)
+        {
+            return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t);
+        }
         static Type ElementType(Type t)
         {
             if (t.IsArray) return t.GetElementType();
@@ -167,6 +173,7 @@ namespace UnityEngine
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
+                    if (spec == null && IsSingleton(ft)) continue;
                     if (cur is Object o ? o : cur != null) continue;
                     var child = MakeChild(c, f.Name, ft, spec);
                     if (child != null) f.SetValue(c, child);
