@@ -1,0 +1,258 @@
+// The start: plays the Unity player's part and no more. It builds the scene's root objects as the
+// game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
+// the commands typed on standard input, one a line: screen, click NAME, type NAME TEXT,
+// wait SECONDS, quit. End of input also ends.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace TELRELIN.Host
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            HostSession session = new HostSession();
+            session.Start();
+
+            // Lines are read on a background thread, so frames keep running while no line comes.
+            BlockingCollection<string> lines = new BlockingCollection<string>();
+            Thread reader = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                    lines.Add(line);
+                lines.CompleteAdding();
+            });
+            reader.IsBackground = true;
+            reader.Start();
+
+            while (!session.Quit)
+            {
+                string line;
+                if (lines.TryTake(out line))
+                    Console.Write(session.Run(line));
+                else if (lines.IsCompleted)
+                    break;
+                else
+                    session.Frame();
+            }
+        }
+    }
+
+    /// <summary>
+    /// One run of the game in this process: the scene, the frame clock and the player's commands.
+    /// Commands run on the thread that steps the frames; Run returns the text the host prints.
+    /// </summary>
+    public class HostSession
+    {
+        public const double FrameSeconds = 1.0 / 30.0;
+
+        public GameMainObject Main { get; private set; }
+        public bool Quit { get; private set; }
+
+        readonly Stopwatch m_Clock = Stopwatch.StartNew();
+        double m_NextFrame;
+
+        /// <summary>
+        /// Builds the scene's root objects: the UI root with its panel and camera, the publisher
+        /// plug-in, and the game's main object with its inspector values.
+        /// </summary>
+        public void Start()
+        {
+            GameObject uiRoot = new GameObject("UI Root");
+            UIPanel mainPanel = uiRoot.AddComponent<UIPanel>();
+            GameObject cameraObject = new GameObject("Camera");
+            cameraObject.transform.parent = uiRoot.transform;
+            cameraObject.AddComponent<Camera>();
+            UICamera cameraMain = cameraObject.AddComponent<UICamera>();
+
+            new GameObject("GameBossPlugin").AddComponent<GameBossPlugin>();
+
+            // Inactive while it is filled in, so that Awake sees the inspector values.
+            GameObject mainObject = new GameObject("GameMainObject");
+            mainObject.SetActive(false);
+            mainObject.AddComponent<DataLoadManager>();
+            Main = mainObject.AddComponent<GameMainObject>();
+            Main.g_ServerType = GData.SERVERTYPE.LOCAL;
+            Main.g_LoadType = GData.LoadType.TestCut;
+            Main.g_PatchType = GData.PatchType.NONE;
+            Main.g_LanguageType = GData.LanguageType.Chinese;
+            Main.m_MainPanel = mainPanel;
+            Main.m_CameraMain = cameraMain;
+            Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
+            Main.m_LoadingNoticeList = new List<string>();
+            mainObject.SetActive(true);
+        }
+
+        /// <summary>Steps one frame, at most 30 a second of real time.</summary>
+        public void Frame()
+        {
+            double wait = m_NextFrame - m_Clock.Elapsed.TotalSeconds;
+            if (wait > 0)
+                Thread.Sleep(TimeSpan.FromSeconds(wait));
+            m_NextFrame = m_Clock.Elapsed.TotalSeconds + FrameSeconds;
+            try
+            {
+                PlayerLoop.Step();
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+            }
+        }
+
+        /// <summary>Lets frames run for the given seconds of real time.</summary>
+        public void Wait(double seconds)
+        {
+            double end = m_Clock.Elapsed.TotalSeconds + seconds;
+            do
+                Frame();
+            while (m_Clock.Elapsed.TotalSeconds < end);
+        }
+
+        /// <summary>Runs one command line and returns what it prints.</summary>
+        public string Run(string command)
+        {
+            string[] parts = command.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+                return string.Empty;
+            try
+            {
+                switch (parts[0])
+                {
+                    case "screen":
+                        return Screen();
+                    case "click":
+                        return Click(parts[1]);
+                    case "type":
+                        return Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
+                    case "wait":
+                        Wait(double.Parse(parts[1], CultureInfo.InvariantCulture));
+                        return string.Empty;
+                    case "quit":
+                        Quit = true;
+                        return string.Empty;
+                }
+            }
+            catch (Exception e)
+            {
+                return "error: " + command + ": " + e + "\n";
+            }
+            return "unknown command: " + command + "\n";
+        }
+
+        /// <summary>
+        /// Each active window under the UI root (and any other active root object that shows
+        /// something), the text of its active labels, and the objects a tap would reach.
+        /// </summary>
+        public string Screen()
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (GameObject window in Windows())
+            {
+                StringBuilder content = new StringBuilder();
+                Walk(window, go =>
+                {
+                    UILabel label = go.GetComponent<UILabel>();
+                    if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
+                        content.Append("  label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
+                    if (IsTappable(go))
+                        content.Append("  button ").Append(go.name).Append('\n');
+                });
+                if (content.Length > 0 || window.transform.parent != null)
+                    sb.Append("window ").Append(window.name).Append('\n').Append(content);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>Taps the newest active object of that name.</summary>
+        public string Click(string name)
+        {
+            GameObject go = FindNewest(name);
+            if (go == null)
+                return "no active object " + name + "\n";
+            UICamera.Notify(go, "OnClick", null);
+            Frame();
+            return string.Empty;
+        }
+
+        /// <summary>Fills the input field of the newest active object of that name.</summary>
+        public string Type(string name, string text)
+        {
+            GameObject go = FindNewest(name);
+            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            if (input == null)
+                return "no active input " + name + "\n";
+            input.value = text;
+            Frame();
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// The newest active object of that name: the last one met walking the roots and their
+        /// children in order, since later windows are added after earlier ones.
+        /// </summary>
+        public GameObject FindNewest(string name)
+        {
+            GameObject found = null;
+            foreach (GameObject root in PlayerLoop.GetRootGameObjects())
+                Walk(root, go => { if (go.name == name) found = go; });
+            return found;
+        }
+
+        IEnumerable<GameObject> Windows()
+        {
+            Transform panel = Main.m_MainPanel.transform;
+            for (int i = 0; i < panel.childCount; ++i)
+            {
+                GameObject child = panel.GetChild(i).gameObject;
+                if (child.activeSelf && child.GetComponent<Camera>() == null)
+                    yield return child;
+            }
+            foreach (GameObject root in PlayerLoop.GetRootGameObjects())
+            {
+                if (root.activeSelf && root.transform != panel && root != Main.gameObject)
+                    yield return root;
+            }
+        }
+
+        static void Walk(GameObject go, Action<GameObject> visit)
+        {
+            if (go == null || !go.activeSelf)
+                return;
+            visit(go);
+            for (int i = 0; i < go.transform.childCount; ++i)
+                Walk(go.transform.GetChild(i).gameObject, visit);
+        }
+
+        /// <summary>
+        /// A tap reaches an object with a click listener, a button, or a component with OnClick.
+        /// </summary>
+        static bool IsTappable(GameObject go)
+        {
+            UIEventListener listener = go.GetComponent<UIEventListener>();
+            if (listener != null && listener.onClick != null)
+                return true;
+            foreach (Component c in go.GetComponents<Component>())
+            {
+                if (c == null)
+                    continue;
+                for (System.Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    if (t.Name == "UIButton" || t.Name == "UIImageButton")
+                        return true;
+                    if (t.GetMethod("OnClick", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null) != null)
+                        return true;
+                }
+            }
+            return false;
+        }
+    }
+}
