@@ -195,15 +195,16 @@ namespace TELRELIN.Host
             return string.Empty;
         }
 
-        /// <summary>
-        /// The newest active object of that name: the last one met walking the roots and their
-        /// children in order, since later windows are added after earlier ones.
-        /// </summary>
+        /// <summary>The newest active object of that name (the engine numbers objects as made).</summary>
         public GameObject FindNewest(string name)
         {
             GameObject found = null;
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
-                Walk(root, go => { if (go.name == name) found = go; });
+                Walk(root, go =>
+                {
+                    if (go.name == name && (found == null || go.GetInstanceID() > found.GetInstanceID()))
+                        found = go;
+                });
             return found;
         }
 
@@ -242,7 +243,7 @@ namespace TELRELIN.Host
                 return true;
             foreach (Component c in go.GetComponents<Component>())
             {
-                if (c == null)
+                if (c == null || c is UIEventListener)
                     continue;
                 for (System.Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
