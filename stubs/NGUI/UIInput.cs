@@ -6,8 +6,22 @@ public class UIInput : MonoBehaviour
 {
 	public enum InputType { Standard, AutoCorrect, Password }
 
-	public string value = "";
+	/// <summary>The label that shows the typed text; when unset, a UILabel on the input's own object.</summary>
+	[HideInInspector] public UILabel label;
+	[SerializeField] string mValue = "";
 	public string defaultText = "";
+
+	/// <summary>The typed text; setting it also sets the label's text.</summary>
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			mValue = value ?? "";
+			var l = label != null ? label : GetComponent<UILabel>();
+			if (l != null) l.text = mValue;
+		}
+	}
 	public InputType inputType = InputType.Standard;
 
 	/// <summary>Older name of <see cref="value"/>.</summary>

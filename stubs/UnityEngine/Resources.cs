@@ -151,6 +151,19 @@ namespace UnityEngine
         {
             return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Any(f => f.FieldType == t);
         }
+
+        /// <summary>A script that other scripts of its assembly derive from (a window or effect base): a field
+        /// of that type points at whichever one runs, so it is left unset too.</summary>
+        static bool IsBaseScript(Type t)
+        {
+            if (t.Assembly == typeof(Views).Assembly || !typeof(MonoBehaviour).IsAssignableFrom(t)) return false;
+            lock (s_Types)
+            {
+                Type[] types;
+                try { types = t.Assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(x => x != null).ToArray(); }
+                return types.Any(x => x.BaseType == t);
+            }
+        }
         static Type ElementType(Type t)
         {
             if (t.IsArray) return t.GetElementType();
@@ -173,7 +186,7 @@ namespace UnityEngine
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
-                    if (spec == null && IsSingleton(ft)) continue;
+                    if (spec == null && (IsSingleton(ft) || IsBaseScript(ft))) continue;
                     if (cur is Object o ? o : cur != null) continue;
                     var child = MakeChild(c, f.Name, ft, spec);
                     if (child != null) f.SetValue(c, child);
@@ -185,7 +198,10 @@ namespace UnityEngine
                 if (spec != null && spec.Length > 0) int.TryParse(spec[0], out count);
                 var comps = spec == null ? null : spec.Skip(1).ToArray();
                 var list = cur as IList;
-                if (list != null && (list.Count > 0 || count == 0)) continue;
+                if (list != null && list.Cast<object>().Any(x => x is Object o ? o : x != null)) continue;
+                // An array the script sized itself (new UISprite[5]) keeps its length when no view gives one.
+                if (count == 0 && list != null) count = list.Count;
+                if (count == 0) continue;
                 if (ft.IsArray) list = Array.CreateInstance(et, count);
                 else { list = (IList)Activator.CreateInstance(ft); for (int i = 0; i < count; i++) list.Add(null); }
                 for (int i = 0; i < count; i++) list[i] = MakeChild(c, f.Name + i, et, comps);
