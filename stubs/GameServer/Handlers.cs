@@ -1,5 +1,6 @@
 // Stand-in for the game's account and map servers: the requests it answers, as a table from
-// request ID to handler. A later job adds one On<...>(...) line and its handler method.
+// request ID to handler. Each area's file (Handlers.<Area>.cs) has a static Register<Area>() that adds its
+// On<...>(...) lines; the table calls every Register method once.
 using System;
 using System.Collections.Generic;
 using TELRELIN.Network;
@@ -7,7 +8,7 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 namespace GameServer
 {
-	public static class Handlers
+	public static partial class Handlers
 	{
 		/// <summary>A2C_CreateCharacter.cResult; the client shows strings 1083, 1084, 1085 for 1, 2, 3.</summary>
 		public const byte NameEmpty = 1, NameTaken = 2, HasCharacter = 3;
@@ -28,6 +29,9 @@ namespace GameServer
 			On<C2M_MapLogin>(MapLogin);
 			On<C2M_Government>(Government);
 			On<C2M_RequestSelfData>(RequestSelfData);
+			foreach (var m in typeof(Handlers).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+				if (m.Name.StartsWith("Register") && m.GetParameters().Length == 0)
+					m.Invoke(null, null);
 		}
 
 		/// <summary>Decodes one frame and runs its handler; unknown requests are logged and not answered.</summary>
