@@ -54,12 +54,18 @@ public class UIScrollView : MonoBehaviour
 {
 	UIPanel mPanel;
 
-	/// <summary>The panel the view scrolls.</summary>
+	/// <summary>The panel the view scrolls. A scroll view's panel always clips: where its view gives no
+	/// clip size, it clips to the screen.</summary>
 	public UIPanel panel
 	{
 		get
 		{
-			if (mPanel == null) mPanel = GetComponent<UIPanel>();
+			if (mPanel == null)
+			{
+				mPanel = GetComponent<UIPanel>();
+				if (mPanel != null && mPanel.clipRange.w <= 0f)
+					mPanel.clipRange = new Vector4(mPanel.clipRange.x, mPanel.clipRange.y, Screen.width, Screen.height);
+			}
 			return mPanel;
 		}
 	}
