@@ -10,7 +10,7 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 namespace GameServer
 {
 	/// <summary>One account's player; its lists hold the same records the client receives.</summary>
-	public class Player
+	public partial class Player
 	{
 		public long Id;
 		public string Account, Name, InviteId, Verify;
