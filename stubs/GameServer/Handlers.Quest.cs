@@ -34,13 +34,17 @@ namespace GameServer
 		}
 	}
 
+	public partial class Player
+	{
+		public readonly AwardState Awards = new AwardState();
+	}
+
 	public static partial class Handlers
 	{
 		const byte MonthRecord = (byte)DB_AWARD_RECORD.AWARD_TYPE.LOGIN_MONTH;
 		/// <summary>The string of the note that answers a claim whose award is not reached or taken already.</summary>
 		public const uint NoteNotReady = 4819;
 
-		static readonly Dictionary<long, AwardState> s_Awards = new Dictionary<long, AwardState>();
 		static bool s_TablesLoaded;
 
 		static void RegisterQuest()
@@ -61,10 +65,7 @@ namespace GameServer
 				_GAMEDATA_.LoadDataFromXML1(name => tables.Contains(name) ? new XmlTextReader(Server.SettingFile(name + ".xml")) : null);
 				s_TablesLoaded = true;
 			}
-			AwardState a;
-			if (!s_Awards.TryGetValue(pl.Id, out a))
-				s_Awards.Add(pl.Id, a = new AwardState());
-			return a;
+			return pl.Awards;
 		}
 
 		/// <summary>The first login of a day adds to the login days and to the streak of days in a row (at most 7).</summary>
