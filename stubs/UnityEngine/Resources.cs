@@ -104,7 +104,7 @@ namespace UnityEngine
         [ThreadStatic] static Dictionary<string, string[]> s_View;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."; a field of a part may be named "Class.field".</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -179,10 +179,13 @@ namespace UnityEngine
             var view = s_Depth == 0 ? s_View : null;
             foreach (var f in Serial.Fields(c.GetType(), false))
             {
-                if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var ft = f.FieldType;
                 string[] spec = null;
                 view?.TryGetValue(f.Name, out spec);
+                // "Class.field" in a view sets that field on a component of that class anywhere in the view.
+                if (spec == null) s_View?.TryGetValue(c.GetType().Name + "." + f.Name, out spec);
+                // A hidden field is still saved with the prefab: only a view that names it sets it.
+                if (spec == null && f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
