@@ -15,6 +15,7 @@ namespace GameServer
 		{
 			On<C2M_RankUpHero>(RankUpHero);
 			On<C2M_HeroLevelLimitUp>(HeroLevelLimitUp);
+			On<C2M_HeroEquip>(HeroEquip);
 		}
 
 		static readonly HashSet<string> s_Loaded = new HashSet<string>();
@@ -74,6 +75,31 @@ namespace GameServer
 				&& Pay(s, Val(12006, h.rank), (201, Val(row, 1)), (202, Val(row, 2)), (203, Val(row, 3))))
 				h.nExceed++;
 			s.Send(new M2C_HeroLevelLimitUp { hero = h ?? new DB_HERO_DATA() });
+		}
+
+		/// <summary>The hero takes the equipment; a hero who wore it before takes the hero's old one in exchange.</summary>
+		static void HeroEquip(Session s, C2M_HeroEquip p)
+		{
+			Player pl = s.Player;
+			DB_HERO_DATA h = p.lEquipHero == null ? null : Hero(pl, p.lEquipHero.lUniqueID);
+			DB_EQUIP_DATA e = pl.Equips.Find(x => x.lUniqueID == p.lEquipID);
+			if (h == null || e == null)
+			{
+				s.Send(new M2C_HeroEquip { lEquipHeroS = new DB_HERO_DATA[0], pResultMessage = "That equipment cannot be worn." });
+				return;
+			}
+			var changed = new List<DB_HERO_DATA> { h };
+			DB_HERO_DATA before = pl.Heros.Find(x => x.lEquipUID == e.lUniqueID);
+			if (before != null && before != h)
+			{
+				before.lEquipUID = h.lEquipUID;
+				changed.Add(before);
+			}
+			h.lEquipUID = e.lUniqueID;
+			Need("hero");
+			Need("equip");
+			s.Send(new M2C_HeroEquip { lEquipHeroS = changed.ToArray(),
+				pResultMessage = _HERODATA_.GetData(h.heroID)?.pName + " now holds " + _EQUIPDATA_.GetData(e.uEquipID)?.pName + "." });
 		}
 	}
 }

@@ -47,4 +47,15 @@ public class HeroJobTests
         Assert.Contains("label m_HeroLevelAfter: LV.20", o);
         Assert.Contains("label m_MainMoney: 9500", o);
     }
+
+    [Fact]
+    public void EquipTheSpareBowAndTheSwordComesOff()
+    {
+        // Aldric (last when descending) takes the spare Hunting Bow (the newest equipment tile); his Iron Sword is free again.
+        string o = Run("eq", "click m_HeroBtnVer3\nwait 2\nclick m_HeroEquipBtn\nwait 2\nclick m_DescendingBtn\nclick HeroUnit(Clone)\nwait 1\nscreen\nclick EquipUnit(Clone)\nclick m_OKBtn\nwait 2\nscreen\n");
+        Assert.Contains("label m_HeroATK: 201\n  label m_HeroDEF: 117\n  label m_HeroSPD: 100\n  label m_HeroRange: 1", o);
+        Assert.Contains("label m_HeroATK: 206\n  label m_HeroDEF: 112\n  label m_HeroSPD: 100\n  label m_HeroRange: 4", o);
+        Assert.Contains("button EquipUnit(Clone)\n  label m_MarkLabel: Lv.1\n  button EquipUnit(Clone)\n  label m_MarkLabel: In use", o);
+        Assert.Contains("label m_ContentLabel: Aldric now holds Hunting Bow.", o);
+    }
 }
