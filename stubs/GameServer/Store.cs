@@ -38,7 +38,7 @@ namespace GameServer
 				login_id = Id, lPoints = Points, lFreePoints = FreePoints, lTotalPoints = Points, lTotalFreePoints = FreePoints,
 				pName = Name, cServant = Servant, ResourcesData = Resources(), pInviteId = InviteId, nChatPicXid = ChatPic,
 				HeroLimit = HeroLimit, ItemLimit = ItemLimit, FriendLimitEx = FriendLimit,
-				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag,
+				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag, sBattleUID = BattleRoom.UidOf(this),
 			};
 		}
 
@@ -98,7 +98,7 @@ namespace GameServer
 			{
 				uint equip = (uint)Num(h, "equip");
 				p.Heros.Add(new DB_HERO_DATA { lUniqueID = NewUid(), playerID = id, heroID = (uint)Num(h, "id"),
-					level = (byte)Num(h, "level", 1), rank = (byte)Num(h, "rank", 1),
+					level = (byte)Num(h, "level", 1), rank = (byte)Num(h, "rank", 1), acParty = new[] { (int)Num(h, "party"), 0, 0, 0, 0, 0 },
 					lEquipUID = equip != 0 ? p.AddEquip(equip, 1).lUniqueID : 0 });
 			}
 			foreach (XElement e in x.Elements("equip"))

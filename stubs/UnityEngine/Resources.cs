@@ -104,7 +104,9 @@ namespace UnityEngine
         [ThreadStatic] static Dictionary<string, string[]> s_View;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...";
+        /// "field.inner ..." gives the row for a field of the object in that field; "inactive" among
+        /// the components leaves that object inactive.</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -175,8 +177,8 @@ namespace UnityEngine
         {
             if (c.m_FieldsFilled) return;
             c.m_FieldsFilled = true;
-            if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Views).Assembly) return;
-            var view = s_Depth == 0 ? s_View : null;
+            if (s_Depth >= MaxDepth && s_View == null || c.GetType().Assembly == typeof(Views).Assembly) return;
+            var view = s_View;
             foreach (var f in Serial.Fields(c.GetType(), false))
             {
                 if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
@@ -188,7 +190,7 @@ namespace UnityEngine
                 {
                     if (spec == null && (IsSingleton(ft) || IsBaseScript(ft))) continue;
                     if (cur is Object o ? o : cur != null) continue;
-                    var child = MakeChild(c, f.Name, ft, spec);
+                    var child = MakeChild(c, f.Name, ft, spec, Sub(view, f.Name));
                     if (child != null) f.SetValue(c, child);
                     continue;
                 }
@@ -204,30 +206,41 @@ namespace UnityEngine
                 if (count == 0) continue;
                 if (ft.IsArray) list = Array.CreateInstance(et, count);
                 else { list = (IList)Activator.CreateInstance(ft); for (int i = 0; i < count; i++) list.Add(null); }
-                for (int i = 0; i < count; i++) list[i] = MakeChild(c, f.Name + i, et, comps);
+                for (int i = 0; i < count; i++) list[i] = MakeChild(c, f.Name + i, et, comps, Sub(view, f.Name));
                 f.SetValue(c, list);
             }
         }
 
-        static Object MakeChild(Component owner, string name, Type type, string[] components)
+        /// <summary>A view's rows "field.inner count..." for the object of that field, as rows "inner count...".</summary>
+        static Dictionary<string, string[]> Sub(Dictionary<string, string[]> view, string field)
+        {
+            if (view == null) return null;
+            var sub = view.Where(kv => kv.Key.StartsWith(field + ".")).ToDictionary(kv => kv.Key.Substring(field.Length + 1), kv => kv.Value);
+            return sub.Count > 0 ? sub : null;
+        }
+
+        static Object MakeChild(Component owner, string name, Type type, string[] components, Dictionary<string, string[]> view = null)
         {
             bool addType = type != typeof(GameObject) && type != typeof(Transform) && !type.IsAbstract;
             if (!addType && type != typeof(GameObject) && type != typeof(Transform) && (components == null || components.Length == 0)) return null;
             var go = new GameObject(name);
             go.m_Transform.SetParent(owner.transform, false);
             s_Depth++;
+            var prevView = s_View;
+            s_View = view;
             try
             {
                 if (components != null)
                     foreach (var cn in components)
                     {
+                        if (cn == "inactive") { go.SetActive(false); continue; }
                         var t = ResolveType(cn);
                         if (t != null) go.AddComponent(t);
                     }
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
             }
-            finally { s_Depth--; }
+            finally { s_Depth--; s_View = prevView; }
         }
     }
 

@@ -24,9 +24,10 @@ namespace TELRELIN
             return max < min ? min : random.Next(min, max + 1);
         }
 
+        /// <summary>A random index below max (MapWaveData.GetFirstPlace indexes an array of that length).</summary>
         public static int GetRandomInt(int max)
         {
-            return GetRandomInt(0, max);
+            return GetRandomInt(0, max - 1);
         }
 
         public static float GetRandomFloat(float min, float max)
