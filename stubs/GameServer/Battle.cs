@@ -127,6 +127,7 @@ namespace GameServer
 				if (sp.Time <= 0)
 					room.Show(sp);
 			rooms[s.Player] = room;
+			Console.Error.WriteLine("GameServer: battle " + room.Uid + " on map " + map.id + " created, " + room.Left.Count + " heroes, " + room.Waves.Count + " waves");
 			s.Send(room.Create(20));
 			return room;
 		}
@@ -258,6 +259,7 @@ namespace GameServer
 
 		void Tick()
 		{
+			if (Session != null && !Session.Stream.Socket.Connected) Session = null;
 			if (Ended || Session == null) return;
 			time += Step;
 			if (time < pauseUntil) return;
@@ -530,6 +532,7 @@ namespace GameServer
 			if (timer != null) timer.Dispose();
 			rooms.Remove(Player);
 			Flush();
+			Console.Error.WriteLine("GameServer: battle " + Uid + " on map " + Map.id + " ended, " + (leftWin ? "won" : "lost") + " in wave " + (Wave + 1));
 			M2C_BattleEnd e = OnEnd(this, leftWin);
 			if (e != null) Reply(e);
 		}

@@ -24,7 +24,7 @@ namespace GameServer
 			if (room != null)
 			{
 				// the player is still in a battle: it is loaded again (PlayerParams.m_sBattleUID at login)
-				room.Session = s;
+				// and goes on at its C2M_BattleStart
 				s.Send(room.Create((byte)Result.Reload));
 				return;
 			}
@@ -39,6 +39,7 @@ namespace GameServer
 			if (r == Result.None && heroes.Count == 0) r = Result.NoParty;
 			if (r != Result.None)
 			{
+				System.Console.Error.WriteLine("GameServer: C2M_CreateBattle map " + p.uMapID + " refused: " + r);
 				s.Send(new M2C_CreateBattle { cResult = (byte)r });
 				return;
 			}
