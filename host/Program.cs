@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part and no more. It builds the scene's root objects as the
 // game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
-// the commands typed on standard input, one a line: screen, click NAME, type NAME TEXT,
+// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT,
 // wait SECONDS, quit. End of input also ends.
 using System;
 using System.Collections.Concurrent;
@@ -130,7 +130,7 @@ namespace TELRELIN.Host
                     case "screen":
                         return Screen();
                     case "click":
-                        return Click(parts[1]);
+                        return Click(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "type":
                         return Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
                     case "wait":
@@ -172,10 +172,10 @@ namespace TELRELIN.Host
             return sb.ToString();
         }
 
-        /// <summary>Taps the newest active object of that name.</summary>
-        public string Click(string name)
+        /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them.</summary>
+        public string Click(string name, int nth = 0)
         {
-            GameObject go = FindNewest(name);
+            GameObject go = nth > 0 ? FindNth(name, nth) : FindNewest(name);
             if (go == null)
                 return "no active object " + name + "\n";
             UICamera.Notify(go, "OnClick", null);
@@ -206,6 +206,15 @@ namespace TELRELIN.Host
                         found = go;
                 });
             return found;
+        }
+
+        /// <summary>The nth (from 1) active object of that name, windows in the order screen lists them.</summary>
+        public GameObject FindNth(string name, int nth)
+        {
+            List<GameObject> found = new List<GameObject>();
+            foreach (GameObject window in Windows())
+                Walk(window, go => { if (go.name == name) found.Add(go); });
+            return nth <= found.Count ? found[nth - 1] : null;
         }
 
         IEnumerable<GameObject> Windows()

@@ -69,6 +69,13 @@ public class LoginflowController : MonoBehaviour
 				StartCoroutine(ConnectToAccountServerAndC2ALogin());
 			}
 		};
+		m_TitleControll.OnContinueCodeOKDelegate = delegate(string id, string password)
+		{
+			m_ChoosedConnectionData = m_TitleControll.m_ConnectionData;
+			m_networkControll.OnReceiveProtocol = HandleProtocol;
+			m_networkControll.OnHandleDisconnect = delegate() { Debug.Log("Disconnect from acc server"); };
+			OnClickContinueCodeOK(id, password);
+		};
 	}
 	
 	private void ShowCreateCharacterWnd()
@@ -346,6 +353,12 @@ public class LoginflowController : MonoBehaviour
 				}
 				break;
 				
+			case(ProtocolID.A2C_CheckContinueCode):
+				{
+					StartCoroutine(LoadingBoard.CreateLoadingBoard());
+					StartCoroutine(ConnectToAccountServerAndC2ALogin());
+				}
+				break;
 			case(A2C_Reconnect.Opcode):
 				{
 					StartCoroutine(ConnectToAccountServerAndC2ALogin());

@@ -99,6 +99,7 @@ namespace GameServer
 			Player player = Store.FindById(p.login_id);
 			bool ok = player != null && player.Verify == p.verify;
 			if (ok) s.Player = player;
+			if (ok) KickOtherSession(s, player);
 			s.Send(new M2C_MapLogin { is_succeeded = ok, bFirstLogin = ok && player.MapLogins++ == 0 });
 		}
 

@@ -10,7 +10,7 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 namespace GameServer
 {
 	/// <summary>One account's player; its lists hold the same records the client receives.</summary>
-	public class Player
+	public partial class Player
 	{
 		public long Id;
 		public string Account, Name, InviteId, Verify;
@@ -18,6 +18,7 @@ namespace GameServer
 		public int Level, Ap, FriendPoint, HeroLimit, ItemLimit, FriendLimit, MapLogins;
 		public long Exp, Money, Reputation, Points, FreePoints, TutorFlag, LastApTime;
 		public uint ChatPic;
+		public string Intro = string.Empty;
 		public List<DB_HERO_DATA> Heros = new List<DB_HERO_DATA>();
 		public List<DB_EQUIP_DATA> Equips = new List<DB_EQUIP_DATA>();
 		public List<DB_ITEM_DATA> Items = new List<DB_ITEM_DATA>();
@@ -39,6 +40,7 @@ namespace GameServer
 				pName = Name, cServant = Servant, ResourcesData = Resources(), pInviteId = InviteId, nChatPicXid = ChatPic,
 				HeroLimit = HeroLimit, ItemLimit = ItemLimit, FriendLimitEx = FriendLimit,
 				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag,
+				pIntro = Intro,
 			};
 		}
 
@@ -76,6 +78,8 @@ namespace GameServer
 		}
 
 		public static Player FindById(long id) { return accounts.Values.FirstOrDefault(p => p.Id == id); }
+
+		public static Player FindByInviteId(string inviteId) { return accounts.Values.FirstOrDefault(p => p.InviteId == inviteId); }
 
 		public static bool NameTaken(string name) { return accounts.Values.Any(p => p.Name == name); }
 
