@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part and no more. It builds the scene's root objects as the
 // game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
-// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT,
+// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT, key NAME, show NAME,
 // wait SECONDS, quit. End of input also ends.
 using System;
 using System.Collections.Concurrent;
@@ -131,6 +131,12 @@ namespace TELRELIN.Host
                         return Screen();
                     case "click":
                         return Click(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
+                    case "show":
+                        return Show(parts[1]);
+                    case "key":
+                        Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
+                        Frame();
+                        return string.Empty;
                     case "type":
                         return Type(parts[1], parts.Length > 2 ? parts[2] : string.Empty);
                     case "wait":
@@ -170,6 +176,26 @@ namespace TELRELIN.Host
                     sb.Append("window ").Append(window.name).Append('\n').Append(content);
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// What screen leaves out of the newest active object of that name: its widget's width,
+        /// a sprite's atlas and sprite name, its x position.
+        /// </summary>
+        public string Show(string name)
+        {
+            GameObject go = FindNewest(name);
+            if (go == null)
+                return "no active object " + name + "\n";
+            StringBuilder sb = new StringBuilder("object ").Append(name);
+            UIWidget widget = go.GetComponent<UIWidget>();
+            if (widget != null)
+                sb.Append(" width ").Append(widget.width);
+            UISprite sprite = go.GetComponent<UISprite>();
+            if (sprite != null)
+                sb.Append(" atlas ").Append(sprite.atlas != null ? sprite.atlas.name : "-").Append(" sprite ").Append(sprite.spriteName);
+            sb.Append(" x ").Append(go.transform.localPosition.x.ToString(CultureInfo.InvariantCulture));
+            return sb.Append('\n').ToString();
         }
 
         /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them.</summary>

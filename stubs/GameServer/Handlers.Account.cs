@@ -71,6 +71,27 @@ namespace GameServer
 			s.Send(new M2C_ProduceContinueCode { DeadLine = DateTime.Now.AddDays(30).Ticks });
 		}
 
+		/// <summary>The root of one of the server's own data files.</summary>
+		static XElement ServerData(string file)
+		{
+			using (var st = typeof(Handlers).Assembly.GetManifestResourceStream(file))
+				return XDocument.Load(st).Root;
+		}
+
+		// ---- news ----
+
+		/// <summary>The news of news.xml, dated from today; they show for a week from their posting.</summary>
+		static DB_GOVERNMENT_DATA[] News()
+		{
+			return ServerData("news.xml").Elements("item").Select(x =>
+			{
+				DateTime date = DateTime.Today.AddDays(-(int?)x.Attribute("days") ?? 0);
+				return new DB_GOVERNMENT_DATA { id = (long)x.Attribute("id"), date = date, title = (string)x.Attribute("title"),
+					content = (string)x.Attribute("content"), uPic = (uint?)x.Attribute("pic") ?? 0, lStartTime = date,
+					lEndTime = date.AddDays(7), pUrl = (string)x.Attribute("url") ?? string.Empty, sort = (int?)x.Attribute("sort") ?? 0 };
+			}).ToArray();
+		}
+
 		// ---- serial codes ----
 
 		static XElement serials;
@@ -79,8 +100,7 @@ namespace GameServer
 		static XElement Serial(string code)
 		{
 			if (serials == null)
-				using (var st = typeof(Handlers).Assembly.GetManifestResourceStream("serials.xml"))
-					serials = XDocument.Load(st).Root;
+				serials = ServerData("serials.xml");
 			return serials.Elements("serial").FirstOrDefault(x => string.Equals((string)x.Attribute("code"), code, StringComparison.OrdinalIgnoreCase));
 		}
 
@@ -91,7 +111,7 @@ namespace GameServer
 			string code = row == null ? null : (string)row.Attribute("code");
 			if (row == null || pl.Serials.Contains(code))
 			{
-				s.Send(new M2C_GetVItemForCardNo { cResult = 1 });
+				s.Send(new M2C_GetVItemForCardNo { cResult = 1, selfData = pl.SelfData() });
 				s.Send(new M2C_Note { uNoteID = row == null ? NoteUnknownSerial : NoteSerialUsed, Params = new string[0], bShowTitle = true });
 				return;
 			}

@@ -105,7 +105,7 @@ namespace GameServer
 
 		static void Government(Session s, C2M_Government p)
 		{
-			s.Send(new M2C_Government { governmentlist = new DB_GOVERNMENT_DATA[0] });
+			s.Send(new M2C_Government { governmentlist = News() });
 		}
 
 		/// <summary>Everything MainScreenControll.WaitProtocols waits for; the self data first.</summary>

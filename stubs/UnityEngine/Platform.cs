@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Time (real clock), Debug (one line to standard error),
-// PlayerPrefs (in memory), Application (a desktop player), Screen, Input (no input), LayerMask.
+// PlayerPrefs (in memory), Application (a desktop player), Screen, Input (the keys the host presses), LayerMask.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -96,12 +96,16 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Escape = 27, A = 97, C = 99, H = 104, M = 109, S = 115 }
 
-    /// <summary>No input device: nothing is ever pressed.</summary>
+    /// <summary>No input device: nothing is pressed but the keys the host presses, each down for one frame.</summary>
     public static class Input
     {
+        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool multiTouchEnabled { get; set; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { lock (s_Down) return s_Down.Contains(key); }
+        /// <summary>The key is down during the next frame.</summary>
+        public static void PressKey(KeyCode key) { lock (s_Down) s_Down.Add(key); }
+        internal static void EndFrame() { lock (s_Down) s_Down.Clear(); }
         public static bool GetMouseButton(int button) { return false; }
         public static bool GetMouseButtonDown(int button) { return false; }
     }

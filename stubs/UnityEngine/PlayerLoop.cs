@@ -36,6 +36,7 @@ namespace UnityEngine
             CallAll("LateUpdate");
             RunCoroutines(true);
             RunDestroys();
+            Input.EndFrame();
         }
 
         public static IEnumerable<GameObject> GetRootGameObjects() { return s_Roots.Where(g => !g.m_Destroyed).ToArray(); }
