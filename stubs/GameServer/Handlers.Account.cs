@@ -166,6 +166,9 @@ namespace GameServer
 			LoadTables();
 			Player pl = s.Player;
 			int limit = (int)_EXPDATA_.g_EnergyLimit.GetExp(pl.Level);
+			long step = TimeSpan.FromMinutes(TELRELIN.Data.PlayerParams.AP_RESUME_MINUTES).Ticks;
+			for (; pl.Ap < limit && DateTime.Now.Ticks - pl.LastApTime >= step; pl.LastApTime += step)
+				pl.Ap++;
 			if (pl.Ap >= limit)
 			{
 				s.Send(new M2C_Note { uNoteID = 1093, Params = new string[0], bShowTitle = true });
@@ -218,6 +221,7 @@ namespace GameServer
 			player.MapSession = s;
 			if (old == null || old == s)
 				return;
+			Console.Error.WriteLine("GameServer: " + player.Account + " logged in again; the older connection is dropped");
 			try
 			{
 				old.Send(new M2C_Note { uNoteID = NoteLoggedInElsewhere, Params = new string[0], bShowTitle = true });
