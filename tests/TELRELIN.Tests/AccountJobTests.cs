@@ -4,7 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
-/// <summary>Jobs 3-6, 8-10, 12-16: account, home header, profile, menu and information.</summary>
+/// <summary>Jobs 3-6, 8-16: account, home header, profile, menu and information.</summary>
 [Collection("jobs")]
 public class AccountJobTests
 {
@@ -98,7 +98,7 @@ public class AccountJobTests
     }
 
     [Fact]
-    public void EditProfileIntro()
+    public void EditProfileIntroAndLeaderPicture()
     {
         string account = JobFixture.NewAccount("intro");
         string edit = m_Jobs.Host(account, JobFixture.CreateCharacter("Pim") + "click m_SelfDataBtn\nwait 1\nclick m_Edit\n"
@@ -106,10 +106,14 @@ public class AccountJobTests
         Shows(edit,
             "cannot be used",
             "Your introduction was saved.");
-        string again = m_Jobs.Host(account, Login + "click m_SelfDataBtn\nwait 1\nscreen\n");
+        string again = m_Jobs.Host(account, Login + "click m_SelfDataBtn\nwait 1\nscreen\nshow m_HeroLeader\nclick m_ChatBtn\nwait 2\n"
+            + "click m_SetBtn\nwait 1\nclick HeroUnit(Clone) 2\nclick m_SetChatHeroBtn\nwait 2\nscreen\nshow m_HeroLeader\n");
         Shows(again,
             "label m_PlayerName: Pim",
-            "label m_Intro: Hello there");
+            "label m_Intro: Hello there",
+            "object m_HeroLeader width 100 atlas face sprite large-1 x -450",
+            "Leader picture,Changed",
+            "object m_HeroLeader width 100 atlas face sprite large-1 x -460");
     }
 
     [Fact]
