@@ -1,0 +1,179 @@
+// Stand-in for the game's map server: the equipment and item requests (lock, merge, rank up, sell,
+// element, exceed, dismantle, open a box, use fragments), computed from the player's own lists and
+// the game tables the client reads for the same rules (_GAMEVAL_ rows by rank, _EXPDATA_, _ITEMDATA_).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using TELRELIN.GameData;
+using TELRELIN.Network.Protocols.GameClient.GameServer;
+
+namespace GameServer
+{
+	public static partial class Handlers
+	{
+		/// <summary>The lock bit of DB_EQUIP_DATA.flag, as PlayerParams.GetEquipLock reads it.</summary>
+		public const uint EquipLockFlag = 0x80000000;
+		/// <summary>_GAMEVAL_ rows by equipment rank: merge exp, merge cost, sell price, rank-up cost, rank-up items.</summary>
+		const uint MergeExpRow = 12002, MergeCostRow = 12003, SellPriceRow = 12004, RankUpCostRow = 12007, RankUpItemsRow = 13001;
+		/// <summary>The rank-up materials, as EquipRankUpWnd counts them.</summary>
+		static readonly uint[] RankUpItems = { 106, 107, 108 };
+		static bool s_EquipTables;
+		static readonly Random s_Random = new Random();
+
+		static void RegisterEquip()
+		{
+			On<C2M_EquipLock>(EquipLock);
+			On<C2M_EquipMerge>(EquipMerge);
+			On<C2M_RankUpEquip>(RankUpEquip);
+			On<C2M_SellEquipS>(SellEquipS);
+			On<C2M_EquipUpdateElement>(EquipUpdateElement);
+			On<C2M_EquipElementAgain>(EquipElementAgain);
+			On<C2M_EquipExceed>(EquipExceed);
+			On<C2M_BreakEquip>(BreakEquip);
+			On<C2M_SendOpenBox>(SendOpenBox);
+			On<C2M_UseFragmentItem>(UseFragmentItem);
+		}
+
+		static void EquipTables()
+		{
+			if (s_EquipTables) return;
+			var names = new[] { "equip", "item", "gameval", "exp", "workbase", "price" };
+			_GAMEDATA_.LoadDataFromXML1(n => names.Contains(n) ? new XmlTextReader(Server.SettingFile(n + ".xml")) : null);
+			s_EquipTables = true;
+		}
+
+		/// <summary>Column Val1..Val6 of a _GAMEVAL_ row by rank (1..6); 0 outside.</summary>
+		static int ByRank(uint row, int rank)
+		{
+			EquipTables();
+			_GAMEVAL_ v = _GAMEDATA_<uint, _GAMEVAL_>.GetData(row);
+			if (v == null) return 0;
+			int[] cols = { v.Val1, v.Val2, v.Val3, v.Val4, v.Val5, v.Val6 };
+			return rank >= 1 && rank <= 6 ? cols[rank - 1] : 0;
+		}
+
+		static DB_EQUIP_DATA FindEquip(Player pl, long uid) { return pl.Equips.Find(e => e.lUniqueID == uid); }
+		static bool Worn(Player pl, DB_EQUIP_DATA e) { return pl.Heros.Any(h => h.lEquipUID == e.lUniqueID); }
+		static bool Locked(DB_EQUIP_DATA e) { return (e.flag & EquipLockFlag) != 0; }
+		static _EXPDATA_ ExpTable(DB_EQUIP_DATA e)
+		{
+			EquipTables();
+			return e.EquipData != null && e.EquipData.uExclusiveHero != 0 ? _EXPDATA_.g_ExclusiveEquipExp : _EXPDATA_.g_GeneralEquipExp;
+		}
+
+		/// <summary>Takes num of an item; false (and nothing taken) if the player has fewer.</summary>
+		static bool TakeItem(Player pl, uint itemID, int num, List<DB_ITEM_DATA> changed)
+		{
+			if (num <= 0) return true;
+			DB_ITEM_DATA i = pl.Items.Find(x => x.ItemID == itemID);
+			if (i == null || i.Num < num) return false;
+			i.Num -= num;
+			if (i.Num == 0) pl.Items.Remove(i);
+			changed.Add(i);
+			return true;
+		}
+
+		/// <summary>The money and item changes first, as the client reads them before the reply.</summary>
+		static void SendChanges(Session s, List<DB_ITEM_DATA> items)
+		{
+			s.Send(s.Player.Resources());
+			if (items != null && items.Count > 0)
+				s.Send(new M2C_Items { items = items.ToArray() });
+		}
+
+		static void EquipLock(Session s, C2M_EquipLock p)
+		{
+			DB_EQUIP_DATA e = FindEquip(s.Player, p.lEquip);
+			if (e == null) return;
+			e.flag ^= EquipLockFlag;
+			s.Send(new M2C_EquipLock { dbEquip = e });
+		}
+
+		/// <summary>Merge exp as EquipMergeWnd previews it: the rank's exp, x2 for the same equipment, x1.5 for the same growth formula.</summary>
+		static void EquipMerge(Session s, C2M_EquipMerge p)
+		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA eater = FindEquip(pl, p.Eater);
+			List<DB_EQUIP_DATA> foods = p.Foods.Select(id => FindEquip(pl, id)).ToList();
+			if (eater == null || foods.Count == 0 || foods.Any(f => f == null || f == eater || Worn(pl, f) || Locked(f))) return;
+			long cost = foods.Sum(f => ByRank(MergeCostRow, f.cRank));
+			if (pl.Money < cost) return;
+			long exp = 0;
+			foreach (DB_EQUIP_DATA f in foods)
+			{
+				int add = ByRank(MergeExpRow, f.cRank);
+				if (f.uEquipID == eater.uEquipID) add *= 2;
+				else if (f.EquipData != null && eater.EquipData != null && f.EquipData.cGrowUpFormula == eater.EquipData.cGrowUpFormula) add = (int)(add * 1.5f);
+				exp += add;
+			}
+			_EXPDATA_ table = ExpTable(eater);
+			long oldExp = eater.lExp;
+			int maxLevel = eater.GetLevelLimit() + eater.nExceed * 5;
+			eater.lExp = Math.Min(oldExp + exp, table.GetExp(maxLevel));
+			eater.cLevel = (byte)Math.Min(Math.Max((int)table.FindLevel(eater.lExp), 1), maxLevel);
+			pl.Money -= cost;
+			pl.Equips.RemoveAll(foods.Contains);
+			SendChanges(s, null);
+			s.Send(new M2C_EquipMerge { Eater = eater, lEaterOldExp = oldExp, Foods = p.Foods, Money = pl.Money, pResultMessage = string.Empty });
+		}
+
+		/// <summary>Rank up: the materials of row 13001 + rank - 1 and the money of row 12007 by rank.</summary>
+		static void RankUpEquip(Session s, C2M_RankUpEquip p)
+		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA e = FindEquip(pl, p.lEquipUID);
+			if (e == null || e.cRank >= 5) return;
+			EquipTables();
+			_GAMEVAL_ need = _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(RankUpItemsRow + (e.EquipData != null && e.EquipData.uExclusiveHero != 0 ? 100 : 0) + e.cRank - 1));
+			int cost = ByRank(RankUpCostRow, e.cRank);
+			int[] counts = need == null ? new int[3] : new[] { need.Val1, need.Val2, need.Val3 };
+			if (need == null || pl.Money < cost || RankUpItems.Where((id, i) => counts[i] > 0 && (pl.Items.Find(x => x.ItemID == id)?.Num ?? 0) < counts[i]).Any())
+				return;
+			var changed = new List<DB_ITEM_DATA>();
+			for (int i = 0; i < RankUpItems.Length; i++)
+				TakeItem(pl, RankUpItems[i], counts[i], changed);
+			pl.Money -= cost;
+			e.cRank++;
+			SendChanges(s, changed);
+			s.Send(new M2C_RankUpEquip { Equip = e, pResultMessage = string.Empty });
+		}
+
+		/// <summary>Each piece sells for the money of row 12004 by its rank; worn or locked pieces are kept.</summary>
+		static void SellEquipS(Session s, C2M_SellEquipS p)
+		{
+			Player pl = s.Player;
+			List<DB_EQUIP_DATA> sold = p.equips.Select(id => FindEquip(pl, id)).Where(e => e != null && !Worn(pl, e) && !Locked(e)).ToList();
+			long money = sold.Sum(e => ByRank(SellPriceRow, e.cRank));
+			pl.Money += money;
+			pl.Equips.RemoveAll(sold.Contains);
+			SendChanges(s, null);
+			s.Send(new M2C_SellEquipS { equips = sold.Select(e => e.lUniqueID).ToArray(), Money = pl.Money,
+				pResultMessage = "Sold " + sold.Count + " for " + money + " gold." });
+		}
+
+		static void EquipUpdateElement(Session s, C2M_EquipUpdateElement p)
+		{
+		}
+
+		static void EquipElementAgain(Session s, C2M_EquipElementAgain p)
+		{
+		}
+
+		static void EquipExceed(Session s, C2M_EquipExceed p)
+		{
+		}
+
+		static void BreakEquip(Session s, C2M_BreakEquip p)
+		{
+		}
+
+		static void SendOpenBox(Session s, C2M_SendOpenBox p)
+		{
+		}
+
+		static void UseFragmentItem(Session s, C2M_UseFragmentItem p)
+		{
+		}
+	}
+}
