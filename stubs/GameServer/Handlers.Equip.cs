@@ -168,12 +168,45 @@ namespace GameServer
 		{
 		}
 
+		/// <summary>A box (type 22) gives the items of param1 in the counts of param2 and the money of param3;
+		/// the reply carries the box itself and what it gave (the client adds the money).</summary>
 		static void SendOpenBox(Session s, C2M_SendOpenBox p)
 		{
+			Player pl = s.Player;
+			DB_ITEM_DATA box = pl.Items.Find(i => i.lUniqueID == p.item_uid);
+			EquipTables();
+			_ITEMDATA_ data = box == null ? null : _GAMEDATA_<uint, _ITEMDATA_>.GetData(box.ItemID);
+			if (data == null || data.cType != (byte)_ITEMDATA_.ITEMTYPE.OPENBOX) return;
+			var items = new List<DB_ITEM_DATA>();
+			TakeItem(pl, box.ItemID, 1, items);
+			for (int i = 0; i < data.uParam1.Length; i++)
+				items.Add(pl.AddItem(data.uParam1[i], i < data.uParam2.Length ? (int)data.uParam2[i] : 1));
+			int money = data.uParam3.Length > 0 ? (int)data.uParam3[0] : 0;
+			pl.Money += money;
+			s.Send(new M2C_SendOpenBox { items = items.ToArray(), money = money });
 		}
 
+		/// <summary>Fragments (types 24-26): param2 of them (at least 1) make one equipment of id param1 (type 25/26);
+		/// ChangeCount times while there are enough.</summary>
 		static void UseFragmentItem(Session s, C2M_UseFragmentItem p)
 		{
+			Player pl = s.Player;
+			DB_ITEM_DATA frag = pl.Items.Find(i => i.lUniqueID == p.item);
+			EquipTables();
+			_ITEMDATA_ data = frag == null ? null : _GAMEDATA_<uint, _ITEMDATA_>.GetData(frag.ItemID);
+			if (data == null || data.uParam1.Length == 0) return;
+			int need = data.uParam2.Length > 0 ? Math.Max(1, (int)data.uParam2[0]) : 1;
+			var items = new List<DB_ITEM_DATA>();
+			var equips = new List<DB_EQUIP_DATA>();
+			for (int n = 0; n < Math.Max(1, p.ChangeCount) && frag.Num >= need; n++)
+			{
+				TakeItem(pl, frag.ItemID, need, items);
+				_EQUIPDATA_ equip = _GAMEDATA_<uint, _EQUIPDATA_>.GetData(data.uParam1[0]);
+				if (data.cType != (byte)_ITEMDATA_.ITEMTYPE.HERO_FRARMENT && equip != null)
+					equips.Add(pl.AddEquip(equip.id, Math.Max((byte)1, equip.cInitRank)));
+			}
+			if (items.Count == 0) return;
+			s.Send(new M2C_UseFragmentItem { items = items.Distinct().ToArray(), equips = equips.ToArray() });
 		}
 	}
 }
