@@ -1,0 +1,66 @@
+using Xunit;
+
+/// <summary>Jobs 29-33 and 37: the equipment hub, list and details, merge, rank up, sell; items from the bag.</summary>
+[Collection("jobs")]
+public class EquipJobTests
+{
+    readonly JobFixture m_Jobs;
+    public EquipJobTests(JobFixture jobs) { m_Jobs = jobs; }
+
+    /// <summary>A new character on the home screen; the loading notice of requests no one answers yet is closed.</summary>
+    string Run(string job, string script)
+    {
+        return m_Jobs.Host(JobFixture.NewAccount(job), JobFixture.CreateCharacter(job + "1") + "wait 8\nclick m_Buttons0\n" + script);
+    }
+
+    [Fact]
+    public void ListLockAndDetails()
+    {
+        string o = Run("eql", "click m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nscreen\nclick m_LockBtn\nwait 2\nscreen\nclick m_InfoBtn\nwait 2\nscreen\n");
+        Assert.Contains("label m_NumLabel: 6/50", o);
+        Assert.Contains("label m_LockLabel: Locked", o);
+        Assert.Contains("label m_EquipComment: A plain sword of good iron.", o);
+        Assert.Contains("label m_EquipEXP: 0/40", o);
+    }
+
+    [Fact]
+    public void MergeFeedsExpAndUsesUpTheMaterial()
+    {
+        string o = Run("eqm", "click m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nclick m_InfoBtn\nwait 1\nclick m_MergeBtn\nwait 1\n"
+            + "click m_MergeOKBtn\nwait 1\nscreen\nclick m_Buttons0\nclick m_MergeEquipObj\nwait 1\nclick EquipUnit(Clone)\nclick m_OKBtn\nwait 1\n"
+            + "click m_MergeOKBtn\nwait 5\nscreen\nclick m_Buttons0\nclick m_MergeEquipObj\nwait 1\nscreen\n");
+        Assert.Contains("Choose the equipment to feed first.", o);
+        Assert.Contains("Merged. Exp 0 -> 40.", o);
+        Assert.Contains("label m_EquipLevel: LV.2/10", o);
+        Assert.Contains("label m_EquipNum: 2/50", o);
+    }
+
+    [Fact]
+    public void RankUpTakesMaterialsAndRaisesTheLimit()
+    {
+        string o = Run("eqr", "click m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nclick m_InfoBtn\nwait 1\nclick m_RankUpBtn\nwait 1\nscreen\n"
+            + "click m_RankUpOKBtn\nclick m_Buttons0\nwait 3\nscreen\n");
+        Assert.Contains("label m_Num: 5/2", o);
+        Assert.Contains("label m_EquipLevel: LV.1/20", o);
+        Assert.Contains("label m_Num: 3/4", o);
+    }
+
+    [Fact]
+    public void SellPaysThePriceAndRemovesThePiece()
+    {
+        string o = Run("eqs", "click m_EquipBtnVer3\nwait 1\nclick m_EquipSellBtn\nwait 2\nclick EquipUnit(Clone)\nclick m_OKBtn\nwait 1\n"
+            + "click m_CheckOKBtn\nwait 3\nscreen\nclick m_Buttons0\nclick m_DisAbleObj7\nwait 2\nscreen\n");
+        Assert.Contains("Sold 1 for 100 gold.", o);
+        Assert.Contains("label m_EquipNum: 2/50", o);
+        Assert.Contains("label m_MainMoney: 10100", o);
+    }
+
+    [Fact]
+    public void BagOpensABoxAndTurnsShardsIntoEquipment()
+    {
+        string o = Run("eqi", "click m_ItemButton\nwait 2\nclick ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\nclick m_Buttons0\n"
+            + "click ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\n");
+        Assert.Contains("Opened: Bow Shard Equipment:Hunting Bow.", o);
+        Assert.Contains("Opened: Small Chest Items: Forge Coke. Hero Crystal.  Gold: 300.", o);
+    }
+}
