@@ -1,5 +1,5 @@
 // Stand-in for the game's map server: the equipment and item requests (lock, merge, rank up, sell,
-// element, exceed, dismantle, open a box, use fragments), computed from the player's own lists and
+// element, open a box, use fragments), computed from the player's own lists and
 // the game tables the client reads for the same rules (_GAMEVAL_ rows by rank, _EXPDATA_, _ITEMDATA_).
 using System;
 using System.Collections.Generic;
@@ -29,8 +29,6 @@ namespace GameServer
 			On<C2M_SellEquipS>(SellEquipS);
 			On<C2M_EquipUpdateElement>(EquipUpdateElement);
 			On<C2M_EquipElementAgain>(EquipElementAgain);
-			On<C2M_EquipExceed>(EquipExceed);
-			On<C2M_BreakEquip>(BreakEquip);
 			On<C2M_SendOpenBox>(SendOpenBox);
 			On<C2M_UseFragmentItem>(UseFragmentItem);
 		}
@@ -38,7 +36,7 @@ namespace GameServer
 		static void EquipTables()
 		{
 			if (s_EquipTables) return;
-			var names = new[] { "equip", "item", "gameval", "exp", "workbase", "price" };
+			var names = new[] { "equip", "item", "gameval", "exp", "price" };
 			_GAMEDATA_.LoadDataFromXML1(n => names.Contains(n) ? new XmlTextReader(Server.SettingFile(n + ".xml")) : null);
 			s_EquipTables = true;
 		}
@@ -152,20 +150,52 @@ namespace GameServer
 				pResultMessage = "Sold " + sold.Count + " for " + money + " gold." });
 		}
 
+		/// <summary>Element rows as UpdateElementUnit reads them: the items of row 10101 + type in the amounts of
+		/// row 10001 + rank - 1 (times its Val6 for type 0, a random element); types 1-5 give that element.
+		/// Each step raises the element rank by one, up to the equipment's rank, and adds to the element attack.</summary>
 		static void EquipUpdateElement(Session s, C2M_EquipUpdateElement p)
 		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA e = FindEquip(pl, p.lEquipID);
+			EquipTables();
+			_GAMEVAL_ ids = _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(10101 + p.nType));
+			_GAMEVAL_ amounts = e == null ? null : _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(10001 + e.cRank - 1));
+			if (e == null || ids == null || amounts == null || e.cElementRank >= e.cRank || p.nType < 0 || p.nType > 5) return;
+			int times = p.nType == 0 ? amounts.Val6 : 1;
+			int[] need = { ids.Val1, ids.Val2, ids.Val3, ids.Val4, ids.Val5 };
+			int[] num = { amounts.Val1, amounts.Val2, amounts.Val3, amounts.Val4, amounts.Val5 };
+			if (need.Where((id, i) => id > 0 && num[i] * times > 0 && (pl.Items.Find(x => x.ItemID == id)?.Num ?? 0) < num[i] * times).Any()) return;
+			var changed = new List<DB_ITEM_DATA>();
+			for (int i = 0; i < need.Length; i++)
+				if (need[i] > 0) TakeItem(pl, (uint)need[i], num[i] * times, changed);
+			int old = e.nElementAtk;
+			e.cElement = (byte)(p.nType == 0 ? s_Random.Next(1, 6) : p.nType);
+			e.cElementRank++;
+			e.nElementAtk = old + ElementAtk(e);
+			SendChanges(s, changed);
+			s.Send(new M2C_EquipUpdateElement { equipData = e, oldElementAtk = old });
 		}
 
+		/// <summary>The attack one element rank adds: 10 a rank of the equipment, and up to 9 by chance.</summary>
+		static int ElementAtk(DB_EQUIP_DATA e) { return 10 * e.cRank + s_Random.Next(0, 10); }
+
+		/// <summary>Rolls the element attack again for the points of price row 151, as EquipElementResult asks.</summary>
 		static void EquipElementAgain(Session s, C2M_EquipElementAgain p)
 		{
-		}
-
-		static void EquipExceed(Session s, C2M_EquipExceed p)
-		{
-		}
-
-		static void BreakEquip(Session s, C2M_BreakEquip p)
-		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA e = FindEquip(pl, p.lEquipID);
+			EquipTables();
+			_PRICEDATA_ price = _GAMEDATA_<uint, _PRICEDATA_>.GetData(151);
+			int cost = price == null ? 0 : price.Point;
+			if (e == null || e.cElement == 0 || e.cElementRank != e.cRank || pl.FreePoints + pl.Points < cost) return;
+			long free = Math.Min(pl.FreePoints, cost);
+			pl.FreePoints -= free;
+			pl.Points -= cost - free;
+			int old = e.nElementAtk;
+			e.nElementAtk = 0;
+			for (int r = 0; r < e.cElementRank; r++) e.nElementAtk += ElementAtk(e);
+			s.Send(new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints, iTotalFreePoint = (int)pl.FreePoints });
+			s.Send(new M2C_EquipUpdateElement { equipData = e, oldElementAtk = old });
 		}
 
 		/// <summary>A box (type 22) gives the items of param1 in the counts of param2 and the money of param3;

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 29-33 and 37: the equipment hub, list and details, merge, rank up, sell; items from the bag.</summary>
+/// <summary>Jobs 29-34 and 37: the equipment hub, list and details, merge, rank up, sell; items from the bag.</summary>
 [Collection("jobs")]
 public class EquipJobTests
 {
@@ -53,6 +53,16 @@ public class EquipJobTests
         Assert.Contains("Sold 1 for 100 gold.", o);
         Assert.Contains("label m_EquipNum: 2/50", o);
         Assert.Contains("label m_MainMoney: 10100", o);
+    }
+
+    [Fact]
+    public void ElementIsGivenThenRolledAgain()
+    {
+        string o = Run("eqe", "click m_EquipBtnVer3\nwait 1\nclick m_EquipElementBtn\nwait 2\nclick EquipUnit(Clone)\nwait 1\nscreen\n"
+            + "click m_GetElementBtn\nclick m_Buttons0\nwait 3\nclick m_EquipElementAgain\nclick m_Buttons0\nwait 3\nscreen\n");
+        Assert.Contains("label m_EquipName: Iron Sword-Dark", o);
+        Assert.Contains("label m_EquipElementAgainCost: 10", o);
+        Assert.Matches(@"Element attack 1\d -> 1\d\.", o);
     }
 
     [Fact]
