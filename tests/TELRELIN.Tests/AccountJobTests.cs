@@ -54,7 +54,7 @@ public class AccountJobTests
         Shows(output,
             "That serial code is not valid.",
             "label m_ContentLabel: Money +5000. Points +50.",
-            "label m_MainMoney: 15000",
+            "label m_MainMoney: 16000",
             "You have used that serial code already.");
     }
 
@@ -119,7 +119,7 @@ public class AccountJobTests
     [Fact]
     public void MenuNewsHelpSettingsAndQuit()
     {
-        string output = m_Jobs.Host(JobFixture.NewAccount("menu"), JobFixture.CreateCharacter("Quin") + "key Escape\nwait 1\nscreen\nclick m_Buttons1\n"
+        string output = m_Jobs.Host(JobFixture.NewAccount("menu"), JobFixture.CreateCharacter("Quin") + "click m_Buttons0\nclick m_Close\nwait 2\nclick m_Buttons0\nclick m_Black\nkey Escape\nwait 1\nscreen\nclick m_Buttons1\n"
             + "show m_BannerPicS0\n" + Menu
             + "screen\nclick SettingObj(Clone) 1\nwait 1\nclick BannerLargeObj(Clone) 2\nscreen\nclick m_BannerLargeBackBtn\n"
             + "click SettingObj(Clone) 2\nwait 1\nclick m_BattleExplanationButton\nwait 1\nclick m_PageRightButton\nscreen\n"

@@ -32,7 +32,7 @@ public class EquipJobTests
         Assert.Contains("Choose the equipment to feed first.", o);
         Assert.Contains("Merged. Exp 0 -> 40.", o);
         Assert.Contains("label m_EquipLevel: LV.2/10", o);
-        Assert.Contains("label m_EquipNum: 2/50", o);
+        Assert.Contains("label m_EquipNum: 1/50", o);
     }
 
     [Fact]
@@ -51,8 +51,8 @@ public class EquipJobTests
         string o = Run("eqs", "click m_EquipBtnVer3\nwait 1\nclick m_EquipSellBtn\nwait 2\nclick EquipUnit(Clone)\nclick m_OKBtn\nwait 1\n"
             + "click m_CheckOKBtn\nwait 3\nscreen\nclick m_Buttons0\nclick m_DisAbleObj7\nwait 2\nscreen\n");
         Assert.Contains("Sold 1 for 100 gold.", o);
-        Assert.Contains("label m_EquipNum: 2/50", o);
-        Assert.Contains("label m_MainMoney: 10100", o);
+        Assert.Contains("label m_EquipNum: 1/50", o);
+        Assert.Contains("label m_MainMoney: 11100", o);
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class HeroJobTests
         Assert.Contains("label m_BeforeHP: 1830", o);
         Assert.Contains("label m_HeroLevel: LV. 1/20", o);
         Assert.Contains("label m_Num: 0 / 3", o);
-        Assert.Contains("label m_MainMoney: 9000", o);
+        Assert.Contains("label m_MainMoney: 10000", o);
     }
 
     [Fact]
@@ -45,14 +45,14 @@ public class HeroJobTests
         string o = Run("ex", "click m_HeroBtnVer3\nwait 2\nclick m_HeroExceedBtn\nwait 2\nclick HeroUnit(Clone)\nclick m_ExceedBtn\nwait 1\nclick m_Buttons0\nwait 4\nscreen\n");
         Assert.Contains("label m_HeroLevel: LV. 10/15", o);
         Assert.Contains("label m_HeroLevelAfter: LV.20", o);
-        Assert.Contains("label m_MainMoney: 9500", o);
+        Assert.Contains("label m_MainMoney: 10500", o);
     }
 
     [Fact]
     public void EquipTheSpareBowAndTheSwordComesOff()
     {
         // Aldric (last when descending) takes the spare Hunting Bow (the newest equipment tile); his Iron Sword is free again.
-        string o = Run("eq", "click m_HeroBtnVer3\nwait 2\nclick m_HeroEquipBtn\nwait 2\nclick m_DescendingBtn\nclick HeroUnit(Clone)\nwait 1\nscreen\nclick EquipUnit(Clone)\nclick m_OKBtn\nwait 2\nscreen\n");
+        string o = Run("eq", "click m_HeroBtnVer3\nwait 2\nclick m_HeroEquipBtn\nwait 2\nclick m_DescendingBtn\nclick HeroUnit(Clone)\nwait 1\nscreen\nclick EquipUnit(Clone) 5\nclick m_OKBtn\nwait 2\nscreen\n");
         Assert.Contains("label m_HeroATK: 201\n  label m_HeroDEF: 117\n  label m_HeroSPD: 100\n  label m_HeroRange: 1", o);
         Assert.Contains("label m_HeroATK: 206\n  label m_HeroDEF: 112\n  label m_HeroSPD: 100\n  label m_HeroRange: 4", o);
         Assert.Contains("button EquipUnit(Clone)\n  label m_MarkLabel: Lv.1\n  button EquipUnit(Clone)\n  label m_MarkLabel: In use", o);

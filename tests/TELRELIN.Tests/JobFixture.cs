@@ -34,6 +34,8 @@ public sealed class JobFixture : IDisposable
             p.StandardInput.Close();
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            string log = Environment.GetEnvironmentVariable("TELRELIN_JOB_LOG");
+            if (!string.IsNullOrEmpty(log)) File.WriteAllText(Path.Combine(log, account + ".txt"), output);
             return output;
         }
     }
