@@ -88,6 +88,7 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
+            Main.m_bTower = Main.m_bAssciation = true;
             mainObject.SetActive(true);
         }
 
@@ -172,10 +173,11 @@ namespace TELRELIN.Host
             return sb.ToString();
         }
 
-        /// <summary>Taps the newest active object of that name.</summary>
+        /// <summary>Taps the newest active object of that name ("PARENT/NAME": of those whose parent has that name).</summary>
         public string Click(string name)
         {
-            GameObject go = FindNewest(name);
+            int slash = name.LastIndexOf('/');
+            GameObject go = slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
             if (go == null)
                 return "no active object " + name + "\n";
             UICamera.Notify(go, "OnClick", null);
@@ -196,13 +198,13 @@ namespace TELRELIN.Host
         }
 
         /// <summary>The newest active object of that name (the engine numbers objects as made).</summary>
-        public GameObject FindNewest(string name)
+        public GameObject FindNewest(string name, string parent = null)
         {
             GameObject found = null;
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
                 Walk(root, go =>
                 {
-                    if (go.name == name && (found == null || go.GetInstanceID() > found.GetInstanceID()))
+                    if (go.name == name && (parent == null || go.transform.parent != null && go.transform.parent.name == parent) && (found == null || go.GetInstanceID() > found.GetInstanceID()))
                         found = go;
                 });
             return found;

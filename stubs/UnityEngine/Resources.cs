@@ -104,7 +104,9 @@ namespace UnityEngine
         [ThreadStatic] static Dictionary<string, string[]> s_View;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."
+        /// ("field -": left as the script set it; a trailing "off": the object starts inactive), or "+Name Components... field=value"
+        /// for a child that no field holds (a button wired in the editor; "target=.." points at the root).</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -124,7 +126,26 @@ namespace UnityEngine
                 }
             }
             finally { s_View = prevView; s_Depth = prevDepth; }
+            foreach (var r in rows.Skip(1).Where(r => r[0].StartsWith("+"))) AddPart(root, r);
             return root;
+        }
+
+        static void AddPart(GameObject root, string[] row)
+        {
+            var go = new GameObject(row[0].Substring(1));
+            go.m_Transform.SetParent(root.transform, false);
+            foreach (var cn in row.Skip(1).Where(x => !x.Contains('=')))
+            {
+                var t = ResolveType(cn);
+                if (t != null) go.AddComponent(t);
+            }
+            foreach (var kv in row.Skip(1).Where(x => x.Contains('=')).Select(x => x.Split('=', 2)))
+                foreach (var c in go.m_Components)
+                {
+                    var f = c.GetType().GetField(kv[0]);
+                    if (f == null) continue;
+                    f.SetValue(c, f.FieldType == typeof(GameObject) ? (object)(kv[1] == ".." ? root : null) : kv[1]);
+                }
         }
 
         internal static Type ResolveType(string name)
@@ -183,6 +204,9 @@ namespace UnityEngine
                 var ft = f.FieldType;
                 string[] spec = null;
                 view?.TryGetValue(f.Name, out spec);
+                if (spec != null && spec.Length == 1 && spec[0] == "-") continue;
+                bool off = spec != null && spec.Length > 0 && spec[spec.Length - 1] == "off";
+                if (off) spec = spec.Take(spec.Length - 1).ToArray();
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
@@ -190,6 +214,7 @@ namespace UnityEngine
                     if (cur is Object o ? o : cur != null) continue;
                     var child = MakeChild(c, f.Name, ft, spec);
                     if (child != null) f.SetValue(c, child);
+                    if (off) Off(child);
                     continue;
                 }
                 var et = ElementType(ft);
@@ -201,13 +226,20 @@ namespace UnityEngine
                 if (list != null && list.Cast<object>().Any(x => x is Object o ? o : x != null)) continue;
                 // An array the script sized itself (new UISprite[5]) keeps its length when no view gives one.
                 if (count == 0 && list != null) count = list.Count;
+                if (count == 0 && list == null) f.SetValue(c, ft.IsArray ? Array.CreateInstance(et, 0) : Activator.CreateInstance(ft));
                 if (count == 0) continue;
                 if (ft.IsArray) list = Array.CreateInstance(et, count);
                 else { list = (IList)Activator.CreateInstance(ft); for (int i = 0; i < count; i++) list.Add(null); }
-                for (int i = 0; i < count; i++) list[i] = MakeChild(c, f.Name + i, et, comps);
+                for (int i = 0; i < count; i++)
+                {
+                    list[i] = MakeChild(c, f.Name + i, et, comps);
+                    if (off) Off(list[i]);
+                }
                 f.SetValue(c, list);
             }
         }
+
+        static void Off(object o) { (o as GameObject ?? (o as Component)?.gameObject)?.SetActive(false); }
 
         static Object MakeChild(Component owner, string name, Type type, string[] components)
         {
