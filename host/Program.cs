@@ -3,6 +3,7 @@
 // the commands typed on standard input, one a line: screen, click NAME, type NAME TEXT,
 // wait SECONDS, quit. End of input also ends.
 using System;
+using System.Linq;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -161,7 +162,7 @@ namespace TELRELIN.Host
                 StringBuilder content = new StringBuilder();
                 Walk(window, go =>
                 {
-                    UILabel label = go.GetComponent<UILabel>();
+                    UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
                     if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
                         content.Append("  label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
                     if (IsTappable(go))
@@ -189,7 +190,7 @@ namespace TELRELIN.Host
         public string Type(string name, string text)
         {
             GameObject go = FindNewest(name);
-            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            UIInput input = go != null ? go.GetComponents<UIInput>().FirstOrDefault() : null;
             if (input == null)
                 return "no active input " + name + "\n";
             input.value = text;
@@ -216,7 +217,7 @@ namespace TELRELIN.Host
             for (int i = 0; i < panel.childCount; ++i)
             {
                 GameObject child = panel.GetChild(i).gameObject;
-                if (child.activeSelf && child.GetComponent<Camera>() == null)
+                if (child.activeSelf && child.GetComponents<Camera>().FirstOrDefault() == null)
                     yield return child;
             }
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
@@ -240,7 +241,7 @@ namespace TELRELIN.Host
         /// </summary>
         static bool IsTappable(GameObject go)
         {
-            UIEventListener listener = go.GetComponent<UIEventListener>();
+            UIEventListener listener = go.GetComponents<UIEventListener>().FirstOrDefault();
             if (listener != null && listener.onClick != null)
                 return true;
             foreach (Component c in go.GetComponents<Component>())

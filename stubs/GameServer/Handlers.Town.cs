@@ -22,11 +22,15 @@ namespace GameServer
 			On<C2M_KillTownMonster>(KillTownMonster);
 			On<C2M_GetTownTreasure>(GetTownTreasure);
 			On<C2M_HeroAddFeel>(TownHeroAddFeel);
+			On<C2M_TechLevelUp>(TechLevelUp);
+			On<C2M_TechReset>(TechReset);
 		}
 
 		static readonly HashSet<string> townTables = new HashSet<string>();
 		/// <summary>Per player id: the monster slots whose beaten monster left a treasure not yet opened.</summary>
 		static readonly Dictionary<long, HashSet<int>> townTreasures = new Dictionary<long, HashSet<int>>();
+		/// <summary>Per player id: the luck tree's stats (DB_TECH_DATA.uTechID = _Tech_.TechType).</summary>
+		static readonly Dictionary<long, List<DB_TECH_DATA>> townTechs = new Dictionary<long, List<DB_TECH_DATA>>();
 		static readonly Random townRandom = new Random();
 		/// <summary>Minutes until a beaten monster's slot spawns again; affection a town poke gives.</summary>
 		const int MonsterRespawnMinutes = 60, PatrolFeel = 1;
@@ -158,6 +162,49 @@ namespace GameServer
 			else
 				h.feeling_time = DateTime.Now;
 			s.Send(new M2C_HeroAddFeel { dbHeroData = h, nAddFeel = add });
+		}
+
+		static List<DB_TECH_DATA> TownTechs(Player pl)
+		{
+			List<DB_TECH_DATA> t;
+			if (!townTechs.TryGetValue(pl.Id, out t))
+				townTechs[pl.Id] = t = new List<DB_TECH_DATA>();
+			return t;
+		}
+
+		/// <summary>
+		/// Sets the luck tree's stats to the asked levels when their sum fits the points of the tree's level
+		/// (_GOLDCHAIN_) and each level is a _Tech_ row; otherwise nothing changes. Either way the client
+		/// gets the stats as they now stand.
+		/// </summary>
+		static void TechLevelUp(Session s, C2M_TechLevelUp p)
+		{
+			Player pl = s.Player;
+			List<DB_TECH_DATA> techs = TownTechs(pl);
+			DB_BUILD_DATA tree = pl.Builds.Find(x => x.uBuildID == (uint)_BUILD_.BuildType.GoldChain);
+			int level = tree == null ? 0 : tree.lGetTime > DateTime.Now.Ticks ? tree.cLevel - 1 : tree.cLevel;
+			_GOLDCHAIN_ chain = TownRow<_GOLDCHAIN_>((uint)level);
+			var asked = techs.ToDictionary(t => t.uTechID, t => (uint)t.cLevel);
+			foreach (TechCmd c in p.aTechCmdS)
+				asked[c.cType] = c.uLevel;
+			bool ok = chain != null && asked.Values.Sum(v => (long)v) <= chain.uTotalPoint
+				&& asked.All(a => a.Value == 0 || TownRow<_Tech_>(a.Key * 100 + a.Value) != null);
+			if (ok)
+				foreach (var a in asked)
+				{
+					DB_TECH_DATA t = techs.Find(x => x.uTechID == a.Key);
+					if (t == null)
+						techs.Add(t = new DB_TECH_DATA { lTID = Store.NewUid(), lAID = pl.Id, uTechID = a.Key });
+					t.cLevel = (byte)a.Value;
+				}
+			s.Send(new M2C_UpdateTech { TechData = techs.ToArray() });
+		}
+
+		/// <summary>Gives every luck-tree point back.</summary>
+		static void TechReset(Session s, C2M_TechReset p)
+		{
+			TownTechs(s.Player).Clear();
+			s.Send(new M2C_TechReset());
 		}
 	}
 }
