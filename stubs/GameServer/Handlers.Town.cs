@@ -24,6 +24,8 @@ namespace GameServer
 			On<C2M_HeroAddFeel>(TownHeroAddFeel);
 			On<C2M_TechLevelUp>(TechLevelUp);
 			On<C2M_TechReset>(TechReset);
+			On<C2M_ExploreCmd>(ExploreCmd);
+			On<C2M_SaveEventBook>(SaveEventBook);
 		}
 
 		static readonly HashSet<string> townTables = new HashSet<string>();
@@ -31,6 +33,10 @@ namespace GameServer
 		static readonly Dictionary<long, HashSet<int>> townTreasures = new Dictionary<long, HashSet<int>>();
 		/// <summary>Per player id: the luck tree's stats (DB_TECH_DATA.uTechID = _Tech_.TechType).</summary>
 		static readonly Dictionary<long, List<DB_TECH_DATA>> townTechs = new Dictionary<long, List<DB_TECH_DATA>>();
+		/// <summary>Per player id: the one exploration (EndTime 0: none under way).</summary>
+		static readonly Dictionary<long, DB_EXPLORE_DATA> townExplores = new Dictionary<long, DB_EXPLORE_DATA>();
+		/// <summary>Per player id: the library stories read so far.</summary>
+		static readonly Dictionary<long, List<DB_EVENTBOOK_DATA>> townBooks = new Dictionary<long, List<DB_EVENTBOOK_DATA>>();
 		static readonly Random townRandom = new Random();
 		/// <summary>Minutes until a beaten monster's slot spawns again; affection a town poke gives.</summary>
 		const int MonsterRespawnMinutes = 60, PatrolFeel = 1;
@@ -205,6 +211,92 @@ namespace GameServer
 		{
 			TownTechs(s.Player).Clear();
 			s.Send(new M2C_TechReset());
+		}
+
+		/// <summary>
+		/// Exploration: start sends the explorers out for the region's time (minutes), speed-up brings
+		/// them back at once for points, finish draws the region's rewards (get_treasure_count draws by
+		/// prob from exploreid). Each answer carries the exploration as it now stands.
+		/// </summary>
+		static void ExploreCmd(Session s, C2M_ExploreCmd p)
+		{
+			Player pl = s.Player;
+			DB_EXPLORE_DATA e;
+			if (!townExplores.TryGetValue(pl.Id, out e))
+				townExplores[pl.Id] = e = new DB_EXPLORE_DATA { login_id = pl.Id };
+			foreach (ExploreCmd c in p.aExploreCmdS)
+			{
+				_EXPLOREMAPDATA_ map = TownRow<_EXPLOREMAPDATA_>(c.ExploreID);
+				bool running = e.EndTime.Ticks != 0;
+				if (map == null)
+					continue;
+				if (c.cType == (byte)TELRELIN.Network.Protocols.GameClient.GameServer.ExploreCmd.Type.Start && !running)
+				{
+					e.ExploreID = c.ExploreID;
+					e.EndTime = DateTime.Now.AddMinutes(map.ExploreTime);
+				}
+				else if (c.cType == (byte)TELRELIN.Network.Protocols.GameClient.GameServer.ExploreCmd.Type.Speed && running
+					&& e.ExploreID == c.ExploreID && e.EndTime > DateTime.Now && TownPay(s, map.nSpeedUpNeedCost))
+					e.EndTime = DateTime.Now;
+				else if (c.cType == (byte)TELRELIN.Network.Protocols.GameClient.GameServer.ExploreCmd.Type.Finish && running
+					&& e.ExploreID == c.ExploreID && e.EndTime <= DateTime.Now)
+				{
+					ExploreRewards(s, map);
+					e.EndTime = new DateTime(0);
+				}
+			}
+			s.Send(new M2C_UpdateExploreData { ExploreDataS = new[] { e } });
+		}
+
+		static void ExploreRewards(Session s, _EXPLOREMAPDATA_ map)
+		{
+			Player pl = s.Player;
+			var items = new List<DB_ITEM_DATA>();
+			var got = new M2C_ExploreFinish();
+			for (uint n = 0; n < map.unGetTreasureCount && map.ExploreID.Length > 0; n++)
+			{
+				int roll = townRandom.Next(Math.Max(1, map.nprobs.Sum()));
+				int i = Enumerable.Range(0, map.ExploreID.Length).FirstOrDefault(k => (roll -= k < map.nprobs.Length ? map.nprobs[k] : 0) < 0);
+				_EXPLOREDATA_ r = TownRow<_EXPLOREDATA_>(map.ExploreID[i]);
+				if (r == null)
+					continue;
+				pl.Money += r.Money;
+				pl.FriendPoint += (int)r.FriendPoint;
+				if (r.GetItemID != 0)
+				{
+					items.Add(pl.AddItem(r.GetItemID, 1));
+					got.GetItemID = got.GetItemID.Append(r.GetItemID).ToArray();
+					got.GetItemNum = got.GetItemNum.Append(1).ToArray();
+				}
+			}
+			if (items.Count > 0)
+				s.Send(new M2C_Items { items = items.Distinct().ToArray() });
+			s.Send(pl.Resources());
+			s.Send(got);
+		}
+
+		/// <summary>
+		/// Unlocks a library story once the player has each of its heroes; the first reading gives the
+		/// story's items. The client then gets every story read so far.
+		/// </summary>
+		static void SaveEventBook(Session s, C2M_SaveEventBook p)
+		{
+			Player pl = s.Player;
+			List<DB_EVENTBOOK_DATA> books;
+			if (!townBooks.TryGetValue(pl.Id, out books))
+				townBooks[pl.Id] = books = new List<DB_EVENTBOOK_DATA>();
+			_EVENTBOOK_ story = TownRow<_EVENTBOOK_>(p.uEventBookID);
+			DB_EVENTBOOK_DATA added = null;
+			if (story != null && books.All(b => b.uXID != story.id)
+				&& story.uHeroS.All(h => h == 0 || pl.Heros.Any(x => x.heroID == h)))
+			{
+				books.Add(added = new DB_EVENTBOOK_DATA { lEID = Store.NewUid(), lAID = pl.Id, uXID = story.id });
+				DB_ITEM_DATA[] items = story.uItems.Where(i => i != 0).Select(i => pl.AddItem(i, 1)).ToArray();
+				if (items.Length > 0)
+					s.Send(new M2C_Items { items = items });
+			}
+			s.Send(new M2C_SaveEventBook { dbEventBookData = added == null ? new DB_EVENTBOOK_DATA[0] : new[] { added } });
+			s.Send(new M2C_UpdateEventBook { EventBookData = books.ToArray() });
 		}
 	}
 }
