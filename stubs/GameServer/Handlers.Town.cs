@@ -26,6 +26,7 @@ namespace GameServer
 			On<C2M_TechReset>(TechReset);
 			On<C2M_ExploreCmd>(ExploreCmd);
 			On<C2M_SaveEventBook>(SaveEventBook);
+			On<C2M_VisitFriendTown>(VisitFriendTown);
 		}
 
 		static readonly HashSet<string> townTables = new HashSet<string>();
@@ -297,6 +298,16 @@ namespace GameServer
 			}
 			s.Send(new M2C_SaveEventBook { dbEventBookData = added == null ? new DB_EVENTBOOK_DATA[0] : new[] { added } });
 			s.Send(new M2C_UpdateEventBook { EventBookData = books.ToArray() });
+		}
+
+		/// <summary>Shows a friend's town: the friend (by the invite id the friend list carries) and their buildings.</summary>
+		static void VisitFriendTown(Session s, C2M_VisitFriendTown p)
+		{
+			long id;
+			Player friend = p.pFriendID != null && p.pFriendID.StartsWith("INV") && long.TryParse(p.pFriendID.Substring(3), out id)
+				? Store.FindById(id) : null;
+			s.Send(new M2C_VisitFriendTown { pFriendID = p.pFriendID, pFriendName = friend != null ? friend.Name : string.Empty,
+				dbBuildDataS = friend != null ? friend.Builds.ToArray() : new DB_BUILD_DATA[0] });
 		}
 	}
 }
