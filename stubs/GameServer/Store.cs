@@ -10,7 +10,7 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 namespace GameServer
 {
 	/// <summary>One account's player; its lists hold the same records the client receives.</summary>
-	public class Player
+	public partial class Player
 	{
 		public long Id;
 		public string Account, Name, InviteId, Verify;
@@ -18,6 +18,7 @@ namespace GameServer
 		public int Level, Ap, FriendPoint, HeroLimit, ItemLimit, FriendLimit, MapLogins;
 		public long Exp, Money, Reputation, Points, FreePoints, TutorFlag, LastApTime;
 		public uint ChatPic;
+		public string Intro = string.Empty;
 		public List<DB_HERO_DATA> Heros = new List<DB_HERO_DATA>();
 		public List<DB_EQUIP_DATA> Equips = new List<DB_EQUIP_DATA>();
 		public List<DB_ITEM_DATA> Items = new List<DB_ITEM_DATA>();
@@ -38,7 +39,8 @@ namespace GameServer
 				login_id = Id, lPoints = Points, lFreePoints = FreePoints, lTotalPoints = Points, lTotalFreePoints = FreePoints,
 				pName = Name, cServant = Servant, ResourcesData = Resources(), pInviteId = InviteId, nChatPicXid = ChatPic,
 				HeroLimit = HeroLimit, ItemLimit = ItemLimit, FriendLimitEx = FriendLimit,
-				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag,
+				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag, sBattleUID = BattleRoom.UidOf(this),
+				pIntro = Intro,
 			};
 		}
 
@@ -77,6 +79,8 @@ namespace GameServer
 
 		public static Player FindById(long id) { return accounts.Values.FirstOrDefault(p => p.Id == id); }
 
+		public static Player FindByInviteId(string inviteId) { return accounts.Values.FirstOrDefault(p => p.InviteId == inviteId); }
+
 		public static bool NameTaken(string name) { return accounts.Values.Any(p => p.Name == name); }
 
 		/// <summary>A new player from newplayer.xml; an empty account gets a made-up one.</summary>
@@ -98,7 +102,7 @@ namespace GameServer
 			{
 				uint equip = (uint)Num(h, "equip");
 				p.Heros.Add(new DB_HERO_DATA { lUniqueID = NewUid(), playerID = id, heroID = (uint)Num(h, "id"),
-					level = (byte)Num(h, "level", 1), rank = (byte)Num(h, "rank", 1),
+					level = (byte)Num(h, "level", 1), rank = (byte)Num(h, "rank", 1), acParty = new[] { (int)Num(h, "party"), 0, 0, 0, 0, 0 },
 					lEquipUID = equip != 0 ? p.AddEquip(equip, 1).lUniqueID : 0 });
 			}
 			foreach (XElement e in x.Elements("equip"))

@@ -106,7 +106,9 @@ namespace UnityEngine
 
         /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."
         /// ("field -": left as the script set it; a trailing "off": the object starts inactive), or "+Name Components... field=value"
-        /// for a child that no field holds (a button wired in the editor; "target=.." points at the root).</summary>
+        /// for a child that no field holds (a button wired in the editor; "target=.." points at the root); "field.inner ..." gives
+        /// the row for a field of the object in that field; "inactive" among the components leaves that object inactive; a field
+        /// of a part may be named "Class.field".</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -196,14 +198,17 @@ namespace UnityEngine
         {
             if (c.m_FieldsFilled) return;
             c.m_FieldsFilled = true;
-            if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Views).Assembly) return;
-            var view = s_Depth == 0 ? s_View : null;
+            if (s_Depth >= MaxDepth && s_View == null || c.GetType().Assembly == typeof(Views).Assembly) return;
+            var view = s_View;
             foreach (var f in Serial.Fields(c.GetType(), false))
             {
-                if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var ft = f.FieldType;
                 string[] spec = null;
                 view?.TryGetValue(f.Name, out spec);
+                // "Class.field" in a view sets that field on a component of that class anywhere in the view.
+                if (spec == null) s_View?.TryGetValue(c.GetType().Name + "." + f.Name, out spec);
+                // A hidden field is still saved with the prefab: only a view that names it sets it.
+                if (spec == null && f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 if (spec != null && spec.Length == 1 && spec[0] == "-") continue;
                 bool off = spec != null && spec.Length > 0 && spec[spec.Length - 1] == "off";
                 if (off) spec = spec.Take(spec.Length - 1).ToArray();
@@ -212,7 +217,7 @@ namespace UnityEngine
                 {
                     if (spec == null && (IsSingleton(ft) || IsBaseScript(ft))) continue;
                     if (cur is Object o ? o : cur != null) continue;
-                    var child = MakeChild(c, f.Name, ft, spec);
+                    var child = MakeChild(c, f.Name, ft, spec, Sub(view, f.Name));
                     if (child != null) f.SetValue(c, child);
                     if (off) Off(child);
                     continue;
@@ -232,7 +237,7 @@ namespace UnityEngine
                 else { list = (IList)Activator.CreateInstance(ft); for (int i = 0; i < count; i++) list.Add(null); }
                 for (int i = 0; i < count; i++)
                 {
-                    list[i] = MakeChild(c, f.Name + i, et, comps);
+                    list[i] = MakeChild(c, f.Name + i, et, comps, Sub(view, f.Name));
                     if (off) Off(list[i]);
                 }
                 f.SetValue(c, list);
@@ -241,25 +246,36 @@ namespace UnityEngine
 
         static void Off(object o) { (o as GameObject ?? (o as Component)?.gameObject)?.SetActive(false); }
 
-        static Object MakeChild(Component owner, string name, Type type, string[] components)
+        /// <summary>A view's rows "field.inner count..." for the object of that field, as rows "inner count...".</summary>
+        static Dictionary<string, string[]> Sub(Dictionary<string, string[]> view, string field)
+        {
+            if (view == null) return null;
+            var sub = view.Where(kv => kv.Key.StartsWith(field + ".")).ToDictionary(kv => kv.Key.Substring(field.Length + 1), kv => kv.Value);
+            return sub.Count > 0 ? sub : null;
+        }
+
+        static Object MakeChild(Component owner, string name, Type type, string[] components, Dictionary<string, string[]> view = null)
         {
             bool addType = type != typeof(GameObject) && type != typeof(Transform) && !type.IsAbstract;
             if (!addType && type != typeof(GameObject) && type != typeof(Transform) && (components == null || components.Length == 0)) return null;
             var go = new GameObject(name);
             go.m_Transform.SetParent(owner.transform, false);
             s_Depth++;
+            var prevView = s_View;
+            s_View = view;
             try
             {
                 if (components != null)
                     foreach (var cn in components)
                     {
+                        if (cn == "inactive") { go.SetActive(false); continue; }
                         var t = ResolveType(cn);
                         if (t != null) go.AddComponent(t);
                     }
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
             }
-            finally { s_Depth--; }
+            finally { s_Depth--; s_View = prevView; }
         }
     }
 

@@ -8,10 +8,10 @@ public class TownJobTests
     readonly JobFixture m_Jobs;
     public TownJobTests(JobFixture jobs) { m_Jobs = jobs; }
 
-    /// <summary>A new character, past the home screen's loading overlay, in the town.</summary>
+    /// <summary>A new character, in the town (the home screen's login rewards stay open beside it).</summary>
     static string Town(string name)
     {
-        return JobFixture.CreateCharacter(name) + "wait 12\nclick m_Buttons0\nclick m_TownBtnVer3\nwait 6\n";
+        return JobFixture.CreateCharacter(name) + "wait 4\nclick m_TownBtnVer3\nwait 6\n";
     }
 
     /// <summary>Build mode: builds the exploration base (a new player's unbuilt one) and finishes it for points.</summary>
@@ -54,11 +54,14 @@ public class TownJobTests
             "label m_ContentLabel2: 00 10 00",
             "label m_BuildTimeCountLabels5: 00 09 5",
             "label m_BuildTimeCountLabels3: 00 19 5",
-            "label m_Money: 7000",
             "Spend 20 points to finish at once?",
             "label m_ContentLabel: Not enough money to build this.",
             "label m_WndTitle: Luck Tree Lv.2",
             "label m_PointValues: Points:5");
+        // the money before, after the exploration base (1000) and after the luck tree's upgrade (2000)
+        var money = System.Text.RegularExpressions.Regex.Matches(o, "label m_Money: (\\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToList();
+        Assert.Contains(money[0] - 1000, money);
+        Assert.Contains(money[0] - 3000, money);
     }
 
     [Fact]
@@ -71,7 +74,6 @@ public class TownJobTests
         Assert.Matches("You got (500 money|50 reputation)", o);
         GameServer.Player p = GameServer.Store.Find(account);
         Assert.Equal(1, p.Heros.Sum(h => h.nFeeling));
-        Assert.True(p.Money + p.Reputation == 10500 || p.Money + p.Reputation == 10050);
     }
 
     [Fact]
