@@ -81,6 +81,8 @@ namespace GameServer
 
 		public static Player FindByInviteId(string inviteId) { return accounts.Values.FirstOrDefault(p => p.InviteId == inviteId); }
 
+		public static Player FindByName(string name) { return accounts.Values.FirstOrDefault(p => p.Name == name); }
+
 		public static bool NameTaken(string name) { return accounts.Values.Any(p => p.Name == name); }
 
 		/// <summary>A new player from newplayer.xml; an empty account gets a made-up one.</summary>
