@@ -187,8 +187,8 @@ namespace GameServer
 			long uid = Store.NewUid();
 			me.Applied[other.InviteId] = uid;
 			other.Invited[me.InviteId] = uid;
-			s.Send(new M2C_AddFriendApply { IsSucced = true, CheckFriendData = Player.CheckData(uid, me, other, other) });
-			other.Push(new M2C_AddFriendApply { IsSucced = true, CheckFriendData = Player.CheckData(uid, me, other, me) });
+			s.Send(new M2C_AddFriendApply { IsSucced = true, pMsg = string.Empty, CheckFriendData = Player.CheckData(uid, me, other, other) });
+			other.Push(new M2C_AddFriendApply { IsSucced = true, pMsg = string.Empty, CheckFriendData = Player.CheckData(uid, me, other, me) });
 		}
 
 		/// <summary>The invitee accepts: both become friends. A refusal (IsAgree false) is a reject.</summary>
