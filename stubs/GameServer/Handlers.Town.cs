@@ -27,6 +27,7 @@ namespace GameServer
 			On<C2M_ExploreCmd>(ExploreCmd);
 			On<C2M_SaveEventBook>(SaveEventBook);
 			On<C2M_VisitFriendTown>(VisitFriendTown);
+			On<C2M_FriendBeatMonster>(FriendBeatMonster);
 		}
 
 		static readonly HashSet<string> townTables = new HashSet<string>();
@@ -38,6 +39,10 @@ namespace GameServer
 		static readonly Dictionary<long, DB_EXPLORE_DATA> townExplores = new Dictionary<long, DB_EXPLORE_DATA>();
 		/// <summary>Per player id: the library stories read so far.</summary>
 		static readonly Dictionary<long, List<DB_EVENTBOOK_DATA>> townBooks = new Dictionary<long, List<DB_EVENTBOOK_DATA>>();
+		/// <summary>Per visitor id and friend invite id: when the visitor last beat each of the friend town's five monsters.</summary>
+		static readonly Dictionary<(long, string), DateTime[]> townBeats = new Dictionary<(long, string), DateTime[]>();
+		/// <summary>Friend points for beating a monster in a friend's town.</summary>
+		const int BeatFriendPoints = 10;
 		static readonly Random townRandom = new Random();
 		/// <summary>Minutes until a beaten monster's slot spawns again; affection a town poke gives.</summary>
 		const int MonsterRespawnMinutes = 60, PatrolFeel = 1;
@@ -114,8 +119,7 @@ namespace GameServer
 			long free = Math.Min(points, pl.FreePoints);
 			pl.FreePoints -= free;
 			pl.Points -= points - free;
-			s.Send(new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints,
-				iTotalFreePoint = (int)pl.FreePoints });
+			s.Send(Points(pl));
 			return true;
 		}
 
@@ -300,14 +304,47 @@ namespace GameServer
 			s.Send(new M2C_UpdateEventBook { EventBookData = books.ToArray() });
 		}
 
-		/// <summary>Shows a friend's town: the friend (by the invite id the friend list carries) and their buildings.</summary>
+		/// <summary>
+		/// Shows a friend's town: their buildings, after the friend list with the monsters the visitor
+		/// has beaten there today (the visit window reads them from it).
+		/// </summary>
 		static void VisitFriendTown(Session s, C2M_VisitFriendTown p)
 		{
-			long id;
-			Player friend = p.pFriendID != null && p.pFriendID.StartsWith("INV") && long.TryParse(p.pFriendID.Substring(3), out id)
-				? Store.FindById(id) : null;
+			Player friend = s.Player.Friends.ContainsKey(p.pFriendID ?? "") ? Store.FindByInviteId(p.pFriendID) : null;
+			s.Send(TownFriendUpdate(s.Player));
 			s.Send(new M2C_VisitFriendTown { pFriendID = p.pFriendID, pFriendName = friend != null ? friend.Name : string.Empty,
 				dbBuildDataS = friend != null ? friend.Builds.ToArray() : new DB_BUILD_DATA[0] });
+		}
+
+		/// <summary>A friend town's monster (slot 1-5) can be beaten once a day, for friend points.</summary>
+		static void FriendBeatMonster(Session s, C2M_FriendBeatMonster p)
+		{
+			Player pl = s.Player;
+			DateTime[] beats;
+			if (!townBeats.TryGetValue((pl.Id, p.pFriendID), out beats))
+				townBeats[(pl.Id, p.pFriendID)] = beats = new DateTime[5];
+			if (pl.Friends.ContainsKey(p.pFriendID ?? "") && p.cPos >= 1 && p.cPos <= 5 && beats[p.cPos - 1].Date != DateTime.Now.Date)
+			{
+				beats[p.cPos - 1] = DateTime.Now;
+				pl.FriendPoint += BeatFriendPoints;
+			}
+			s.Send(TownFriendUpdate(pl));
+			s.Send(pl.Resources());
+		}
+
+		/// <summary>The player's friend list with the times this player beat each friend town's monsters.</summary>
+		static M2C_UpdateFriendData TownFriendUpdate(Player pl)
+		{
+			M2C_UpdateFriendData u = pl.FriendUpdate();
+			foreach (M2C_DB_FRIEND_DATA f in u.FriendDataS)
+			{
+				DateTime[] b;
+				if (!townBeats.TryGetValue((pl.Id, f.pFriendID), out b))
+					continue;
+				f.lUserBeatMonster1 = b[0]; f.lUserBeatMonster2 = b[1]; f.lUserBeatMonster3 = b[2];
+				f.lUserBeatMonster4 = b[3]; f.lUserBeatMonster5 = b[4];
+			}
+			return u;
 		}
 	}
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 59-64 (issue 16): the town and its buildings, from a new character's home screen.</summary>
+/// <summary>Jobs 59-65 (issue 16): the town and its buildings, from a new character's home screen.</summary>
 [Collection("jobs")]
 public class TownJobTests
 {
@@ -117,5 +117,22 @@ public class TownJobTests
             "label m_StoryName: Three Friends at the Gate",
             "label m_BtnName: Read again",
             "label m_Num: 0/0");
+    }
+
+    [Fact]
+    public void Job65_VisitFriendTown()
+    {
+        string friends = "click m_FriendBtnVer3\nwait 2\n", a = JobFixture.NewAccount("town65"), b = JobFixture.NewAccount("town65");
+        string runA = m_Jobs.Host(a, JobFixture.CreateCharacter("Vi" + a.Split('_').Last()) + friends + "screen\n");
+        string idA = System.Text.RegularExpressions.Regex.Match(runA, @"m_MyID: (\S+)").Groups[1].Value;
+        m_Jobs.Host(b, JobFixture.CreateCharacter("Vo" + b.Split('_').Last()) + friends + "type m_IDInput " + idA
+            + "\nclick m_Search\nwait 1\nclick m_OKBtn\nwait 1\n");
+        string o = m_Jobs.Host(a, "wait 3\nclick m_StartBtn\nwait 10\n" + friends + "click m_OtherInvite\nwait 1\nclick m_YesBtnIcon\nwait 1\n"
+            + "click m_FriendList\nwait 1\nclick m_VisitBtnIcon\nwait 4\nscreen\nclick VisitTownPatrolHero(Clone)\nwait 2\nscreen\n");
+        Shows(o, "label m_Build1Name: GYM", "label m_Build6Name: Library");
+        int visit = o.IndexOf("label m_Build1Name"), beaten = o.LastIndexOf("label m_Build1Name");
+        Assert.Equal(5, System.Text.RegularExpressions.Regex.Matches(o.Substring(visit, beaten - visit), "button VisitTownPatrolHero").Count);
+        Assert.Equal(4, System.Text.RegularExpressions.Regex.Matches(o.Substring(beaten), "button VisitTownPatrolHero").Count);
+        Assert.True(GameServer.Store.Find(a).FriendPoint >= 10);
     }
 }
