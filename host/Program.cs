@@ -88,6 +88,8 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
+            // The developer build's map editor button on the title screen: TELRELIN_MAPEDITER=1.
+            Main.m_bMapEditer = Environment.GetEnvironmentVariable("TELRELIN_MAPEDITER") == "1";
             mainObject.SetActive(true);
         }
 

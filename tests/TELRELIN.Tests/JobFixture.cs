@@ -17,8 +17,8 @@ public sealed class JobFixture : IDisposable
     /// <summary>A fresh account id for each run, so players of different tests never meet.</summary>
     public static string NewAccount(string job) { return job + "_" + Environment.ProcessId + "_" + (++s_Count); }
 
-    /// <summary>Runs the host with the account's sign-in and the script; returns what it printed.</summary>
-    public string Host(string account, string script)
+    /// <summary>Runs the host with the account's sign-in and the script (and a setting "NAME=value" of its environment); returns what it printed.</summary>
+    public string Host(string account, string script, string setting = null)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll"))
         {
@@ -26,6 +26,7 @@ public sealed class JobFixture : IDisposable
             WorkingDirectory = AppContext.BaseDirectory,
         };
         info.Environment["TELRELIN_ACCOUNT"] = account;
+        if (setting != null) info.Environment[setting.Split('=')[0]] = setting.Split('=')[1];
         using (var p = Process.Start(info))
         {
             p.ErrorDataReceived += (s, e) => { };
