@@ -112,11 +112,6 @@ namespace GameServer
 				pNote = claimed.Count == 0 ? "Nothing to claim." : "Claimed " + claimed.Count + " mails: " + string.Join(", ", got.Notes) + "." });
 		}
 
-		static M2C_UpdatePoint Points(Player pl)
-		{
-			return new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints, iTotalFreePoint = (int)pl.FreePoints };
-		}
-
 		/// <summary>What claims hand out: new heroes, items and equipment, and a line for each.</summary>
 		class MailAwards
 		{
