@@ -22,7 +22,8 @@ public class SocialJobTests
         Assert.Contains("label m_NewAward: 6", run);
         Assert.Contains("label m_Page: 2/2", run);
         Assert.Contains("label m_ContentLabel: Claimed 5 mails: 500 gold, 50 gems, 2 items, 10 stamina, equipment.", run);
-        Assert.Contains("label m_MainMoney: 10500", run);
+        var money = Regex.Matches(run, @"m_MainMoney: (\d+)");
+        Assert.Equal(500, int.Parse(money[money.Count - 1].Groups[1].Value) - int.Parse(money[0].Groups[1].Value));
         // A text mail has nothing to claim: a tap opens it and nothing more comes.
         Assert.Contains("label m_MailContext: Rest at the inn before a long road, and keep your friends close.", run);
         Assert.DoesNotContain("m_NewAward", Last(run, "MainScreen"));
