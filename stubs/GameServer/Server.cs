@@ -64,7 +64,7 @@ namespace GameServer
 		}
 
 		/// <summary>A file of Resources/setting as copied beside the program.</summary>
-		static string SettingFile(string name)
+		internal static string SettingFile(string name)
 		{
 			foreach (string dir in new[] { "Resources", Path.Combine("001_TELRELIN", "Resources") })
 			{

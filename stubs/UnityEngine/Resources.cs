@@ -102,6 +102,8 @@ namespace UnityEngine
         const int MaxDepth = 3;
         [ThreadStatic] static int s_Depth;
         [ThreadStatic] static Dictionary<string, string[]> s_View;
+        [ThreadStatic] static string s_Prefix;      // "m_Field." while a child of that field is filled: a view line "m_Field.m_Inner ..." sets its fields
+        [ThreadStatic] static GameObject s_Root;    // the view's root: a view line "m_Field ^" points the field at the root (or its component)
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
@@ -111,9 +113,9 @@ namespace UnityEngine
                             .Where(l => l.Length > 0).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToList();
             var root = new GameObject(name, true);
             if (rows.Count == 0) return root;
-            var prevView = s_View; var prevDepth = s_Depth;
+            var prevView = s_View; var prevDepth = s_Depth; var prevPrefix = s_Prefix; var prevRoot = s_Root;
             s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
-            s_Depth = 0;
+            s_Depth = 0; s_Prefix = ""; s_Root = root;
             try
             {
                 foreach (var cn in rows[0])
@@ -123,7 +125,7 @@ namespace UnityEngine
                     else root.AddComponent(t);
                 }
             }
-            finally { s_View = prevView; s_Depth = prevDepth; }
+            finally { s_View = prevView; s_Depth = prevDepth; s_Prefix = prevPrefix; s_Root = prevRoot; }
             return root;
         }
 
@@ -176,16 +178,21 @@ namespace UnityEngine
             if (c.m_FieldsFilled) return;
             c.m_FieldsFilled = true;
             if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Views).Assembly) return;
-            var view = s_Depth == 0 ? s_View : null;
+            var view = s_Depth == 0 || !string.IsNullOrEmpty(s_Prefix) ? s_View : null;
             foreach (var f in Serial.Fields(c.GetType(), false))
             {
                 if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var ft = f.FieldType;
                 string[] spec = null;
-                view?.TryGetValue(f.Name, out spec);
+                view?.TryGetValue(s_Prefix + f.Name, out spec);
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
+                    if (spec != null && spec.Length == 1 && spec[0] == "^" && s_Root != null)
+                    {
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)s_Root : s_Root.GetComponent(ft));
+                        continue;
+                    }
                     if (spec == null && (IsSingleton(ft) || IsBaseScript(ft))) continue;
                     if (cur is Object o ? o : cur != null) continue;
                     var child = MakeChild(c, f.Name, ft, spec);
@@ -216,6 +223,8 @@ namespace UnityEngine
             var go = new GameObject(name);
             go.m_Transform.SetParent(owner.transform, false);
             s_Depth++;
+            var prefix = s_Prefix;
+            if (prefix != null) s_Prefix = prefix + name + ".";
             try
             {
                 if (components != null)
@@ -227,7 +236,7 @@ namespace UnityEngine
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
             }
-            finally { s_Depth--; }
+            finally { s_Depth--; s_Prefix = prefix; }
         }
     }
 
