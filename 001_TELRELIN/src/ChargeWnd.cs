@@ -123,7 +123,7 @@ public class ChargeWnd : BaseWnd
         send.payIdentity = m_SelectSku;
         MainScreenControll.g_Instance.PostPacket(send);
         m_Paying = true;
-        m_StateLabel.text = "付款處理中";
+        m_StateLabel.text = "Waiting for the payment...";
         StartCoroutine(WaitBilling());
     }
 
@@ -135,7 +135,7 @@ public class ChargeWnd : BaseWnd
             yield break;
         }
         m_Paying = false;
-        m_StateLabel.text = "購買未完成，點數未增加";
+        m_StateLabel.text = "The purchase did not go through. No points were added.";
         CommonAskWnd.CreateCommonAskWnd(_STRINGDATA_.GetString(3509), m_StateLabel.text, null, null);
     }
 
@@ -146,7 +146,7 @@ public class ChargeWnd : BaseWnd
     {
         m_Paying = false;
         m_SelectSku = string.Empty;
-        m_StateLabel.text = "購買完成";
+        m_StateLabel.text = "Purchase complete.";
         ShowPoint();
     }
 }
