@@ -102,20 +102,19 @@ namespace UnityEngine
         const int MaxDepth = 3;
         [ThreadStatic] static int s_Depth;
         [ThreadStatic] static Dictionary<string, string[]> s_View;
-        [ThreadStatic] static string s_Prefix;      // "m_Field." while a child of that field is filled: a view line "m_Field.m_Inner ..." sets its fields
-        [ThreadStatic] static GameObject s_Root;    // the view's root: a view line "m_Field ^" points the field at the root (or its component)
+        [ThreadStatic] static GameObject s_Root;    // the view's root: a view line "field ^" points the field at the root (or its component)
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...".</summary>
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."; a field of a part may be named "Class.field".</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
                             .Where(l => l.Length > 0).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToList();
             var root = new GameObject(name, true);
             if (rows.Count == 0) return root;
-            var prevView = s_View; var prevDepth = s_Depth; var prevPrefix = s_Prefix; var prevRoot = s_Root;
+            var prevView = s_View; var prevDepth = s_Depth; var prevRoot = s_Root;
             s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
-            s_Depth = 0; s_Prefix = ""; s_Root = root;
+            s_Depth = 0; s_Root = root;
             try
             {
                 foreach (var cn in rows[0])
@@ -125,7 +124,7 @@ namespace UnityEngine
                     else root.AddComponent(t);
                 }
             }
-            finally { s_View = prevView; s_Depth = prevDepth; s_Prefix = prevPrefix; s_Root = prevRoot; }
+            finally { s_View = prevView; s_Depth = prevDepth; s_Root = prevRoot; }
             return root;
         }
 
@@ -178,13 +177,16 @@ namespace UnityEngine
             if (c.m_FieldsFilled) return;
             c.m_FieldsFilled = true;
             if (s_Depth >= MaxDepth || c.GetType().Assembly == typeof(Views).Assembly) return;
-            var view = s_Depth == 0 || !string.IsNullOrEmpty(s_Prefix) ? s_View : null;
+            var view = s_Depth == 0 ? s_View : null;
             foreach (var f in Serial.Fields(c.GetType(), false))
             {
-                if (f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var ft = f.FieldType;
                 string[] spec = null;
-                view?.TryGetValue(s_Prefix + f.Name, out spec);
+                view?.TryGetValue(f.Name, out spec);
+                // "Class.field" in a view sets that field on a component of that class anywhere in the view.
+                if (spec == null) s_View?.TryGetValue(c.GetType().Name + "." + f.Name, out spec);
+                // A hidden field is still saved with the prefab: only a view that names it sets it.
+                if (spec == null && f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
@@ -223,8 +225,6 @@ namespace UnityEngine
             var go = new GameObject(name);
             go.m_Transform.SetParent(owner.transform, false);
             s_Depth++;
-            var prefix = s_Prefix;
-            if (prefix != null) s_Prefix = prefix + name + ".";
             try
             {
                 if (components != null)
@@ -236,7 +236,7 @@ namespace UnityEngine
                 if (type == typeof(GameObject)) return go;
                 return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
             }
-            finally { s_Depth--; s_Prefix = prefix; }
+            finally { s_Depth--; }
         }
     }
 
