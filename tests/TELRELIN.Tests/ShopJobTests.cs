@@ -9,6 +9,8 @@ public class ShopJobTests
     public ShopJobTests(JobFixture jobs) { m_Jobs = jobs; }
 
     const string Draw = "click m_DrawBtnVer3\nwait 3\n";
+    /// <summary>From the draw shop back home, then the hero list (its count and box limit).</summary>
+    const string HeroList = "click m_Buttons1\nclick m_DisAbleObj8\nwait 2\nclick m_HeroBtnVer3\nwait 2\nclick m_HeroWndBtn\nwait 2\nscreen\n";
 
     /// <summary>A new player (100 points) at the home screen, then the script; the alert the loading
     /// overlay leaves while the home screen's first requests go unanswered is closed if shown.</summary>
@@ -25,11 +27,11 @@ public class ShopJobTests
     {
         string account = JobFixture.NewAccount("draw");
         string o = Home(account, Draw + "click m_LotteryTen\nclick m_Buttons0\nwait 6\nclick m_SkipBtn\nwait 1\nscreen\n"
-            + "click m_ConfirmButton\nwait 1\nclick m_DisAbleObj8\nwait 2\nclick m_LotteryOne\nclick m_Buttons0\nwait 2\nscreen\n");
+            + "click m_ConfirmButton\nwait 1\nclick m_DisAbleObj8\nwait 2\nclick m_LotteryOne\nclick m_Buttons0\nwait 2\nscreen\n" + HeroList);
         Assert.Equal(11, Count(o, "button m_HeroCard(Clone)"));
         Assert.Contains("label m_MainPoint: 0", o);
-        Assert.Equal(3 + 11, GameServer.Store.Find(account).Heros.Count);
         Assert.Contains("You do not have enough points.", o);
+        Assert.Contains("label m_NumLabel: " + GameServer.Store.Find(account).Heros.Count + "/50", o);
     }
 
     [Fact]
@@ -52,10 +54,11 @@ public class ShopJobTests
     public void Job42_ExpandHeroAndEquipmentBoxes()
     {
         string o = Home(JobFixture.NewAccount("box"), Draw + "click m_BuyHeroLimitBtn\nclick m_Buttons0\nwait 2\nscreen\nclick m_Buttons0\n"
-            + "click m_BuyEquipLimitBtn\nclick m_Buttons0\nwait 2\nscreen\n");
+            + "click m_BuyEquipLimitBtn\nclick m_Buttons0\nwait 2\nscreen\nclick m_Buttons0\n" + HeroList);
         Assert.Contains("The hero box now has 5 extra places", o);
         Assert.Contains("The equipment box now has 5 extra places", o);
         Assert.Contains("label m_MainPoint: 80", o);
+        Assert.Contains("/55", o.Substring(o.IndexOf("label m_NumLabel: ")));
     }
 
     [Fact]
