@@ -12,6 +12,12 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 namespace GameServer
 {
+	public partial class Player
+	{
+		/// <summary>Box places bought (M2C_HeroExpand / M2C_EquipExpand; the self data's iHeroExpand / iEquipExpand).</summary>
+		public int HeroExpand, EquipExpand;
+	}
+
 	public static partial class Handlers
 	{
 		/// <summary>M2C_Note ids the client shows: 4213 points short (offers the charge window), 3533 friend points, 451 money.</summary>

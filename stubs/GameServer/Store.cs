@@ -18,7 +18,6 @@ namespace GameServer
 		public int Level, Ap, FriendPoint, HeroLimit, ItemLimit, FriendLimit, MapLogins;
 		public long Exp, Money, Reputation, Points, FreePoints, TutorFlag, LastApTime;
 		public uint ChatPic;
-		public int HeroExpand, EquipExpand;   // box places bought (M2C_HeroExpand / M2C_EquipExpand)
 		public List<DB_HERO_DATA> Heros = new List<DB_HERO_DATA>();
 		public List<DB_EQUIP_DATA> Equips = new List<DB_EQUIP_DATA>();
 		public List<DB_ITEM_DATA> Items = new List<DB_ITEM_DATA>();
