@@ -3,6 +3,7 @@
 // the commands typed on standard input, one a line: screen, click NAME, type NAME TEXT,
 // wait SECONDS, quit. End of input also ends.
 using System;
+using System.Linq;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -88,6 +89,7 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
+            Main.m_bTower = Main.m_bAssciation = true;
             mainObject.SetActive(true);
         }
 
@@ -160,7 +162,7 @@ namespace TELRELIN.Host
                 StringBuilder content = new StringBuilder();
                 Walk(window, go =>
                 {
-                    UILabel label = go.GetComponent<UILabel>();
+                    UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
                     if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
                         content.Append("  label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
                     if (IsTappable(go))
@@ -172,10 +174,11 @@ namespace TELRELIN.Host
             return sb.ToString();
         }
 
-        /// <summary>Taps the newest active object of that name.</summary>
+        /// <summary>Taps the newest active object of that name ("PARENT/NAME": of those whose parent has that name).</summary>
         public string Click(string name)
         {
-            GameObject go = FindNewest(name);
+            int slash = name.LastIndexOf('/');
+            GameObject go = slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
             if (go == null)
                 return "no active object " + name + "\n";
             UICamera.Notify(go, "OnClick", null);
@@ -187,7 +190,7 @@ namespace TELRELIN.Host
         public string Type(string name, string text)
         {
             GameObject go = FindNewest(name);
-            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            UIInput input = go != null ? go.GetComponents<UIInput>().FirstOrDefault() : null;
             if (input == null)
                 return "no active input " + name + "\n";
             input.value = text;
@@ -196,13 +199,13 @@ namespace TELRELIN.Host
         }
 
         /// <summary>The newest active object of that name (the engine numbers objects as made).</summary>
-        public GameObject FindNewest(string name)
+        public GameObject FindNewest(string name, string parent = null)
         {
             GameObject found = null;
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
                 Walk(root, go =>
                 {
-                    if (go.name == name && (found == null || go.GetInstanceID() > found.GetInstanceID()))
+                    if (go.name == name && (parent == null || go.transform.parent != null && go.transform.parent.name == parent) && (found == null || go.GetInstanceID() > found.GetInstanceID()))
                         found = go;
                 });
             return found;
@@ -214,7 +217,7 @@ namespace TELRELIN.Host
             for (int i = 0; i < panel.childCount; ++i)
             {
                 GameObject child = panel.GetChild(i).gameObject;
-                if (child.activeSelf && child.GetComponent<Camera>() == null)
+                if (child.activeSelf && child.GetComponents<Camera>().FirstOrDefault() == null)
                     yield return child;
             }
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
@@ -238,7 +241,7 @@ namespace TELRELIN.Host
         /// </summary>
         static bool IsTappable(GameObject go)
         {
-            UIEventListener listener = go.GetComponent<UIEventListener>();
+            UIEventListener listener = go.GetComponents<UIEventListener>().FirstOrDefault();
             if (listener != null && listener.onClick != null)
                 return true;
             foreach (Component c in go.GetComponents<Component>())
