@@ -70,4 +70,21 @@ public class ShopJobTests
         Assert.Contains("label m_PointLabel: 100", o);
         Assert.Equal(100, GameServer.Store.Find(account).FreePoints + GameServer.Store.Find(account).Points);
     }
+
+    [Fact]
+    public void Job44_AssociationShopBuyAndRefresh()
+    {
+        string account = JobFixture.NewAccount("assoc");
+        string o = Home(account, "click m_TownBtnVer3\nwait 5\nclick m_BuildButtonObjects8\nwait 3\nscreen\nclick ItemUnit(Clone)\nscreen\n"
+            + "click m_Buttons0\nwait 2\nscreen\nclick m_RefreshButton\nclick m_Buttons0\nwait 2\nscreen\n");
+        string[] shop = o.Split("window AssociationWnd");
+        MatchCollection money = Regex.Matches(o, "label m_MainMoney: (\\d+)");
+        int price = int.Parse(Regex.Match(o, "Pay (\\d+) gold for ").Groups[1].Value);
+        Assert.Equal(int.Parse(money[0].Groups[1].Value) - price, int.Parse(money[money.Count - 1].Groups[1].Value));
+        Assert.Contains("label m_SelectLabel: Sold", shop[3]);
+        Assert.Contains("label m_MainPoint: 0", o.Substring(o.LastIndexOf("window MainScreen")));
+        Assert.NotEqual(Prices(shop[3]), Prices(shop[4]));
+    }
+
+    static string Prices(string screen) { return string.Concat(Regex.Matches(screen, "m_PriceLabel: .*")); }
 }
