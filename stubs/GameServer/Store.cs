@@ -40,7 +40,7 @@ namespace GameServer
 				pName = Name, cServant = Servant, ResourcesData = Resources(), pInviteId = InviteId, nChatPicXid = ChatPic,
 				HeroLimit = HeroLimit, ItemLimit = ItemLimit, FriendLimitEx = FriendLimit,
 				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag, sBattleUID = BattleRoom.UidOf(this),
-				pIntro = Intro,
+				pIntro = Intro, iHeroExpand = HeroExpand, iEquipExpand = EquipExpand,
 			};
 		}
 

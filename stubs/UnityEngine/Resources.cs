@@ -102,22 +102,23 @@ namespace UnityEngine
         const int MaxDepth = 3;
         [ThreadStatic] static int s_Depth;
         [ThreadStatic] static Dictionary<string, string[]> s_View;
+        [ThreadStatic] static GameObject s_Root;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
         /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."
         /// ("field -": left as the script set it; a trailing "off": the object starts inactive), or "+Name Components... field=value"
         /// for a child that no field holds (a button wired in the editor; "target=.." points at the root); "field.inner ..." gives
         /// the row for a field of the object in that field; "inactive" among the components leaves that object inactive; a field
-        /// of a part may be named "Class.field".</summary>
+        /// of a part may be named "Class.field"; "field ^" points the field at the root (or its component).</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
                             .Where(l => l.Length > 0).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToList();
             var root = new GameObject(name, true);
             if (rows.Count == 0) return root;
-            var prevView = s_View; var prevDepth = s_Depth;
+            var prevView = s_View; var prevDepth = s_Depth; var prevRoot = s_Root;
             s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
-            s_Depth = 0;
+            s_Depth = 0; s_Root = root;
             try
             {
                 foreach (var cn in rows[0])
@@ -127,7 +128,7 @@ namespace UnityEngine
                     else root.AddComponent(t);
                 }
             }
-            finally { s_View = prevView; s_Depth = prevDepth; }
+            finally { s_View = prevView; s_Depth = prevDepth; s_Root = prevRoot; }
             foreach (var r in rows.Skip(1).Where(r => r[0].StartsWith("+"))) AddPart(root, r);
             return root;
         }
@@ -215,6 +216,11 @@ namespace UnityEngine
                 var cur = f.GetValue(c);
                 if (IsObjectRef(ft))
                 {
+                    if (spec != null && spec.Length == 1 && spec[0] == "^" && s_Root != null)
+                    {
+                        f.SetValue(c, ft == typeof(GameObject) ? (object)s_Root : s_Root.GetComponent(ft));
+                        continue;
+                    }
                     if (spec == null && (IsSingleton(ft) || IsBaseScript(ft))) continue;
                     if (cur is Object o ? o : cur != null) continue;
                     var child = MakeChild(c, f.Name, ft, spec, Sub(view, f.Name));
