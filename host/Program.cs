@@ -88,6 +88,10 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
+            // The event features the scene switches on: tower and association buildings, the world
+            // boss button, the arena, and the mineral war, guild and exchange parts of the home screen.
+            Main.m_bTower = Main.m_bAssciation = Main.m_bWorldBoss = Main.m_bPVP = true;
+            Main.m_isMineralWar = Main.m_isGuild = Main.m_isExchange = true;
             mainObject.SetActive(true);
         }
 

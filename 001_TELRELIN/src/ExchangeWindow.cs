@@ -5,14 +5,15 @@ using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
 /// 礦物兌換: the exchange part of the main screen (MainScreenControll.ew, shown when
-/// GData.IsExchange). Its button opens the list of _EXCHANGE_DATA_ rows; a tap on a row asks the
-/// server for that exchange (C2M_MineralExchange).
+/// GData.IsExchange). Its button opens the list of mineral exchanges (_MINING_AREA_REWARD_ rows of
+/// type MineralExchange: the mineral it costs and the reward); a tap on a row asks the server for
+/// that exchange (C2M_MineralExchange.unMiningAreaRewardID).
 /// </summary>
 public class ExchangeWindow : MonoBehaviour
 {
     public GameObject m_ExchangeButton;
     public GameObject m_ExchangePanel;
-    public UILabel[] m_ExchangeLabels;   //one row an exchange; extra rows are hidden
+    public UILabel[] m_ExchangeLabels = new UILabel[5];   //one row an exchange; extra rows are hidden
     public GameObject m_CloseBtn;
 
     void Start()
@@ -24,18 +25,20 @@ public class ExchangeWindow : MonoBehaviour
 
     private void OpenExchange()
     {
-        var rows = _GAMEDATA_<uint, _EXCHANGE_DATA_>.GetDataList().ToList();
+        var rows = _GAMEDATA_<uint, _MINING_AREA_REWARD_>.GetDataList()
+            .Where(r => r.bType == (byte)_MINING_AREA_REWARD_.Type.MineralExchange).ToList();
         for (int i = 0; i < m_ExchangeLabels.Length; i++)
         {
-            _EXCHANGE_DATA_ row = rows.ElementAtOrDefault(i);
+            _MINING_AREA_REWARD_ row = rows.ElementAtOrDefault(i);
             m_ExchangeLabels[i].gameObject.SetActive(row != null);
             if (row == null)
             {
                 continue;
             }
-            _ITEMDATA_ item = _GAMEDATA_<uint, _ITEMDATA_>.GetData(row.unCommodityXID);
+            _ITEMDATA_ item = row.bGetType == (byte)_MINING_AREA_REWARD_.GetRewardType.Article ? _GAMEDATA_<uint, _ITEMDATA_>.GetData(row.unArticleID) : null;
             m_ExchangeLabels[i].gameObject.name = "Exchange_" + row.id;
-            m_ExchangeLabels[i].text = (item != null ? item.pName : row.unCommodityXID.ToString()) + "  " + row.nCost;
+            m_ExchangeLabels[i].text = (item != null ? item.pName : ((_MINING_AREA_REWARD_.GetRewardType)row.bGetType).ToString())
+                + " x" + row.nGetAmount + "  礦石 " + row.nAmount;
             UIEventListener.Get(m_ExchangeLabels[i].gameObject).onClick = x =>
             {
                 C2M_MineralExchange send = new C2M_MineralExchange();

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 namespace GameServer
@@ -18,6 +19,12 @@ namespace GameServer
 		static void RegisterEvent()
 		{
 			On<C2M_GetPVPRank>(GetPVPRank);
+			On<C2M_GetMineralWarData>(GetMineralWarData);
+			On<C2M_AddNewMineralWarData>(AddNewMineralWarData);
+			On<C2M_UpdateMineralWarParty>(UpdateMineralWarParty);
+			On<C2M_StartMineralWar>(StartMineralWar);
+			On<C2M_GetMineralWarRankDatas>(GetMineralWarRankDatas);
+			On<C2M_MineralExchange>(MineralExchange);
 		}
 
 		// ---- PVP arena ----
@@ -49,6 +56,138 @@ namespace GameServer
 		static void GetPVPRank(Session s, C2M_GetPVPRank p)
 		{
 			s.Send(PVPRank(s.Player));
+		}
+
+		// ---- mineral war ----
+
+		/// <summary>Mineral war records of every player that chose a home city, by player id.</summary>
+		static readonly Dictionary<long, DB_MINERAL_WAR_DATA> mineral = new Dictionary<long, DB_MINERAL_WAR_DATA>();
+
+		static DB_MINERAL_WAR_DATA Mineral(Player pl)
+		{
+			DB_MINERAL_WAR_DATA d;
+			return mineral.TryGetValue(pl.Id, out d) ? d : null;
+		}
+
+		static void GetMineralWarData(Session s, C2M_GetMineralWarData p)
+		{
+			DB_MINERAL_WAR_DATA d = Mineral(s.Player);
+			s.Send(new M2C_GetMineralWarData { bExist = (byte)(d != null ? 1 : 0), dbMineralWarData = d ?? new DB_MINERAL_WAR_DATA() });
+		}
+
+		/// <summary>The home city (1-3) is chosen once; the party starts as the first heroes. The war data follows.</summary>
+		static void AddNewMineralWarData(Session s, C2M_AddNewMineralWarData p)
+		{
+			Player pl = s.Player;
+			if (Mineral(pl) == null && p.bChooseCityType >= 1 && p.bChooseCityType <= 3)
+			{
+				var d = new DB_MINERAL_WAR_DATA { lAccountID = pl.Id, stPlayerName = pl.Name, stInviteId = pl.InviteId, bCityType = p.bChooseCityType };
+				for (int i = 0; i < d.lHeroUniqueIDs.Length && i < pl.Heros.Count; i++)
+					d.lHeroUniqueIDs[i] = pl.Heros[i].lUniqueID;
+				mineral[pl.Id] = d;
+			}
+			s.Send(new M2C_AddNewMineralWarData());
+			GetMineralWarData(s, null);
+		}
+
+		/// <summary>The party: the player's own heroes among those sent, in their order.</summary>
+		static void UpdateMineralWarParty(Session s, C2M_UpdateMineralWarParty p)
+		{
+			DB_MINERAL_WAR_DATA d = Mineral(s.Player);
+			long[] uids = p.mineralWarPartyHeros.Select(h => h.lUniqueID).Where(u => s.Player.Heros.Any(h => h.lUniqueID == u)).ToArray();
+			if (d != null && uids.Length > 0)
+				d.lHeroUniqueIDs = uids;
+			s.Send(new M2C_UpdateMineralWarParty());
+		}
+
+		/// <summary>The mineral an area of this type holds (Primary 1 .. Special 4), from the record's index gaps.</summary>
+		static int AreaMineral(byte area)
+		{
+			switch (area)
+			{
+				case 1: return DB_MINERAL_WAR_DATA.nPrimaryIndexGap;
+				case 2: return DB_MINERAL_WAR_DATA.nIntermediateIndexGap;
+				case 3: return DB_MINERAL_WAR_DATA.nAdvancedIndexGap;
+				case 4: return DB_MINERAL_WAR_DATA.nSpecialIndexGap;
+			}
+			return 0;
+		}
+
+		/// <summary>
+		/// Mining (no opponent city) takes the area's mineral; plunder takes it from the richest player of the
+		/// opponent city, as much as that player has. Contribution grows by the area type for each run.
+		/// </summary>
+		static void StartMineralWar(Session s, C2M_StartMineralWar p)
+		{
+			DB_MINERAL_WAR_DATA d = Mineral(s.Player);
+			int got = 0, contribution = 0;
+			if (d != null && AreaMineral(p.bMiningAreaType) > 0)
+			{
+				got = AreaMineral(p.bMiningAreaType);
+				if (p.bOpponentCityType != 0)
+				{
+					DB_MINERAL_WAR_DATA rival = mineral.Values.Where(r => r.bCityType == p.bOpponentCityType && r != d)
+						.OrderByDescending(r => r.nMineral).FirstOrDefault();
+					got = rival == null ? 0 : Math.Min(got, rival.nMineral);
+					if (rival != null) rival.nMineral -= got;
+				}
+				contribution = p.bMiningAreaType;
+				d.nMineral += got;
+				d.nContribution += contribution;
+				d.bDiaryEnterCount++;
+			}
+			s.Send(new M2C_MineralWarResult { nGetMineral = got, nGetContribution = contribution });
+		}
+
+		/// <summary>Every record, most contribution first, then most mineral; nRank counts from 1.</summary>
+		static void GetMineralWarRankDatas(Session s, C2M_GetMineralWarRankDatas p)
+		{
+			List<DB_MINERAL_WAR_DATA> all = mineral.Values.OrderByDescending(r => r.nContribution).ThenByDescending(r => r.nMineral).ToList();
+			for (int i = 0; i < all.Count; i++)
+				all[i].nRank = i + 1;
+			s.Send(new M2C_GetMineralWarRankDatas { dbMineralWarDatas = all.ToArray() });
+		}
+
+		// ---- mineral exchange ----
+
+		/// <summary>
+		/// A mineral exchange (_MINING_AREA_REWARD_ row of type MineralExchange) takes its amount of the
+		/// player's mineral and gives the reward; without enough mineral nothing changes.
+		/// </summary>
+		static void MineralExchange(Session s, C2M_MineralExchange p)
+		{
+			EventTables();
+			Player pl = s.Player;
+			DB_MINERAL_WAR_DATA d = Mineral(pl);
+			_MINING_AREA_REWARD_ row = _GAMEDATA_<uint, _MINING_AREA_REWARD_>.GetData(p.unMiningAreaRewardID);
+			if (d == null || row == null || row.bType != (byte)_MINING_AREA_REWARD_.Type.MineralExchange || d.nMineral < row.nAmount)
+			{
+				s.Send(new M2C_GetMiningAreaReward());
+				return;
+			}
+			d.nMineral -= row.nAmount;
+			s.Send(new M2C_GetMiningAreaReward { unMiningAreaRewardID = row.id });
+			switch ((_MINING_AREA_REWARD_.GetRewardType)row.bGetType)
+			{
+				case _MINING_AREA_REWARD_.GetRewardType.Point: pl.FreePoints += row.nGetAmount; s.Send(pl.SelfData()); break;
+				case _MINING_AREA_REWARD_.GetRewardType.Money: pl.Money += row.nGetAmount; s.Send(pl.Resources()); break;
+				case _MINING_AREA_REWARD_.GetRewardType.Reputation: pl.Reputation += row.nGetAmount; s.Send(pl.Resources()); break;
+				case _MINING_AREA_REWARD_.GetRewardType.Article: s.Send(new M2C_Items { items = new[] { pl.AddItem(row.unArticleID, row.nGetAmount) } }); break;
+			}
+		}
+
+		static bool eventTables;
+
+		/// <summary>The game tables the event handlers read, from the client's Resources/setting.</summary>
+		static void EventTables()
+		{
+			if (eventTables) return;
+			eventTables = true;
+			string dir = System.IO.Path.GetDirectoryName(typeof(Handlers).Assembly.Location);
+			foreach (string d in new[] { "Resources", System.IO.Path.Combine("001_TELRELIN", "Resources") })
+				if (System.IO.File.Exists(System.IO.Path.Combine(dir, d, "setting", "mining_area_reward.xml")))
+					dir = System.IO.Path.Combine(dir, d, "setting");
+			_GAMEDATA_.LoadDataFromXML1(name => name == "mining_area_reward" ? new System.Xml.XmlTextReader(System.IO.Path.Combine(dir, name + ".xml")) : null);
 		}
 	}
 }
