@@ -12,6 +12,8 @@ namespace GameServer
 	{
 		/// <summary>A new arena record's score; a win adds DB_PVP_DATA.PVP_WIN, a loss PVP_LOSE (never below 0).</summary>
 		public const int PVPStartScore = 1000;
+		/// <summary>M2C_UpdateWorldBoss.StringID when no world boss stage exists: "the boss is not here now".</summary>
+		public const uint NoWorldBoss = 2034;
 
 		/// <summary>Arena records of every player that has asked for the ranking, by player id.</summary>
 		static readonly Dictionary<long, DB_PVP_DATA> pvp = new Dictionary<long, DB_PVP_DATA>();
@@ -25,6 +27,8 @@ namespace GameServer
 			On<C2M_StartMineralWar>(StartMineralWar);
 			On<C2M_GetMineralWarRankDatas>(GetMineralWarRankDatas);
 			On<C2M_MineralExchange>(MineralExchange);
+			On<C2M_UpdateWorldBoss>(UpdateWorldBoss);
+			On<C2M_GetWorldBossRank>(GetWorldBossRank);
 		}
 
 		// ---- PVP arena ----
@@ -176,6 +180,103 @@ namespace GameServer
 			}
 		}
 
+		// ---- world boss ----
+
+		/// <summary>The world boss all players fight: the boss of the first stage of a WorldBoss area, its HP shared.</summary>
+		static DB_WORLD_MONSTER_BOSS_DATA worldBoss;
+		/// <summary>Each player's world boss record (Score = damage dealt, Times = fights), by player id.</summary>
+		static readonly Dictionary<long, DB_WORLDBOSS_DATA> worldBossRecords = new Dictionary<long, DB_WORLDBOSS_DATA>();
+
+		/// <summary>The stages of the areas of this type, in id order.</summary>
+		static List<_MAPDATA_> AreaMaps(_MAPAREADATA_.Type type)
+		{
+			EventTables();
+			return _GAMEDATA_<uint, _MAPDATA_>.GetDataList().Where(m =>
+			{
+				_MAPAREADATA_ a = _GAMEDATA_<uint, _MAPAREADATA_>.GetData(m.uAreaXID);
+				return a != null && a.type == type;
+			}).OrderBy(m => m.id).ToList();
+		}
+
+		static int FullHP(uint monster)
+		{
+			_MONSTERDATA_ m = _GAMEDATA_<uint, _MONSTERDATA_>.GetData(monster);
+			return m != null ? m.iHP.LastOrDefault() : 0;
+		}
+
+		/// <summary>The boss now; a boss at 0 HP gives way to the boss of the next world boss stage (or the first again).</summary>
+		static DB_WORLD_MONSTER_BOSS_DATA WorldBoss()
+		{
+			if (worldBoss == null || worldBoss.iBossHP <= 0)
+			{
+				List<_MAPDATA_> maps = AreaMaps(_MAPAREADATA_.Type.WorldBoss);
+				if (maps.Count == 0) return null;
+				_MAPDATA_ next = maps.FirstOrDefault(m => worldBoss != null && m.id > (uint)worldBoss.iMapAreaID) ?? maps[0];
+				worldBoss = new DB_WORLD_MONSTER_BOSS_DATA { uMonsterXID = next.uBoss, iBossHP = FullHP(next.uBoss), iMapAreaID = (int)next.id,
+					lDeathTime = worldBoss != null ? DateTime.Now.Ticks : 0 };
+			}
+			return worldBoss;
+		}
+
+		static DB_WORLDBOSS_DATA WorldBossRecord(Player pl, Dictionary<long, DB_WORLDBOSS_DATA> records)
+		{
+			DB_WORLDBOSS_DATA d;
+			if (!records.TryGetValue(pl.Id, out d))
+				records[pl.Id] = d = new DB_WORLDBOSS_DATA();
+			d.InviteID = pl.InviteId;
+			d.Name = pl.Name;
+			d.Level = (byte)pl.Level;
+			d.Leader = pl.Heros.Count > 0 ? pl.Heros[0].heroID : 0;
+			return d;
+		}
+
+		/// <summary>Records with damage, most first; Rank counts from 1.</summary>
+		static DB_WORLDBOSS_DATA[] BossRanking(Dictionary<long, DB_WORLDBOSS_DATA> records)
+		{
+			DB_WORLDBOSS_DATA[] all = records.Values.Where(r => r.Score > 0).OrderByDescending(r => r.Score).ToArray();
+			for (int i = 0; i < all.Length; i++)
+				all[i].Rank = (uint)(i + 1);
+			return all;
+		}
+
+		/// <summary>
+		/// Lowers the boss HP by the damage dealt (never below 0) and adds it to the player's score.
+		/// Called at the end of a world boss battle with the damage the battle dealt.
+		/// </summary>
+		static void HurtWorldBoss(Player pl, int hurt)
+		{
+			DB_WORLD_MONSTER_BOSS_DATA boss = WorldBoss();
+			DB_WORLDBOSS_DATA d = WorldBossRecord(pl, worldBossRecords);
+			hurt = Math.Max(0, Math.Min(hurt, boss != null ? boss.iBossHP : 0));
+			if (boss != null) boss.iBossHP -= hurt;
+			d.LastScore = hurt;
+			d.Score += hurt;
+			d.Times++;
+			d.UpdateTime = DateTime.Now;
+		}
+
+		static void UpdateWorldBoss(Session s, C2M_UpdateWorldBoss p)
+		{
+			DB_WORLD_MONSTER_BOSS_DATA boss = WorldBoss();
+			DB_WORLDBOSS_DATA d = WorldBossRecord(s.Player, worldBossRecords);
+			if (boss == null)
+			{
+				s.Send(new M2C_UpdateWorldBoss { StringID = NoWorldBoss });
+				return;
+			}
+			d.LastStage = (uint)boss.iMapAreaID;
+			BossRanking(worldBossRecords);
+			int full = FullHP(boss.uMonsterXID);
+			d.Percent = full > 0 ? (int)(d.Score * 100 / full) : 0;
+			s.Send(new M2C_UpdateWorldBoss { WorldBoss = d, MonsterBoss = boss,
+				MaxAtkNum = worldBossRecords.Values.Select(r => r.LastScore).DefaultIfEmpty(0).Max() });
+		}
+
+		static void GetWorldBossRank(Session s, C2M_GetWorldBossRank p)
+		{
+			s.Send(new M2C_GetWorldBossRank { WorldBosses = BossRanking(worldBossRecords) });
+		}
+
 		static bool eventTables;
 
 		/// <summary>The game tables the event handlers read, from the client's Resources/setting.</summary>
@@ -185,9 +286,10 @@ namespace GameServer
 			eventTables = true;
 			string dir = System.IO.Path.GetDirectoryName(typeof(Handlers).Assembly.Location);
 			foreach (string d in new[] { "Resources", System.IO.Path.Combine("001_TELRELIN", "Resources") })
-				if (System.IO.File.Exists(System.IO.Path.Combine(dir, d, "setting", "mining_area_reward.xml")))
+				if (System.IO.File.Exists(System.IO.Path.Combine(dir, d, "setting", "connection.xml")))
 					dir = System.IO.Path.Combine(dir, d, "setting");
-			_GAMEDATA_.LoadDataFromXML1(name => name == "mining_area_reward" ? new System.Xml.XmlTextReader(System.IO.Path.Combine(dir, name + ".xml")) : null);
+			_GAMEDATA_.LoadDataFromXML1(name => name != "connection" && System.IO.File.Exists(System.IO.Path.Combine(dir, name + ".xml"))
+				? new System.Xml.XmlTextReader(System.IO.Path.Combine(dir, name + ".xml")) : null);
 		}
 	}
 }
