@@ -2403,6 +2403,9 @@ public class MainScreenControll : MonoBehaviour
                     break;
                 case "Stage":
                     break;
+                case "ActivityWorldBoss":
+                    UIEventListener.Get(bannerButton).onClick = OnClickActivityWorldBoss;
+                    break;
             }
         }
     }

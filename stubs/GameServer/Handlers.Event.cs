@@ -29,6 +29,8 @@ namespace GameServer
 			On<C2M_MineralExchange>(MineralExchange);
 			On<C2M_UpdateWorldBoss>(UpdateWorldBoss);
 			On<C2M_GetWorldBossRank>(GetWorldBossRank);
+			On<C2M_UpdateActivityWorldBoss>(UpdateActivityWorldBoss);
+			On<C2M_GetActivityWorldBossRank>(GetActivityWorldBossRank);
 		}
 
 		// ---- PVP arena ----
@@ -275,6 +277,50 @@ namespace GameServer
 		static void GetWorldBossRank(Session s, C2M_GetWorldBossRank p)
 		{
 			s.Send(new M2C_GetWorldBossRank { WorldBosses = BossRanking(worldBossRecords) });
+		}
+
+		// ---- event (activity) world boss ----
+
+		/// <summary>Damage the event boss has taken from every player; its full HP is its monster's.</summary>
+		static long activityBossHurt;
+		static readonly Dictionary<long, DB_WORLDBOSS_DATA> activityBossRecords = new Dictionary<long, DB_WORLDBOSS_DATA>();
+
+		/// <summary>
+		/// The server's activities (M2C_GetActivity at login): the event world boss runs all week, from
+		/// yesterday for 30 days, at the first stage of an ActivityWorldBoss area.
+		/// </summary>
+		public static DB_ACTIVITY_DATA[] Activities()
+		{
+			_MAPDATA_ map = AreaMaps(_MAPAREADATA_.Type.ActivityWorldBoss).FirstOrDefault();
+			if (map == null) return new DB_ACTIVITY_DATA[0];
+			return new[] { new DB_ACTIVITY_DATA { id = 1, type = DB_ACTIVITY_DATA.ACTIVITY_WORLD_BOSS, target = map.id,
+				date_start = DateTime.Today.AddDays(-1), date_end = DateTime.Today.AddDays(30), time_start = 0, time_end = 700 } };
+		}
+
+		/// <summary>Lowers the event boss HP by the damage dealt (at most what it has left) and adds it to the player's score.</summary>
+		static void HurtActivityWorldBoss(Player pl, int hurt)
+		{
+			_MAPDATA_ map = AreaMaps(_MAPAREADATA_.Type.ActivityWorldBoss).FirstOrDefault();
+			long left = map != null ? FullHP(map.uBoss) - activityBossHurt : 0;
+			hurt = (int)Math.Max(0, Math.Min(hurt, left));
+			activityBossHurt += hurt;
+			DB_WORLDBOSS_DATA d = WorldBossRecord(pl, activityBossRecords);
+			d.LastScore = hurt;
+			d.Score += hurt;
+			d.Times++;
+			d.UpdateTime = DateTime.Now;
+		}
+
+		static void UpdateActivityWorldBoss(Session s, C2M_UpdateActivityWorldBoss p)
+		{
+			DB_WORLDBOSS_DATA d = WorldBossRecord(s.Player, activityBossRecords);
+			d.LastStage = Activities().Select(a => a.target).FirstOrDefault();
+			s.Send(new M2C_UpdateActivityWorldBoss { WorldBoss = d, m_ServerVariableHP = activityBossHurt });
+		}
+
+		static void GetActivityWorldBossRank(Session s, C2M_GetActivityWorldBossRank p)
+		{
+			s.Send(new M2C_GetActivityWorldBossRank { WorldBosses = BossRanking(activityBossRecords) });
 		}
 
 		static bool eventTables;

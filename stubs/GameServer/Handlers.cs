@@ -122,7 +122,7 @@ namespace GameServer
 			s.Send(new M2C_UpdateTownData { dbTownData = pl.Town });
 			s.Send(new M2C_UpdateBuild { BuildDataS = pl.Builds.ToArray() });
 			s.Send(new M2C_UpdateExploreData());
-			s.Send(new M2C_GetActivity { now = DateTime.Now.Ticks });
+			s.Send(new M2C_GetActivity { now = DateTime.Now.Ticks, activityData = Activities() });
 		}
 	}
 }
