@@ -99,12 +99,13 @@ namespace GameServer
 			Player player = Store.FindById(p.login_id);
 			bool ok = player != null && player.Verify == p.verify;
 			if (ok) s.Player = player;
+			if (ok) KickOtherSession(s, player);
 			s.Send(new M2C_MapLogin { is_succeeded = ok, bFirstLogin = ok && player.MapLogins++ == 0 });
 		}
 
 		static void Government(Session s, C2M_Government p)
 		{
-			s.Send(new M2C_Government { governmentlist = new DB_GOVERNMENT_DATA[0] });
+			s.Send(new M2C_Government { governmentlist = News() });
 		}
 
 		/// <summary>Everything MainScreenControll.WaitProtocols waits for; the self data first.</summary>
