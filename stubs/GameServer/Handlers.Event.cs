@@ -162,7 +162,7 @@ namespace GameServer
 		/// </summary>
 		static void MineralExchange(Session s, C2M_MineralExchange p)
 		{
-			EventTables();
+			BattleTables.Load();
 			Player pl = s.Player;
 			DB_MINERAL_WAR_DATA d = Mineral(pl);
 			_MINING_AREA_REWARD_ row = _GAMEDATA_<uint, _MINING_AREA_REWARD_>.GetData(p.unMiningAreaRewardID);
@@ -192,7 +192,7 @@ namespace GameServer
 		/// <summary>The stages of the areas of this type, in id order.</summary>
 		static List<_MAPDATA_> AreaMaps(_MAPAREADATA_.Type type)
 		{
-			EventTables();
+			BattleTables.Load();
 			return _GAMEDATA_<uint, _MAPDATA_>.GetDataList().Where(m =>
 			{
 				_MAPAREADATA_ a = _GAMEDATA_<uint, _MAPAREADATA_>.GetData(m.uAreaXID);
@@ -323,19 +323,5 @@ namespace GameServer
 			s.Send(new M2C_GetActivityWorldBossRank { WorldBosses = BossRanking(activityBossRecords) });
 		}
 
-		static bool eventTables;
-
-		/// <summary>The game tables the event handlers read, from the client's Resources/setting.</summary>
-		static void EventTables()
-		{
-			if (eventTables) return;
-			eventTables = true;
-			string dir = System.IO.Path.GetDirectoryName(typeof(Handlers).Assembly.Location);
-			foreach (string d in new[] { "Resources", System.IO.Path.Combine("001_TELRELIN", "Resources") })
-				if (System.IO.File.Exists(System.IO.Path.Combine(dir, d, "setting", "connection.xml")))
-					dir = System.IO.Path.Combine(dir, d, "setting");
-			_GAMEDATA_.LoadDataFromXML1(name => name != "connection" && System.IO.File.Exists(System.IO.Path.Combine(dir, name + ".xml"))
-				? new System.Xml.XmlTextReader(System.IO.Path.Combine(dir, name + ".xml")) : null);
-		}
 	}
 }
