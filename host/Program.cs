@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part and no more. It builds the scene's root objects as the
 // game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
-// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT, key NAME, show NAME,
+// the commands typed on standard input, one a line: screen, click NAME [N], tap NAME [N], type NAME TEXT, key NAME, show NAME,
 // wait SECONDS, quit. End of input also ends.
 using System;
 using System.Collections.Concurrent;
@@ -137,6 +137,8 @@ namespace TELRELIN.Host
                         return Click(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "show":
                         return Show(parts[1]);
+                    case "tap":
+                        return Tap(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "key":
                         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
                         Frame();
@@ -211,6 +213,22 @@ namespace TELRELIN.Host
             UICamera.Notify(go, "OnClick", null);
             Frame();
             return string.Empty;
+        }
+
+        /// <summary>
+        /// A finger's tap on the newest (or Nth) object of that name, as NGUI delivers it: the pointer
+        /// over the object (UI units of 1280x720 around the centre), press, release, then click.
+        /// </summary>
+        public string Tap(string name, int nth = 0)
+        {
+            GameObject go = nth > 0 ? FindNth(name, nth) : FindNewest(name);
+            if (go == null)
+                return "no active object " + name + "\n";
+            Vector3 p = go.transform.position;
+            Input.mousePosition = new Vector3((p.x + 640f) * UnityEngine.Screen.width / 1280f, (p.y + 360f) * UnityEngine.Screen.height / 720f, 0f);
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            return Click(name, nth);
         }
 
         /// <summary>Fills the input field of the newest active object of that name.</summary>

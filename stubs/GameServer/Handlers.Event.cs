@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using BattleType = TELRELIN.Network.Protocols.GameClient.GameServer.C2M_CreateBattle.BattleType;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -31,6 +33,9 @@ namespace GameServer
 			On<C2M_GetWorldBossRank>(GetWorldBossRank);
 			On<C2M_UpdateActivityWorldBoss>(UpdateActivityWorldBoss);
 			On<C2M_GetActivityWorldBossRank>(GetActivityWorldBossRank);
+			// after RegisterBattle (name order): the boss battles are stage battles with their own end
+			On<C2M_CreateBattle>(CreateEventBattle);
+			On<C2M_BattleStart>(StartEventBattle);
 		}
 
 		// ---- PVP arena ----
@@ -323,5 +328,52 @@ namespace GameServer
 			s.Send(new M2C_GetActivityWorldBossRank { WorldBosses = BossRanking(activityBossRecords) });
 		}
 
+
+		// ---- the event battles ----
+
+		/// <summary>Seconds a world boss battle lasts (BattleWnd's countdown); then it ends as a win.</summary>
+		public const int WorldBossSeconds = 90;
+		static readonly Dictionary<BattleRoom, Timer> battleLimits = new Dictionary<BattleRoom, Timer>();
+
+		/// <summary>A boss battle is the boss stage's battle; at its end the damage dealt to the boss is taken from the shared HP.</summary>
+		static void CreateEventBattle(Session s, C2M_CreateBattle p)
+		{
+			CreateBattle(s, p);
+			BattleRoom room = BattleRoom.Of(s.Player);
+			if (room == null || room.Ended) return;
+			if (p.cBattleType == (byte)BattleType.WORLD_BOSS)
+				room.OnEnd = (r, win) => BossEnd(r, win, HurtWorldBoss, () => worldBoss != null && worldBoss.iBossHP <= 0);
+			else if (p.cBattleType == (byte)BattleType.ACTIVITY_WORLD_BOSS)
+				room.OnEnd = (r, win) => BossEnd(r, win, HurtActivityWorldBoss, () => activityBossHurt >= FullHP(r.Map.uBoss));
+		}
+
+		/// <summary>A world boss battle ends as a win when its time is up, if no side has fallen before.</summary>
+		static void StartEventBattle(Session s, C2M_BattleStart p)
+		{
+			BattleStart(s, p);
+			BattleRoom room = BattleRoom.Of(s.Player);
+			if (room == null || room.BattleType != (byte)BattleType.WORLD_BOSS || battleLimits.ContainsKey(room)) return;
+			battleLimits[room] = new Timer(_ =>
+			{
+				lock (Store.Lock)
+				{
+					battleLimits.Remove(room);
+					if (!room.Ended) room.End(true);
+				}
+			}, null, WorldBossSeconds * 1000, Timeout.Infinite);
+		}
+
+		/// <summary>The HP the boss of the stage lost in this battle; the player's score and the shared HP follow.</summary>
+		static M2C_BattleEnd BossEnd(BattleRoom r, bool win, Action<Player, int> hurt, Func<bool> killed)
+		{
+			Timer limit;
+			if (battleLimits.TryGetValue(r, out limit)) { limit.Dispose(); battleLimits.Remove(r); }
+			int dealt = r.Right.Values.Concat(r.Killed).Distinct().Where(m => m.m_XmlMonsterData != null && m.m_XmlMonsterData.id == r.Map.uBoss)
+				.Sum(m => m.m_iMaxHP - Math.Max(0, m.m_iHP));
+			hurt(r.Player, dealt);
+			M2C_BattleEnd e = BattleRoom.MapRewards(r, win);
+			e.isLastKiller = dealt > 0 && killed();
+			return e;
+		}
 	}
 }

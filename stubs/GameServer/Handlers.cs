@@ -3,6 +3,7 @@
 // On<...>(...) lines; the table calls every Register method once.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -29,7 +30,8 @@ namespace GameServer
 			On<C2M_MapLogin>(MapLogin);
 			On<C2M_Government>(Government);
 			On<C2M_RequestSelfData>(RequestSelfData);
-			foreach (var m in typeof(Handlers).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic))
+			// in name order, so an area may wrap a request that an area of an earlier name answers
+			foreach (var m in typeof(Handlers).GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).OrderBy(m => m.Name))
 				if (m.Name.StartsWith("Register") && m.GetParameters().Length == 0)
 					m.Invoke(null, null);
 		}

@@ -100,7 +100,8 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        /// <summary>Where the pointer is: where the host's last tap was (screen pixels), else the corner.</summary>
+        public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; }
         public static bool GetKeyDown(KeyCode key) { lock (s_Down) return s_Down.Contains(key); }
         /// <summary>The key is down during the next frame.</summary>
