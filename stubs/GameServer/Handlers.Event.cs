@@ -33,6 +33,9 @@ namespace GameServer
 			On<C2M_GetWorldBossRank>(GetWorldBossRank);
 			On<C2M_UpdateActivityWorldBoss>(UpdateActivityWorldBoss);
 			On<C2M_GetActivityWorldBossRank>(GetActivityWorldBossRank);
+			On<C2M_GetGuildData>(GetGuildData);
+			On<C2M_SearchGuilds>(SearchGuilds);
+			On<C2M_CreateGuild>(CreateGuild);
 			// after RegisterBattle (name order): the boss battles are stage battles with their own end
 			On<C2M_CreateBattle>(CreateEventBattle);
 			On<C2M_BattleStart>(StartEventBattle);
@@ -328,6 +331,52 @@ namespace GameServer
 			s.Send(new M2C_GetActivityWorldBossRank { WorldBosses = BossRanking(activityBossRecords) });
 		}
 
+
+		// ---- guild ----
+
+		static readonly List<DB_GUILD_DATA> guilds = new List<DB_GUILD_DATA>();
+		/// <summary>Each guild member's record, by player id.</summary>
+		static readonly Dictionary<long, DB_GUILD_MEMBER_DATA> guildMembers = new Dictionary<long, DB_GUILD_MEMBER_DATA>();
+
+		/// <summary>The player's guild and its members (the master first, then by join time); bExist 0 without one.</summary>
+		static M2C_GetGuildData GuildData(Player pl)
+		{
+			DB_GUILD_MEMBER_DATA me;
+			if (!guildMembers.TryGetValue(pl.Id, out me))
+				return new M2C_GetGuildData();
+			me.stName = pl.Name;
+			me.nLevel = pl.Level;
+			me.dtLogin = DateTime.Now;
+			return new M2C_GetGuildData { bExist = 1, dbGuildData = guilds.First(g => g.lUniqueID == me.lGuildID),
+				dbGuildMemberDatas = guildMembers.Values.Where(m => m.lGuildID == me.lGuildID).OrderByDescending(m => m.bType).ThenBy(m => m.dtJoin).ToArray() };
+		}
+
+		static void GetGuildData(Session s, C2M_GetGuildData p)
+		{
+			s.Send(GuildData(s.Player));
+		}
+
+		/// <summary>Every guild, the most members first.</summary>
+		static void SearchGuilds(Session s, C2M_SearchGuilds p)
+		{
+			s.Send(new M2C_SearchGuilds { dbGuildDatas = guilds.OrderByDescending(g => guildMembers.Values.Count(m => m.lGuildID == g.lUniqueID)).ToArray() });
+		}
+
+		/// <summary>A player in no guild founds one under a name no guild has; the founder is its president.</summary>
+		static void CreateGuild(Session s, C2M_CreateGuild p)
+		{
+			Player pl = s.Player;
+			string name = (p.stName ?? string.Empty).Trim();
+			if (name.Length > 0 && !guildMembers.ContainsKey(pl.Id) && !guilds.Any(g => g.stName == name))
+			{
+				var g = new DB_GUILD_DATA { lUniqueID = Store.NewUid(), stName = name, bClass = 1, bLevel = 1, dtCreate = DateTime.Now, lMasterAccountID = pl.Id };
+				guilds.Add(g);
+				guildMembers[pl.Id] = new DB_GUILD_MEMBER_DATA { lAccountID = pl.Id, lGuildID = g.lUniqueID,
+					bType = (byte)DB_GUILD_MEMBER_DATA.Type.President, dtJoin = DateTime.Now, dtRegister = DateTime.Now };
+			}
+			s.Send(new M2C_CreateGuild());
+			s.Send(GuildData(pl));
+		}
 
 		// ---- the event battles ----
 

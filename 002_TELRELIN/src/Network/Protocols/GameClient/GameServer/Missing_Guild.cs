@@ -2,7 +2,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 {
 
 	// The guild messages that the factory creates but no file held. A message whose fields no
-	// code reads or writes holds only its ID.
+	// code reads or writes holds only its ID; GuildWindow's requests and replies carry what it shows.
 
 	public class A2M_AssignGuildMember : ProtocolBase
 	{
@@ -267,9 +267,23 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class C2M_CreateGuild : ProtocolBase
 	{
+		public string stName = string.Empty;
+
 		public C2M_CreateGuild()
 		{
 			ID = ProtocolID.C2M_CreateGuild;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_string(stName);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			stName = Unpacker.Get_string();
 		}
 	}
 
@@ -587,9 +601,30 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class M2C_GetGuildData : ProtocolBase
 	{
+		/// <summary>0: the player is in no guild (the guild and member list are empty).</summary>
+		public byte bExist = 0;
+		public DB_GUILD_DATA dbGuildData = new DB_GUILD_DATA();
+		public DB_GUILD_MEMBER_DATA[] dbGuildMemberDatas = new DB_GUILD_MEMBER_DATA[0];
+
 		public M2C_GetGuildData()
 		{
 			ID = ProtocolID.M2C_GetGuildData;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.Pack_byte(bExist);
+			packer.PackProtocolBase(dbGuildData, false);
+			packer.PackArray(dbGuildMemberDatas);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			bExist = Unpacker.Get_byte();
+			dbGuildData = Unpacker.GetProtocolBase<DB_GUILD_DATA>(false);
+			dbGuildMemberDatas = Unpacker.GetArray_ProtocolBase<DB_GUILD_MEMBER_DATA>();
 		}
 	}
 
@@ -651,9 +686,23 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
 	public class M2C_SearchGuilds : ProtocolBase
 	{
+		public DB_GUILD_DATA[] dbGuildDatas = new DB_GUILD_DATA[0];
+
 		public M2C_SearchGuilds()
 		{
 			ID = ProtocolID.M2C_SearchGuilds;
+		}
+
+		public override void PackMembers(ref BinaryPacker packer)
+		{
+			base.PackMembers(ref packer);
+			packer.PackArray(dbGuildDatas);
+		}
+
+		public override void UnpackMembers(ref BinaryUnpacker Unpacker)
+		{
+			base.UnpackMembers(ref Unpacker);
+			dbGuildDatas = Unpacker.GetArray_ProtocolBase<DB_GUILD_DATA>();
 		}
 	}
 
