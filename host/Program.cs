@@ -3,6 +3,7 @@
 // the commands typed on standard input, one a line: screen, click NAME [N], tap NAME [N], type NAME TEXT, key NAME, show NAME,
 // wait SECONDS, quit. End of input also ends.
 using System;
+using System.Linq;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -172,7 +173,7 @@ namespace TELRELIN.Host
                 StringBuilder content = new StringBuilder();
                 Walk(window, go =>
                 {
-                    UILabel label = go.GetComponent<UILabel>();
+                    UILabel label = go.GetComponents<UILabel>().FirstOrDefault();
                     if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
                         content.Append("  label ").Append(go.name).Append(": ").Append(label.text.Replace("\n", " ")).Append('\n');
                     if (IsTappable(go))
@@ -190,7 +191,7 @@ namespace TELRELIN.Host
         /// </summary>
         public string Show(string name)
         {
-            GameObject go = FindNewest(name);
+            GameObject go = Find(name, 0);
             if (go == null)
                 return "no active object " + name + "\n";
             StringBuilder sb = new StringBuilder("object ").Append(name);
@@ -204,10 +205,22 @@ namespace TELRELIN.Host
             return sb.Append('\n').ToString();
         }
 
+        /// <summary>
+        /// The nth (from 1) active object of that name in the order screen lists them, else the newest
+        /// ("PARENT/NAME": the newest of those whose parent has that name).
+        /// </summary>
+        GameObject Find(string name, int nth)
+        {
+            if (nth > 0)
+                return FindNth(name, nth);
+            int slash = name.LastIndexOf('/');
+            return slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
+        }
+
         /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them.</summary>
         public string Click(string name, int nth = 0)
         {
-            GameObject go = nth > 0 ? FindNth(name, nth) : FindNewest(name);
+            GameObject go = Find(name, nth);
             if (go == null)
                 return "no active object " + name + "\n";
             UICamera.Notify(go, "OnClick", null);
@@ -221,7 +234,7 @@ namespace TELRELIN.Host
         /// </summary>
         public string Tap(string name, int nth = 0)
         {
-            GameObject go = nth > 0 ? FindNth(name, nth) : FindNewest(name);
+            GameObject go = Find(name, nth);
             if (go == null)
                 return "no active object " + name + "\n";
             Vector3 p = go.transform.position;
@@ -235,7 +248,7 @@ namespace TELRELIN.Host
         public string Type(string name, string text)
         {
             GameObject go = FindNewest(name);
-            UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+            UIInput input = go != null ? go.GetComponents<UIInput>().FirstOrDefault() : null;
             if (input == null)
                 return "no active input " + name + "\n";
             input.value = text;
@@ -244,13 +257,13 @@ namespace TELRELIN.Host
         }
 
         /// <summary>The newest active object of that name (the engine numbers objects as made).</summary>
-        public GameObject FindNewest(string name)
+        public GameObject FindNewest(string name, string parent = null)
         {
             GameObject found = null;
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
                 Walk(root, go =>
                 {
-                    if (go.name == name && (found == null || go.GetInstanceID() > found.GetInstanceID()))
+                    if (go.name == name && (parent == null || go.transform.parent != null && go.transform.parent.name == parent) && (found == null || go.GetInstanceID() > found.GetInstanceID()))
                         found = go;
                 });
             return found;
@@ -271,7 +284,7 @@ namespace TELRELIN.Host
             for (int i = 0; i < panel.childCount; ++i)
             {
                 GameObject child = panel.GetChild(i).gameObject;
-                if (child.activeSelf && child.GetComponent<Camera>() == null)
+                if (child.activeSelf && child.GetComponents<Camera>().FirstOrDefault() == null)
                     yield return child;
             }
             foreach (GameObject root in PlayerLoop.GetRootGameObjects())
@@ -295,7 +308,7 @@ namespace TELRELIN.Host
         /// </summary>
         static bool IsTappable(GameObject go)
         {
-            UIEventListener listener = go.GetComponent<UIEventListener>();
+            UIEventListener listener = go.GetComponents<UIEventListener>().FirstOrDefault();
             if (listener != null && listener.onClick != null)
                 return true;
             foreach (Component c in go.GetComponents<Component>())
