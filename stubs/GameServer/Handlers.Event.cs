@@ -14,6 +14,8 @@ namespace GameServer
 	{
 		/// <summary>A new arena record's score; a win adds DB_PVP_DATA.PVP_WIN, a loss PVP_LOSE (never below 0).</summary>
 		public const int PVPStartScore = 1000;
+		/// <summary>Tower entries a player has each day.</summary>
+		public const int TowerDailyEntries = 3;
 		/// <summary>M2C_UpdateWorldBoss.StringID when no world boss stage exists: "the boss is not here now".</summary>
 		public const uint NoWorldBoss = 2034;
 
@@ -33,6 +35,8 @@ namespace GameServer
 			On<C2M_GetWorldBossRank>(GetWorldBossRank);
 			On<C2M_UpdateActivityWorldBoss>(UpdateActivityWorldBoss);
 			On<C2M_GetActivityWorldBossRank>(GetActivityWorldBossRank);
+			On<C2M_GetTowerData>(GetTowerData);
+			On<C2M_EnterTowerSatge>(EnterTowerStage);
 			On<C2M_GetGuildData>(GetGuildData);
 			On<C2M_SearchGuilds>(SearchGuilds);
 			On<C2M_CreateGuild>(CreateGuild);
@@ -331,6 +335,57 @@ namespace GameServer
 			s.Send(new M2C_GetActivityWorldBossRank { WorldBosses = BossRanking(activityBossRecords) });
 		}
 
+
+		// ---- tower ----
+
+		static readonly Dictionary<long, DB_TOWER_DATA> towers = new Dictionary<long, DB_TOWER_DATA>();
+
+		/// <summary>The player's tower record; the day's entries are given back on a new day.</summary>
+		static DB_TOWER_DATA Tower(Player pl)
+		{
+			DB_TOWER_DATA d;
+			if (!towers.TryGetValue(pl.Id, out d))
+				towers[pl.Id] = d = new DB_TOWER_DATA { lAccountID = pl.Id };
+			if (d.LastWriteDateTime.Date != DateTime.Today)
+			{
+				d.nDiaryEnterCount = TowerDailyEntries;
+				d.LastWriteDateTime = DateTime.Now;
+			}
+			return d;
+		}
+
+		static void GetTowerData(Session s, C2M_GetTowerData p)
+		{
+			s.Send(new M2C_SetTowerData { dbTowerData = Tower(s.Player) });
+		}
+
+		/// <summary>
+		/// The floor above the highest cleared one (the Tower area's stages in order) is fought by the party;
+		/// an entry is spent, a win clears the floor. Without entries, party or floor the tower data comes back as it is.
+		/// </summary>
+		static void EnterTowerStage(Session s, C2M_EnterTowerSatge p)
+		{
+			Player pl = s.Player;
+			DB_TOWER_DATA d = Tower(pl);
+			_MAPDATA_ floor = AreaMaps(_MAPAREADATA_.Type.Tower).ElementAtOrDefault(d.nBreakthroughFloor);
+			List<DB_HERO_DATA> party = pl.Heros.Where(h => h.acParty.ElementAtOrDefault(p.nParty - 1) != 0).ToList();
+			if (floor == null || party.Count == 0 || d.nDiaryEnterCount <= 0 || BattleRoom.Of(pl) != null)
+			{
+				s.Send(new M2C_SetTowerData { dbTowerData = d });
+				return;
+			}
+			d.nDiaryEnterCount--;
+			d.LastWriteDateTime = DateTime.Now;
+			BattleRoom room = BattleRoom.Start(s, (byte)BattleType.SELF_BATTLE, floor, 0, party);
+			room.OnEnd = (r, win) =>
+			{
+				if (win && d.nBreakthroughFloor == AreaMaps(_MAPAREADATA_.Type.Tower).IndexOf(r.Map))
+					d.nBreakthroughFloor++;
+				M2C_BattleEnd e = BattleRoom.MapRewards(r, win);
+				r.Reply(new M2C_SetTowerData { dbTowerData = d });
+				return e;
+			};
+		}
 
 		// ---- guild ----
 
