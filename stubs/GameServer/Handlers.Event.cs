@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using BattleType = TELRELIN.Network.Protocols.GameClient.GameServer.C2M_CreateBattle.BattleType;
+using TELRELIN.Battle;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -18,6 +19,8 @@ namespace GameServer
 		public const int TowerDailyEntries = 3;
 		/// <summary>M2C_UpdateWorldBoss.StringID when no world boss stage exists: "the boss is not here now".</summary>
 		public const uint NoWorldBoss = 2034;
+		/// <summary>M2C_Note when the arena holds no other player: "No rival is in the arena yet."</summary>
+		public const uint NoRival = 7501;
 
 		/// <summary>Arena records of every player that has asked for the ranking, by player id.</summary>
 		static readonly Dictionary<long, DB_PVP_DATA> pvp = new Dictionary<long, DB_PVP_DATA>();
@@ -25,6 +28,9 @@ namespace GameServer
 		static void RegisterEvent()
 		{
 			On<C2M_GetPVPRank>(GetPVPRank);
+			On<C2M_StartPVPFight>(StartPVPFight);
+			On<C2M_ClosePVPRoom>(ClosePVPRoom);
+			On<C2M_LookPVPRankHero>(LookPVPRankHero);
 			On<C2M_GetMineralWarData>(GetMineralWarData);
 			On<C2M_AddNewMineralWarData>(AddNewMineralWarData);
 			On<C2M_UpdateMineralWarParty>(UpdateMineralWarParty);
@@ -74,6 +80,79 @@ namespace GameServer
 		static void GetPVPRank(Session s, C2M_GetPVPRank p)
 		{
 			s.Send(PVPRank(s.Player));
+		}
+
+		/// <summary>
+		/// The fight's heroes become the player's arena team; the rival is the other player ranked just above
+		/// (else just below), whose arena team fights on the right at the first Arena stage. A win takes
+		/// PVP_WIN from the rival's score, a loss gives it to the rival; M2C_PVPFightResult tells the new rank.
+		/// </summary>
+		static void StartPVPFight(Session s, C2M_StartPVPFight p)
+		{
+			Player pl = s.Player;
+			DB_PVP_DATA mine = PVP(pl);
+			List<DB_HERO_DATA> team = pl.Heros.Where(h => p.lHeroUIDs.Contains(h.lUniqueID)).ToList();
+			if (team.Count > 0)
+				mine.lHeroUIDs = team.Select(h => h.lUniqueID).ToArray();
+			List<DB_PVP_DATA> all = PVPRanking();
+			int at = all.IndexOf(mine);
+			DB_PVP_DATA rival = all.Take(at).LastOrDefault() ?? all.Skip(at + 1).FirstOrDefault();
+			Player rivalPlayer = rival != null ? Store.FindById(rival.lAID) : null;
+			_MAPDATA_ arena = AreaMaps(_MAPAREADATA_.Type.PVP).FirstOrDefault();
+			s.Send(new M2C_StartPVPFight { LoginID = pl.Id, PlayerPVPData = mine });
+			if (rivalPlayer == null || arena == null || team.Count == 0 || BattleRoom.Of(pl) != null)
+			{
+				s.Send(new M2C_Note { uNoteID = NoRival, Params = new string[0] });
+				return;
+			}
+			List<fVector2> places = MapWaveData.GetFirstPlace(3, Math.Min(rival.lHeroUIDs.Length, 6));
+			var wave = new List<Spawn>();
+			foreach (DB_HERO_DATA h in rivalPlayer.Heros.Where(h => rival.lHeroUIDs.Contains(h.lUniqueID)))
+			{
+				BattleHero b = BattleRoom.MakeHero(rivalPlayer, h, false);
+				if (b == null) continue;
+				b.m_vPos = places[wave.Count % places.Count];
+				wave.Add(new Spawn { Hero = b });
+			}
+			mine.Status = rival.Status = (int)DB_PVP_DATA.StatusType.BATTLE;
+			BattleRoom room = BattleRoom.Start(s, (byte)BattleType.PVP, arena, 0, team, new List<List<Spawn>> { wave });
+			room.OnEnd = (r, win) =>
+			{
+				DB_PVP_DATA winner = win ? mine : rival, loser = win ? rival : mine;
+				int score = Math.Min(DB_PVP_DATA.PVP_WIN, loser.nScore);
+				winner.nScore += score;
+				loser.nScore -= score;
+				winner.nWin++;
+				winner.nContinuousWinNum++;
+				loser.nLose++;
+				loser.nContinuousWinNum = 0;
+				mine.Status = rival.Status = (int)DB_PVP_DATA.StatusType.ON;
+				mine.lUpDataTime = rival.lUpDataTime = DateTime.Now.Ticks;
+				M2C_GetPVPRank rank = PVPRank(r.Player);
+				r.Reply(new M2C_PVPFightResult { PVPDataRank100 = rank.aDBPVPData, DBPVPData = mine, WinFlag = win ? 1 : 0, PlayerRank = rank.PlayerIndex });
+				return BattleRoom.MapRewards(r, win);
+			};
+		}
+
+		static void ClosePVPRoom(Session s, C2M_ClosePVPRoom p)
+		{
+			DB_PVP_DATA mine = PVP(s.Player);
+			mine.Status = (int)DB_PVP_DATA.StatusType.ON;
+			s.Send(new M2C_ClosePVPRoom { PlayerPVP = mine });
+		}
+
+		/// <summary>The arena team of a ranked player, with what its heroes wear.</summary>
+		static void LookPVPRankHero(Session s, C2M_LookPVPRankHero p)
+		{
+			Player other = Store.FindById(p.PVPPlayerlAID);
+			DB_PVP_DATA d;
+			if (other == null || !pvp.TryGetValue(other.Id, out d))
+			{
+				s.Send(new M2C_LookPVPRankHero());
+				return;
+			}
+			DB_HERO_DATA[] heros = other.Heros.Where(h => d.lHeroUIDs.Contains(h.lUniqueID)).ToArray();
+			s.Send(new M2C_LookPVPRankHero { aDBHeros = heros, aDBEquips = other.Equips.Where(e => heros.Any(h => h.lEquipUID == e.lUniqueID)).ToArray() });
 		}
 
 		// ---- mineral war ----
