@@ -2403,9 +2403,6 @@ public class MainScreenControll : MonoBehaviour
                     break;
                 case "Stage":
                     break;
-                case "ActivityWorldBoss":
-                    UIEventListener.Get(bannerButton).onClick = OnClickActivityWorldBoss;
-                    break;
             }
         }
     }

@@ -31,18 +31,18 @@ public class EventJobTests
     [Fact]
     public void WorldBoss()
     {
-        string shown = Run("boss", "click m_WorldBossBtn\nwait 3\nscreen\nclick m_StartBtn\nwait 1\ntap MapHeroObj(Clone) 1\nclick m_ApBtn\nwait 45\n"
-            + Report + "click m_Link5\nwait 4\nclick m_WorldBossBtn\nwait 4\nscreen\n");
+        string shown = Run("boss", "click m_WorldBossBtn\nwait 3\nscreen\nclick m_StartBtn\nwait 1\ntap MapHeroObj(Clone) 1\nclick m_ApBtn\nwait 60\n"
+            + Report + "click m_Link5\nclick m_OKBtn\nwait 4\nclick m_WorldBossBtn\nwait 4\nscreen\n");
         Match hp = Regex.Match(shown, @"label m_BossHPNum: (\d+) / 50000[\s\S]*label m_BossHPNum: (\d+) / 50000");
         Assert.True(hp.Success, shown);
         Assert.True(int.Parse(hp.Groups[2].Value) < int.Parse(hp.Groups[1].Value));
     }
 
-    /// <summary>53: the event boss banner opens the event boss window.</summary>
+    /// <summary>53: the event boss button opens the event boss window.</summary>
     [Fact]
     public void EventWorldBoss()
     {
-        string shown = Run("evboss", "click m_BannerPicS2\nwait 3\nscreen\n");
+        string shown = Run("evboss", "click m_ActivityWorldBossBtn\nwait 3\nscreen\n");
         Assert.Contains("label m_StageNameLabel: Festival Square", shown);
         Assert.Matches(@"label m_BossHPNum: \d+ / 30000", shown);
     }
@@ -51,8 +51,8 @@ public class EventJobTests
     [Fact]
     public void Arena()
     {
-        Run("rival", "");
-        string shown = Run("arena", "click m_TownBtnVer3\nwait 5\nclick m_PVPWndButton\nwait 2\nclick m_FightBtn\nwait 40\n"
+        Run("rival", "wait 3\n");
+        string shown = Run("arena", "click m_TownBtnVer3\nwait 5\nclick m_PVPWndButton\nwait 2\nclick m_FightBtn\nwait 60\n"
             + Report + "click m_Link1\nwait 6\nclick m_PVPWndButton\nwait 2\nscreen\n");
         Assert.Matches(@"label m_MyScoreLabel: 積分：(1030|970)", shown);
         Assert.Matches(@"label m_MyRecordLabel: (1勝 0敗|0勝 1敗)", shown);
