@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part and no more. It builds the scene's root objects as the
 // game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
-// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT, key NAME, show NAME,
+// the commands typed on standard input, one a line: screen, click NAME [N], tap NAME [N], type NAME TEXT, key NAME, show NAME,
 // wait SECONDS, quit. End of input also ends.
 using System;
 using System.Linq;
@@ -89,7 +89,10 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
-            Main.m_bTower = Main.m_bAssciation = true;
+            // The event features the scene switches on: tower and association buildings, the world
+            // boss button, the arena, and the mineral war, guild and exchange parts of the home screen.
+            Main.m_bTower = Main.m_bAssciation = Main.m_bWorldBoss = Main.m_bPVP = true;
+            Main.m_isMineralWar = Main.m_isGuild = Main.m_isExchange = true;
             // The developer build's map editor button on the title screen: TELRELIN_MAPEDITER=1.
             Main.m_bMapEditer = Environment.GetEnvironmentVariable("TELRELIN_MAPEDITER") == "1";
             mainObject.SetActive(true);
@@ -137,6 +140,8 @@ namespace TELRELIN.Host
                         return Click(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "show":
                         return Show(parts[1]);
+                    case "tap":
+                        return Tap(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "key":
                         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
                         Frame();
@@ -188,7 +193,7 @@ namespace TELRELIN.Host
         /// </summary>
         public string Show(string name)
         {
-            GameObject go = FindNewest(name);
+            GameObject go = Find(name, 0);
             if (go == null)
                 return "no active object " + name + "\n";
             StringBuilder sb = new StringBuilder("object ").Append(name);
@@ -202,18 +207,43 @@ namespace TELRELIN.Host
             return sb.Append('\n').ToString();
         }
 
-        /// <summary>Taps the newest active object of that name ("PARENT/NAME": of those whose parent has that name),
-        /// or the nth (from 1) in the order screen lists them.</summary>
+        /// <summary>
+        /// The nth (from 1) active object of that name in the order screen lists them, else the newest
+        /// ("PARENT/NAME": the newest of those whose parent has that name).
+        /// </summary>
+        GameObject Find(string name, int nth)
+        {
+            if (nth > 0)
+                return FindNth(name, nth);
+            int slash = name.LastIndexOf('/');
+            return slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
+        }
+
+        /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them.</summary>
         public string Click(string name, int nth = 0)
         {
-            int slash = name.LastIndexOf('/');
-            GameObject go = nth > 0 ? FindNth(name, nth)
-                : slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
+            GameObject go = Find(name, nth);
             if (go == null)
                 return "no active object " + name + "\n";
             UICamera.Notify(go, "OnClick", null);
             Frame();
             return string.Empty;
+        }
+
+        /// <summary>
+        /// A finger's tap on the newest (or Nth) object of that name, as NGUI delivers it: the pointer
+        /// over the object (UI units of 1280x720 around the centre), press, release, then click.
+        /// </summary>
+        public string Tap(string name, int nth = 0)
+        {
+            GameObject go = Find(name, nth);
+            if (go == null)
+                return "no active object " + name + "\n";
+            Vector3 p = go.transform.position;
+            Input.mousePosition = new Vector3((p.x + 640f) * UnityEngine.Screen.width / 1280f, (p.y + 360f) * UnityEngine.Screen.height / 720f, 0f);
+            UICamera.Notify(go, "OnPress", true);
+            UICamera.Notify(go, "OnPress", false);
+            return Click(name, nth);
         }
 
         /// <summary>Fills the input field of the newest active object of that name.</summary>
