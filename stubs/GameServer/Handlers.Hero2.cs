@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TELRELIN.GameData;
+using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 namespace GameServer
@@ -13,6 +14,12 @@ namespace GameServer
 		static void RegisterHero2()
 		{
 			On<C2M_AtouTeamHero>(AtouTeamHero);
+			On<C2M_StartGYM>(StartGYM);
+			On<C2M_OnSpeedUpGYM>(SpeedUpGYM);
+			On<C2M_FinishGYM>(FinishGYM);
+			// The GYM pods come with the rest of the player's data at login.
+			Action<Session, ProtocolBase> selfData = Table[new C2M_RequestSelfData().ID];
+			Table[new C2M_RequestSelfData().ID] = (s, p) => { selfData(s, p); s.Send(new M2C_UpdateGYM { GYMData = s.Player.Gyms.ToArray() }); };
 		}
 
 		/// <summary>Heroes a party (0..5) holds at most.</summary>
@@ -45,6 +52,70 @@ namespace GameServer
 			}
 			s.Send(new M2C_AtouTeamHero { TeamIndex = team, Teamtype = p.Teamtype,
 				TeamHeros = party.Concat(pl.Heros.Except(party)).ToArray() });
+		}
+	
+		/// <summary>The GYM's row of the table at the level of the player's GYM building (build 1); null without one.</summary>
+		static _GYM_ GymOf(Player pl)
+		{
+			Need("gym");
+			DB_BUILD_DATA b = pl.Builds.Find(x => x.uBuildID == 1);
+			return b == null ? null : _GAMEDATA_<uint, _GYM_>.GetData(b.cLevel);
+		}
+
+		/// <summary>A hero not yet training goes into a free pod of the GYM's level; it trains the table's minutes.</summary>
+		static void StartGYM(Session s, C2M_StartGYM p)
+		{
+			Player pl = s.Player;
+			DB_HERO_DATA h = Hero(pl, p.lHeroUniqueID);
+			_GYM_ gym = GymOf(pl);
+			if (h == null || gym == null || (h.flag & GymFlag) != 0 || p.cPosition < 1 || p.cPosition > pl.Builds.Find(x => x.uBuildID == 1).cLevel
+				|| pl.Gyms.Exists(g => g.cPosition == p.cPosition))
+			{
+				s.Send(new M2C_UpdateGYM { GYMData = pl.Gyms.ToArray() });
+				return;
+			}
+			var pod = new DB_GYM_DATA { lGID = Store.NewUid(), lAID = pl.Id, lHeroUniqueID = h.lUniqueID, uGYMLevel = gym.id,
+				cPosition = p.cPosition, lFinishTime = DateTime.Now.AddMinutes(gym.uTimeAdd).Ticks };
+			pl.Gyms.Add(pod);
+			h.flag |= GymFlag;
+			s.Send(new M2C_Heros { heros = new[] { h } });
+			s.Send(new M2C_UpdateGYM { GYMData = new[] { pod } });
+		}
+
+		/// <summary>The pod's training ends now, for the points of its level; too few points: the shop note.</summary>
+		static void SpeedUpGYM(Session s, C2M_OnSpeedUpGYM p)
+		{
+			Player pl = s.Player;
+			DB_GYM_DATA pod = pl.Gyms.Find(g => g.lGID == p.lUniqueID);
+			_GYM_ gym = pod == null ? null : _GAMEDATA_<uint, _GYM_>.GetData(pod.uGYMLevel);
+			if (gym == null) return;
+			if (!SpendPoints(pl, gym.nSpeedNeedPoint))
+			{
+				s.Send(new M2C_Note { uNoteID = 4213 });
+				return;
+			}
+			pod.lFinishTime = Math.Min(pod.lFinishTime, DateTime.Now.Ticks);
+			s.Send(PointsOf(pl));
+			s.Send(new M2C_UpdateGYM { GYMData = new[] { pod } });
+		}
+
+		/// <summary>A finished pod gives its hero the level's exp (up to the hero's level cap) and is emptied.</summary>
+		static void FinishGYM(Session s, C2M_FinishGYM p)
+		{
+			Player pl = s.Player;
+			DB_GYM_DATA pod = pl.Gyms.Find(g => g.lGID == p.lUniqueID);
+			DB_HERO_DATA h = pod == null ? null : Hero(pl, pod.lHeroUniqueID);
+			_GYM_ gym = pod == null ? null : _GAMEDATA_<uint, _GYM_>.GetData(pod.uGYMLevel);
+			if (h == null || gym == null || pod.lFinishTime > DateTime.Now.Ticks) return;
+			Need("exp");
+			long old = Math.Max(h.exp, _EXPDATA_.g_HeroExp.GetExp(h.level));
+			h.exp = Math.Min(old + gym.uExpAdd, _EXPDATA_.g_HeroExp.GetExp(h.GetLevelLimit() + 1));
+			h.level = Math.Min(_EXPDATA_.g_HeroExp.FindLevel(h.exp), (byte)h.GetLevelLimit());
+			h.flag &= ~GymFlag;
+			pl.Gyms.Remove(pod);
+			s.Send(new M2C_Heros { heros = new[] { h } });
+			s.Send(new M2C_UpdateGYM { GYMData = new[] { new DB_GYM_DATA { cPosition = pod.cPosition } } });
+			s.Send(new M2C_FinishGYM { lOldExp = old, HeroData = h });
 		}
 	}
 }

@@ -22,4 +22,17 @@ public class HeroTeamJobTests
             + edit + "click m_ExitBtn\n" + back + edit + "click m_AutoTeamBtn\nwait 2\n" + back);
         Assert.Matches("(?s)Power 5740\n.*nameLabel: Dalia.*Power 4181\n.*Power 5740\n.*nameLabel: Dalia", o);
     }
+
+    [Fact]
+    public void GymTrainsSpeedsUpAndGivesExp()
+    {
+        // Hero details → GYM; the open pod → Aldric (in a party: Yes) → timer; pod: speed up for points (Yes); pod: the result.
+        string o = Run("gy", "click m_HeroBtnVer3\nwait 2\nclick m_HeroWndBtn\nwait 2\nclick m_InfoBtn\nwait 2\nclick m_GYMBtn\nwait 2\nclick m_Click 1\nwait 2\nscreen\n"
+            + "click m_InfoBtn\nwait 1\nclick m_Buttons0\nwait 3\nscreen\nclick m_View\nwait 1\nclick m_Buttons0\nwait 2\nscreen\nclick m_View\nwait 2\nscreen\n");
+        Assert.Contains("label m_HeroGetExp: +200", o);
+        Assert.Contains("label m_NeedTime: 30 min", o);
+        Assert.Contains("label m_Time: Time left 00:29:5", o);
+        Assert.Matches("(?s)m_MainPoint: 90\n.*m_Time: Time left 00:00:00\n  label m_Detail: Done: tap the pod", o);
+        Assert.Matches("m_HeroName: Aldric\n  label m_HeroLevel: LV.3/10\n  label m_HeroGetExp: 200/300", o);
+    }
 }
