@@ -17,6 +17,10 @@ namespace GameServer
 			On<C2M_StartGYM>(StartGYM);
 			On<C2M_OnSpeedUpGYM>(SpeedUpGYM);
 			On<C2M_FinishGYM>(FinishGYM);
+			On<C2M_SendGiftItem>(SendGiftItem);
+			// The town's patrol answers the same poke (Handlers.Town.cs, branch h-town); this one serves until it is there.
+			if (!Table.ContainsKey(new C2M_HeroAddFeel().ID))
+				On<C2M_HeroAddFeel>(HostelHeroAddFeel);
 			// The GYM pods come with the rest of the player's data at login.
 			Action<Session, ProtocolBase> selfData = Table[new C2M_RequestSelfData().ID];
 			Table[new C2M_RequestSelfData().ID] = (s, p) => { selfData(s, p); s.Send(new M2C_UpdateGYM { GYMData = s.Player.Gyms.ToArray() }); };
@@ -116,6 +120,41 @@ namespace GameServer
 			s.Send(new M2C_Heros { heros = new[] { h } });
 			s.Send(new M2C_UpdateGYM { GYMData = new[] { new DB_GYM_DATA { cPosition = pod.cPosition } } });
 			s.Send(new M2C_FinishGYM { lOldExp = old, HeroData = h });
+		}
+	
+		/// <summary>Affection a hero holds at most (_GAMEVAL_ 51).</summary>
+		static int FeelLimit() { return Val(51, 1); }
+
+		/// <summary>A poke at a hostel hero: one affection a day, up to the limit.</summary>
+		static void HostelHeroAddFeel(Session s, C2M_HeroAddFeel p)
+		{
+			DB_HERO_DATA h = Hero(s.Player, p.lHeroUID);
+			if (h == null) return;
+			int add = h.feeling_time.Date == DateTime.Today ? 0 : Math.Max(0, Math.Min(1, FeelLimit() - h.nFeeling));
+			h.nFeeling += add;
+			h.feeling_time = DateTime.Now;
+			s.Send(new M2C_HeroAddFeel { dbHeroData = h, nAddFeel = add });
+		}
+
+		/// <summary>One of each gift sent (items of type 1): its param1 affection for a hero its param2 names, else 1; up to the limit.</summary>
+		static void SendGiftItem(Session s, C2M_SendGiftItem p)
+		{
+			Player pl = s.Player;
+			DB_HERO_DATA h = Hero(pl, p.HeroUId);
+			if (h == null) return;
+			Need("item");
+			var used = new List<DB_ITEM_DATA>();
+			foreach (long uid in p.SendItemUids)
+			{
+				DB_ITEM_DATA i = pl.Items.Find(x => x.lUniqueID == uid);
+				_ITEMDATA_ d = i == null ? null : _ITEMDATA_.GetData(i.ItemID);
+				if (d == null || d.cType != 1 || i.Num <= 0 || h.nFeeling >= FeelLimit()) continue;
+				i.Num--;
+				if (!used.Contains(i)) used.Add(i);
+				h.nFeeling = Math.Min(FeelLimit(), h.nFeeling + (d.uParam1.Length > 0 && d.uParam2.Contains(h.heroID) ? (int)d.uParam1[0] : 1));
+			}
+			pl.Items.RemoveAll(x => x.Num <= 0);
+			s.Send(new M2C_SendGiftItem { Hero = h, Items = used.ToArray() });
 		}
 	}
 }
