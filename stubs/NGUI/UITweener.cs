@@ -1,21 +1,34 @@
 // Stand-in for NGUI's tweens (UITweener, TweenPosition, TweenAlpha, TweenScale, TweenRotation,
-// TweenColor) and EventDelegate. An enabled tween moves its value from `from` to `to` over
+// TweenColor) and EventDelegate (a callback, or a script and its method name as the inspector sets it). An enabled tween moves its value from `from` to `to` over
 // `duration` seconds of real time (Update), then calls its onFinished delegates. Style.Count is this
 // project's modified kit's style; it plays once like Style.Once.
 using System.Collections.Generic;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	readonly Callback mCallback;
+	Callback mCallback;
+	// What the inspector sets: a script and the name of its method (kept by Instantiate's copy).
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
+
+	public EventDelegate() { }
 
 	public EventDelegate(Callback call) { mCallback = call; }
 
+	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
+
 	public Callback callback { get { return mCallback; } }
 
-	public void Execute() { if (mCallback != null) mCallback(); }
+	public void Execute()
+	{
+		if (mCallback != null) mCallback();
+		else if (mTarget != null && !string.IsNullOrEmpty(mMethodName))
+			mTarget.GetType().GetMethod(mMethodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null)?.Invoke(mTarget, null);
+	}
 
 	/// <summary>Runs each delegate of the list (a copy, so a callback may change the list). A copied
 	/// tween holds empty entries: callbacks are not copied by Instantiate.</summary>

@@ -104,7 +104,8 @@ namespace UnityEngine
         [ThreadStatic] static Dictionary<string, string[]> s_View;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
-        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components...";
+        /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."
+        /// (or, for a list of callbacks, "field Class.method...");
         /// "field.inner ..." gives the row for a field of the object in that field; "inactive" among
         /// the components leaves that object inactive; a field of a part may be named "Class.field".</summary>
         internal static GameObject Build(string name, string[] lines)
@@ -198,6 +199,19 @@ namespace UnityEngine
                     continue;
                 }
                 var et = ElementType(ft);
+                if (et != null && !IsObjectRef(et) && spec != null && cur is IList calls)
+                {
+                    // "field Class.method ...": the inspector's callbacks, each a script of this object or its parents and a method name.
+                    var ctor = et.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
+                    foreach (var s in spec)
+                    {
+                        int dot = s.LastIndexOf('.');
+                        Component target = null;
+                        for (var t = c.transform; dot > 0 && ctor != null && t != null && target == null; t = t.parent) target = t.gameObject.GetComponent(s.Substring(0, dot));
+                        if (target is MonoBehaviour) calls.Add(ctor.Invoke(new object[] { target, s.Substring(dot + 1) }));
+                    }
+                    continue;
+                }
                 if (et == null || !IsObjectRef(et)) continue;
                 int count = 0;
                 if (spec != null && spec.Length > 0) int.TryParse(spec[0], out count);
