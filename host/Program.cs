@@ -178,6 +178,15 @@ namespace TELRELIN.Host
             GameObject go = FindNewest(name);
             if (go == null)
                 return "no active object " + name + "\n";
+            // A finger that presses and lifts on the object where it is (for the objects that follow presses), then the tap.
+            UIEventListener listener = go.GetComponent<UIEventListener>();
+            if (listener != null && listener.onPress != null)
+            {
+                Vector3 at = go.transform.position;
+                Input.mousePosition = new Vector3(at.x + UnityEngine.Screen.width / 2f, at.y + UnityEngine.Screen.height / 2f, 0f);
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnPress", false);
+            }
             UICamera.Notify(go, "OnClick", null);
             Frame();
             return string.Empty;

@@ -53,6 +53,8 @@ namespace GameServer
 		public bool Ended;
 		/// <summary>Builds the M2C_BattleEnd and gives the rewards (under Store.Lock); default MapRewards.</summary>
 		public Func<BattleRoom, bool, M2C_BattleEnd> OnEnd = MapRewards;
+		/// <summary>Other players who watch the battle with a hero of theirs on the left: they get its actions too.</summary>
+		public readonly List<Session> Guests = new List<Session>();
 
 		float time, waveStart, pauseUntil;
 		Timer timer;
@@ -80,9 +82,9 @@ namespace GameServer
 			public byte SkillType;
 		}
 
-		BattleRoom(Session s, byte battleType, _MAPDATA_ map, byte difficulty)
+		BattleRoom(Session s, byte battleType, _MAPDATA_ map, byte difficulty, string uid)
 		{
-			Uid = "B" + Utility.BigTime();
+			Uid = uid ?? "B" + Utility.BigTime();
 			Session = s;
 			Player = s.Player;
 			BattleType = battleType;
@@ -107,13 +109,13 @@ namespace GameServer
 		/// <summary>
 		/// Starts a battle for the session's player: the heroes (with what they wear) on the left, the
 		/// enemy waves (default: the map's waves at this difficulty) on the right. Sends M2C_CreateBattle;
-		/// the battle runs once the client answers C2M_BattleStart.
+		/// the battle runs once the client answers C2M_BattleStart. uid: the battle's id (default a new one).
 		/// </summary>
 		public static BattleRoom Start(Session s, byte battleType, _MAPDATA_ map, byte difficulty,
-			IEnumerable<DB_HERO_DATA> heroes, List<List<Spawn>> waves = null)
+			IEnumerable<DB_HERO_DATA> heroes, List<List<Spawn>> waves = null, string uid = null)
 		{
 			BattleTables.Load();
-			var room = new BattleRoom(s, battleType, map, difficulty);
+			var room = new BattleRoom(s, battleType, map, difficulty, uid);
 			room.Waves.AddRange(waves ?? MapWaves(map, difficulty));
 			int i = 0;
 			foreach (DB_HERO_DATA h in heroes)
@@ -545,6 +547,7 @@ namespace GameServer
 			var p = new M2C_BattleAction { sUID = Uid, BActionS = actions.ToArray() };
 			actions.Clear();
 			Reply(p);
+			ToGuests(p);
 		}
 
 		/// <summary>Sends to the battle's session; a lost connection leaves the battle waiting for a reload.</summary>
@@ -558,6 +561,13 @@ namespace GameServer
 			{
 				Session = null;
 			}
+		}
+
+		/// <summary>Sends to each guest; a lost guest is dropped.</summary>
+		public void ToGuests(ProtocolBase p)
+		{
+			foreach (Session g in Guests.ToList())
+				try { g.Send(p); } catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is InvalidOperationException) { Guests.Remove(g); }
 		}
 
 		/// <summary>

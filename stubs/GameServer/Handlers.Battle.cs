@@ -45,12 +45,14 @@ namespace GameServer
 			}
 			pl.Ap -= map.aMapWaveData[p.cMapDifficulty].m_CostAP;
 			s.Send(pl.Resources());
-			BattleRoom.Start(s, p.cBattleType, map, p.cMapDifficulty, heroes);
+			BattleRoom started = BattleRoom.Start(s, p.cBattleType, map, p.cMapDifficulty, heroes, null, IsRoomBattle(p) ? pl.InviteId : null);
+			if (IsRoomBattle(p)) OpenRoom(started, area, p.bIsPrivate);
 		}
 
 		static void BattleStart(Session s, C2M_BattleStart p)
 		{
 			BattleRoom room = BattleRoom.Of(s.Player);
+			if (RoomBattleStart(s, p)) return;
 			if (room == null)
 				s.Send(new M2C_BattleStart { cResult = (byte)C2M_BattleStart.Result.NoBattle });
 			else

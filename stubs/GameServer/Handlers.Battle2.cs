@@ -5,6 +5,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TELRELIN;
+using TELRELIN.Battle;
 using TELRELIN.GameData;
 using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
@@ -38,6 +40,147 @@ namespace GameServer
 			// time_start..time_end in day*100+hour: the whole week
 			return new DB_ACTIVITY_DATA { id = (uint)(type * 100000 + area), type = (byte)type, target = area,
 				date_start = DateTime.Today, date_end = DateTime.Today.AddDays(7), time_start = 0, time_end = 700 };
+		}
+	}
+}
+
+namespace GameServer
+{
+	// The rooms (support and fight together): C2M_CreateBattle of those types opens one
+	// (Handlers.Battle.cs calls OpenRoom), C2M_GetRoomObj lists the public ones, C2M_GetRoomObjByID
+	// finds one by its code, C2M_JoinBattle brings a hero in, C2M_JoinBattleStart (the leader) starts it.
+	public static partial class Handlers
+	{
+		static readonly Dictionary<string, Room> Rooms = new Dictionary<string, Room>();
+
+		static void RegisterRooms()
+		{
+			On<C2M_GetRoomObj>((s, p) => s.Send(new M2C_GetRoomObj { cRoomObjs = Rooms.Values.Where(r => !r.Started).Select(r => r.Obj()).ToArray() }));
+			On<C2M_GetRoomObjByID>(GetRoomObjByID);
+			On<C2M_JoinBattle>(JoinBattle);
+			On<C2M_JoinBattleStart>(JoinBattleStart);
+		}
+
+		static bool IsRoomBattle(C2M_CreateBattle p)
+		{
+			return p.cBattleType == (byte)BATTLE_TYPE.ACTIVITY_FRIEND || p.cBattleType == (byte)BATTLE_TYPE.ACTIVITY_TOGETHER;
+		}
+
+		static void OpenRoom(BattleRoom battle, _MAPAREADATA_ area, bool isPrivate)
+		{
+			var room = new Room { Battle = battle, Private = isPrivate, Max = area.number == _MAPAREADATA_.Number.TOGETHER ? 3 : 2 };
+			Rooms[room.Name] = room;
+			battle.OnEnd = (b, win) =>
+			{
+				Rooms.Remove(room.Name);
+				foreach (var g in room.Heros)
+				{
+					g.Key.Guesting = null;
+					Session gs = room.Sessions[g.Key];
+					M2C_BattleEnd e = GuestEnd(b, g.Key, g.Value, win);
+					foreach (ProtocolBase m in new ProtocolBase[] { g.Key.Resources(), e })
+						try { gs.Send(m); } catch (Exception x) when (x is System.IO.IOException || x is ObjectDisposedException || x is InvalidOperationException) { }
+				}
+				b.Guests.Clear();
+				return BattleRoom.MapRewards(b, win);
+			};
+		}
+
+		/// <summary>A guest's share of a won battle: the map's money and exp, and exp for the hero it brought.</summary>
+		static M2C_BattleEnd GuestEnd(BattleRoom b, Player g, long heroUid, bool win)
+		{
+			DB_HERO_DATA hero = g.Heros.First(h => h.lUniqueID == heroUid);
+			var e = new M2C_BattleEnd { isLeftWin = win, BattleHeroUIDS = new[] { heroUid } };
+			if (!win) return e;
+			MapWaveData wd = b.Map.aMapWaveData[b.Difficulty];
+			e.iMoney = wd.m_Money;
+			e.iExp = wd.m_Exp;
+			e.cRank = 1;
+			g.Money += e.iMoney;
+			g.Exp += e.iExp;
+			hero.exp += e.iExp;
+			e.updateHeros = new[] { hero };
+			e.GetAward = new BattleResultGet { nAddExp = e.iExp, nAddMoney = e.iMoney };
+			return e;
+		}
+
+		static Room OpenRoomNamed(string name)
+		{
+			Room r;
+			return name != null && Rooms.TryGetValue(name, out r) && !r.Started && !r.Battle.Ended ? r : null;
+		}
+
+		static void GetRoomObjByID(Session s, C2M_GetRoomObjByID p)
+		{
+			Room r = OpenRoomNamed(p.sRoomName);
+			var result = r == null ? C2M_GetRoomObjByID.Result.NoRoom : r.Full ? C2M_GetRoomObjByID.Result.RoomFull : C2M_GetRoomObjByID.Result.Success;
+			s.Send(new M2C_GetRoomObjByID { cResult = (byte)result, cRoomObjs = r != null ? r.Obj() : new RoomObj() });
+		}
+
+		static void JoinBattle(Session s, C2M_JoinBattle p)
+		{
+			Player pl = s.Player;
+			Room r = OpenRoomNamed(p.sRoomName);
+			DB_HERO_DATA hero = pl.Heros.FirstOrDefault(h => h.lUniqueID == p.lHeroID);
+			int cost = r != null ? r.Battle.Map.aMapWaveData[r.Battle.Difficulty].m_CostAP : 0;
+			var result = r == null || r.Leader == pl || r.Heros.ContainsKey(pl) || BattleRoom.Of(pl) != null ? C2M_JoinBattle.Result.NoBattle
+				: r.Full ? C2M_JoinBattle.Result.RoomFull : hero == null ? C2M_JoinBattle.Result.NoHero
+				: pl.Ap < cost ? C2M_JoinBattle.Result.NoAP : C2M_JoinBattle.Result.Success;
+			s.Send(new M2C_JoinBattle { cResult = (byte)result, sRoomName = p.sRoomName, lHeroID = p.lHeroID });
+			if (result != C2M_JoinBattle.Result.Success) return;
+			pl.Ap -= cost;
+			s.Send(pl.Resources());
+			BattleHero b = BattleRoom.MakeHero(pl, hero, true);
+			b.m_vPos = new fVector2(MapWaveData.m_AreaX[1], MapWaveData.m_AreaY[1 + r.Battle.Left.Count % 3]);
+			r.Battle.Left[b.m_lHeroID] = b;
+			// the others see the new hero come in
+			BattleSendHero send = b.CreateSendHero();
+			send.lPlayerID = pl.Id;
+			var come = new M2C_BattleAction { sUID = r.Name, BActionS = new[] {
+				new BAction { cType = (byte)BAction.Type.Load_Hero_Data, aBSHero = new[] { send } },
+				new BAction { cType = (byte)BAction.Type.Show_Hero_Data, aHeroIDs = new[] { b.m_lHeroID } } } };
+			r.Battle.Reply(come);
+			r.Battle.ToGuests(come);
+			r.Heros[pl] = hero.lUniqueID;
+			r.Sessions[pl] = s;
+			r.Battle.Guests.Add(s);
+			pl.Guesting = r;
+			Console.Error.WriteLine("GameServer: " + pl.Name + " joined room " + r.Name);
+			s.Send(r.Battle.Create(20));
+		}
+
+		/// <summary>
+		/// C2M_BattleStart of a room's leader or guest: while the room waits, the wait (and for the leader
+		/// the start button) with the time left to join; a guest of a started room goes straight in.
+		/// </summary>
+		static bool RoomBattleStart(Session s, C2M_BattleStart p)
+		{
+			Player pl = s.Player;
+			Room r = Rooms.Values.FirstOrDefault(x => x.Leader == pl && !x.Started) ?? pl.Guesting;
+			if (r == null || r.Battle.Ended || r.Started && r.Leader == pl) return false;
+			if (r.Leader == pl) r.Battle.Session = s;
+			else r.Sessions[pl] = s;
+			if (r.Leader != pl && !r.Battle.Guests.Contains(s)) r.Battle.Guests.Add(s);
+			long left = Math.Max(10000000, (r.Made + Room.JoinWait - DateTime.Now).Ticks);
+			s.Send(new M2C_BattleStart { cResult = 3, sBattleUID = r.Name, cStartType = p.cStartType,
+				cBattleStatus = (byte)(r.Started ? BattleCalcBase.BattleState.RUN : BattleCalcBase.BattleState.WAIT_FOR_START),
+				lJoinWaitTime = r.Started ? 0 : left });
+			return true;
+		}
+
+		static void JoinBattleStart(Session s, C2M_JoinBattleStart p)
+		{
+			Room r = Rooms.Values.FirstOrDefault(x => x.Leader == s.Player && !x.Started);
+			if (r == null)
+			{
+				s.Send(new M2C_JoinBattleStart { cResult = (byte)C2M_JoinBattleStart.Result.NoBattle });
+				return;
+			}
+			r.Started = true;
+			r.Battle.Begin(s, 0);
+			var go = new M2C_JoinBattleStart { cResult = (byte)C2M_JoinBattleStart.Result.Success, lWaitTime = (long)(BattleCalcBase.BATTLE_START_SHOW * 10000000) };
+			r.Battle.Reply(go);
+			r.Battle.ToGuests(go);
 		}
 	}
 }

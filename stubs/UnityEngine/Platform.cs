@@ -99,7 +99,8 @@ namespace UnityEngine
     /// <summary>No input device: nothing is ever pressed.</summary>
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        /// <summary>The pointer on the screen; the host (the player's part) puts it where a tap lands.</summary>
+        public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; }
         public static bool GetKeyDown(KeyCode key) { return false; }
         public static bool GetMouseButton(int button) { return false; }

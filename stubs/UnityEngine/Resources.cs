@@ -107,7 +107,7 @@ namespace UnityEngine
         /// <summary>First line: component classes on the root; then "field count [Components...]" or "field Components..."
         /// (or, for a list of callbacks, "field Class.method...");
         /// "field.inner ..." gives the row for a field of the object in that field; "inactive" among
-        /// the components leaves that object inactive; a field of a part may be named "Class.field".</summary>
+        /// the components leaves that object inactive, "disabled" switches off the field's script; a field of a part may be named "Class.field".</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -255,7 +255,10 @@ namespace UnityEngine
                         if (t != null) go.AddComponent(t);
                     }
                 if (type == typeof(GameObject)) return go;
-                return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
+                var comp = go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
+                // "disabled": the field's script is switched off in the view (a tween that waits for its Play)
+                if (comp is Behaviour bh && components != null && components.Contains("disabled")) bh.enabled = false;
+                return comp;
             }
             finally { s_Depth--; s_View = prevView; }
         }
