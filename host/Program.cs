@@ -88,6 +88,7 @@ namespace TELRELIN.Host
             Main.m_CameraMain = cameraMain;
             Main.m_BGMAudioSource = mainObject.AddComponent<AudioSource>();
             Main.m_LoadingNoticeList = new List<string>();
+            Main.m_bEncounterBattle = true;         // encounter bosses appear after won battles
             mainObject.SetActive(true);
         }
 

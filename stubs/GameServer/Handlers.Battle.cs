@@ -46,7 +46,7 @@ namespace GameServer
 			pl.Ap -= map.aMapWaveData[p.cMapDifficulty].m_CostAP;
 			s.Send(pl.Resources());
 			BattleRoom started = BattleRoom.Start(s, p.cBattleType, map, p.cMapDifficulty, heroes, null, IsRoomBattle(p) ? pl.InviteId : null);
-			if (IsRoomBattle(p)) OpenRoom(started, area, p.bIsPrivate);
+			Battle2Started(started, area, p);
 		}
 
 		static void BattleStart(Session s, C2M_BattleStart p)

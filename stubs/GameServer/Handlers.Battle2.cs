@@ -66,6 +66,13 @@ namespace GameServer
 			return p.cBattleType == (byte)BATTLE_TYPE.ACTIVITY_FRIEND || p.cBattleType == (byte)BATTLE_TYPE.ACTIVITY_TOGETHER;
 		}
 
+		/// <summary>After Handlers.Battle.cs starts a battle: a room battle opens its room, an encounter battle takes the boss's HP.</summary>
+		static void Battle2Started(BattleRoom battle, _MAPAREADATA_ area, C2M_CreateBattle p)
+		{
+			if (IsRoomBattle(p)) OpenRoom(battle, area, p.bIsPrivate);
+			if (p.cBattleType == (byte)E_BattleType.EncounterBattle) EncounterStarted(battle);
+		}
+
 		static void OpenRoom(BattleRoom battle, _MAPAREADATA_ area, bool isPrivate)
 		{
 			var room = new Room { Battle = battle, Private = isPrivate, Max = area.number == _MAPAREADATA_.Number.TOGETHER ? 3 : 2 };
@@ -181,6 +188,91 @@ namespace GameServer
 			var go = new M2C_JoinBattleStart { cResult = (byte)C2M_JoinBattleStart.Result.Success, lWaitTime = (long)(BattleCalcBase.BATTLE_START_SHOW * 10000000) };
 			r.Battle.Reply(go);
 			r.Battle.ToGuests(go);
+		}
+	}
+}
+
+namespace GameServer
+{
+	// The encounter boss (EncounterBattleWnd): after a won battle an encounter boss appears for an hour
+	// (the first map of the encounter line, its boss at full HP); fighting it costs a key (item 204);
+	// its HP stays down between tries; beaten, it gives the map's money and the boss's drops.
+	public static partial class Handlers
+	{
+		const uint EncounterKey = 204;
+		const byte EncounterAward = (byte)_AWARDDATA_.AwardFinType.AFT_ENCOUNTERBOSSCOUNT;
+
+		static void RegisterEncounter()
+		{
+			On<C2M_TriggerEncounterBattle>(TriggerEncounter);
+			On<C2M_CheckOpenEncounterBattleItem>(UseEncounterKey);
+			On<C2M_GetEncounterBattleAward>(EncounterReward);
+		}
+
+		static _MAPDATA_ EncounterMap()
+		{
+			BattleTables.Load();
+			return _GAMEDATA_<uint, _MAPDATA_>.GetDataList().Where(m => { var a = _GAMEDATA_<uint, _MAPAREADATA_>.GetData(m.uAreaXID); return a != null && a.type == _MAPAREADATA_.Type.Encounter; })
+				.OrderBy(m => m.id).FirstOrDefault();
+		}
+
+		static void TriggerEncounter(Session s, C2M_TriggerEncounterBattle p)
+		{
+			Player pl = s.Player;
+			_MAPDATA_ map = EncounterMap();
+			if (map == null || pl.Encounter != null && pl.Encounter.lEndTime > DateTime.Now.Ticks || pl.EncounterBeaten != 0) return;
+			_MONSTERDATA_ boss = _GAMEDATA_<uint, _MONSTERDATA_>.GetData(map.uBoss);
+			pl.Encounter = new DB_ENCOUNTERBATTLE_DATA { lPlayerID = pl.Id, uMapAreaID = map.id,
+				iDifficultyLV = 0, iBossHP = boss.iHP.ElementAtOrDefault(0), lEndTime = DateTime.Now.AddHours(1).Ticks };
+			Console.Error.WriteLine("GameServer: encounter boss " + boss.pName + " appears to " + pl.Name);
+			s.Send(new M2C_TriggerEncounterBattle { DBEncounter = pl.Encounter });
+		}
+
+		static void UseEncounterKey(Session s, C2M_CheckOpenEncounterBattleItem p)
+		{
+			Player pl = s.Player;
+			DB_ITEM_DATA key = pl.Items.Find(i => i.ItemID == EncounterKey && i.Num > 0);
+			if (key == null || pl.Encounter == null) return;
+			key.Num--;
+			s.Send(new M2C_CheckOpenEncounterBattleItem { DBItem = key });
+		}
+
+		/// <summary>An encounter battle: the boss starts with the HP it has left; its end updates the encounter.</summary>
+		static void EncounterStarted(BattleRoom battle)
+		{
+			Player pl = battle.Player;
+			BattleHero boss = battle.Waves.SelectMany(w => w).Select(x => x.Hero).FirstOrDefault(h => h.m_bBoss);
+			if (pl.Encounter == null || boss == null) return;
+			boss.m_iHP = Math.Min(boss.m_iHP, pl.Encounter.iBossHP);
+			battle.OnEnd = (b, win) =>
+			{
+				pl.Encounter.iBossHP = Math.Max(0, boss.m_iHP);
+				M2C_BattleEnd e = BattleRoom.MapRewards(b, win);
+				b.Reply(e);
+				if (win)
+				{
+					pl.EncounterBeaten = (int)boss.m_XmlMonsterData.id;
+					b.Reply(new M2C_UpdateEncounterBoss { DBEncounter = pl.Encounter,
+						AwardRecord = new DB_AWARD_RECORD { uid = Store.NewUid(), playerid = pl.Id, AwardType = EncounterAward, Count = pl.EncounterBeaten } });
+					pl.Encounter = null;
+				}
+				return null;
+			};
+		}
+
+		static void EncounterReward(Session s, C2M_GetEncounterBattleAward p)
+		{
+			Player pl = s.Player;
+			_MONSTERDATA_ boss = _GAMEDATA_<uint, _MONSTERDATA_>.GetData((uint)pl.EncounterBeaten);
+			_MAPDATA_ map = EncounterMap();
+			if (boss == null || map == null) return;
+			pl.EncounterBeaten = 0;
+			pl.Money += map.aMapWaveData[0].m_Money;
+			var items = boss.aMonsterData[0].m_DropItems.Select(i => pl.AddItem(i, 1)).ToArray();
+			string note = "Money +" + map.aMapWaveData[0].m_Money + string.Concat(boss.aMonsterData[0].m_DropItems.Select(i => ", " + _GAMEDATA_<uint, _ITEMDATA_>.GetData(i)?.pName + " x1"));
+			s.Send(new M2C_GetEncounterBattleAward { DBItem = items, Resources = pl.Resources(), pNote = note,
+				Points = new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints },
+				AwardRecord = new DB_AWARD_RECORD { uid = Store.NewUid(), playerid = pl.Id, AwardType = EncounterAward, Count = 0 } });
 		}
 	}
 }

@@ -40,3 +40,14 @@ namespace GameServer
 		public Room Guesting;
 	}
 }
+
+namespace GameServer
+{
+	public partial class Player
+	{
+		/// <summary>The encounter boss that appeared to this player after a won battle (its HP goes down as it is fought).</summary>
+		public DB_ENCOUNTERBATTLE_DATA Encounter;
+		/// <summary>The encounter boss beaten and not yet rewarded (its monster id), else 0.</summary>
+		public int EncounterBeaten;
+	}
+}

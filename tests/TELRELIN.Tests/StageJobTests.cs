@@ -1,0 +1,48 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Xunit;
+
+/// <summary>Jobs 46-48: activity and hero activity stages; support rooms made, listed, joined, refused when missing or full, fought together.</summary>
+[Collection("jobs")]
+public class StageJobTests
+{
+    readonly JobFixture m_Jobs;
+    public StageJobTests(JobFixture jobs) { m_Jobs = jobs; }
+
+    // A new player at the activity lobby; m_Buttons0 closes the login reward's alert.
+    static string ToLobby(string name) { return JobFixture.CreateCharacter(name) + "wait 4\nclick m_Buttons0\nclick m_ActivityBtnVer3\nwait 4\n"; }
+
+    [Fact]
+    public void FightActivityStages()
+    {
+        string run = m_Jobs.Host(JobFixture.NewAccount("act"), ToLobby("Ann") + "click m_CreateNewRoomBtn\nwait 3\nscreen\n"
+            + "click Area_3002\nwait 1\nscreen\nclick Stage_3002\nwait 2\nclick m_ApBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n");
+        Assert.Contains("label m_StageName: Harvest Fair", run);      // opened by this week's activity
+        Assert.Contains("label m_HeroName: Dalia", run);              // the hero's own stages
+        Assert.Contains("label m_StageName: Dalia's Second Test", run);
+        Assert.Contains("label m_GetExp: +25", run);                  // won Dalia's First Test
+    }
+
+    [Fact]
+    public void SupportRoom()
+    {
+        string leader = JobFixture.NewAccount("lead"), helper = JobFixture.NewAccount("help");
+        var lead = Task.Run(() => m_Jobs.Host(leader, ToLobby("Lea") + "click m_CreateNewRoomBtn\nwait 3\nclick m_SwitchActionModeBtns1\nclick Area_3003\n"
+            + "click Stage_3003\nclick m_PublicBtn\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 90\nscreen\nclick m_StartBattleBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
+        GameServer.Player pl = null;
+        while (pl == null || GameServer.BattleRoom.Of(pl) == null) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
+        string code = pl.InviteId;
+        var help = Task.Run(() => m_Jobs.Host(helper, ToLobby("Hal") + "click m_HelpBtn\nwait 3\nscreen\nclick Room_" + code
+            + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 75\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
+        while (GameServer.Store.Find(helper) == null || GameServer.Store.Find(helper).Guesting == null) Thread.Sleep(1000);
+        string other = m_Jobs.Host(JobFixture.NewAccount("late"), ToLobby("Lou") + "type m_InputRoomNameLabel NOPE\nclick m_EnterRoomBtn\nwait 1\nscreen\n"
+            + "click m_Buttons0\ntype m_InputRoomNameLabel " + code + "\nclick m_EnterRoomBtn\nwait 1\nscreen\n");
+        Assert.Contains("label m_ContentLabel: No room by that name.", other);
+        Assert.Contains("label m_ContentLabel: That room is full.", other);
+        string l = lead.Result, h = help.Result;
+        Assert.Contains("label m_RoomNameLabel: " + code, l);           // the room's code
+        Assert.Contains("label m_StageName: Lantern Hill", h);          // the room, listed
+        Assert.Contains("label m_GetExp: +25", l);                      // fought together and won
+        Assert.Contains("label m_GetExp: +25", h);
+    }
+}
