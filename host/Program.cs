@@ -95,6 +95,7 @@ namespace TELRELIN.Host
             Main.m_isMineralWar = Main.m_isGuild = Main.m_isExchange = true;
             // The developer build's map editor button on the title screen: TELRELIN_MAPEDITER=1.
             Main.m_bMapEditer = Environment.GetEnvironmentVariable("TELRELIN_MAPEDITER") == "1";
+            Main.m_bEncounterBattle = true;         // encounter bosses appear after won battles
             mainObject.SetActive(true);
         }
 
@@ -225,6 +226,15 @@ namespace TELRELIN.Host
             GameObject go = Find(name, nth);
             if (go == null)
                 return "no active object " + name + "\n";
+            // A finger that presses and lifts on the object where it is (for the objects that follow presses), then the tap.
+            UIEventListener listener = go.GetComponent<UIEventListener>();
+            if (listener != null && listener.onPress != null)
+            {
+                Vector3 at = go.transform.position;
+                Input.mousePosition = new Vector3(at.x + UnityEngine.Screen.width / 2f, at.y + UnityEngine.Screen.height / 2f, 0f);
+                UICamera.Notify(go, "OnPress", true);
+                UICamera.Notify(go, "OnPress", false);
+            }
             UICamera.Notify(go, "OnClick", null);
             Frame();
             return string.Empty;

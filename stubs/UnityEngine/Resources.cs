@@ -109,7 +109,8 @@ namespace UnityEngine
         /// ("field -": left as the script set it; a trailing "off": the object starts inactive), or "+Name Components... field=value"
         /// for a child that no field holds (a button wired in the editor; "target=.." points at the root); "field.inner ..." gives
         /// the row for a field of the object in that field; "inactive" among the components leaves that object inactive; a field
-        /// of a part may be named "Class.field"; "field ^" points the field at the root (or its component).</summary>
+        /// of a part may be named "Class.field"; "field ^" points the field at the root (or its component);
+        /// a list of callbacks takes "field Class.method..."; "disabled" switches off the field's script.</summary>
         internal static GameObject Build(string name, string[] lines)
         {
             var rows = lines.Select(l => { int h = l.IndexOf('#'); return (h < 0 ? l : l.Substring(0, h)).Trim(); })
@@ -229,6 +230,19 @@ namespace UnityEngine
                     continue;
                 }
                 var et = ElementType(ft);
+                if (et != null && !IsObjectRef(et) && spec != null && cur is IList calls)
+                {
+                    // "field Class.method ...": the inspector's callbacks, each a script of this object or its parents and a method name.
+                    var ctor = et.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) });
+                    foreach (var s in spec)
+                    {
+                        int dot = s.LastIndexOf('.');
+                        Component target = null;
+                        for (var t = c.transform; dot > 0 && ctor != null && t != null && target == null; t = t.parent) target = t.gameObject.GetComponent(s.Substring(0, dot));
+                        if (target is MonoBehaviour) calls.Add(ctor.Invoke(new object[] { target, s.Substring(dot + 1) }));
+                    }
+                    continue;
+                }
                 if (et == null || !IsObjectRef(et)) continue;
                 int count = 0;
                 if (spec != null && spec.Length > 0) int.TryParse(spec[0], out count);
@@ -279,7 +293,10 @@ namespace UnityEngine
                         if (t != null) go.AddComponent(t);
                     }
                 if (type == typeof(GameObject)) return go;
-                return go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
+                var comp = go.GetComponent(type) ?? (addType ? go.AddComponent(type) : null);
+                // "disabled": the field's script is switched off in the view (a tween that waits for its Play)
+                if (comp is Behaviour bh && components != null && components.Contains("disabled")) bh.enabled = false;
+                return comp;
             }
             finally { s_Depth--; s_View = prevView; }
         }
