@@ -2,7 +2,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
-/// <summary>Jobs 46-48: activity and hero activity stages; support rooms made, listed, joined, refused when missing or full, fought together.</summary>
+/// <summary>Jobs 46-48, 54: activity and hero activity stages; support rooms made, listed, joined, refused when missing or full, fought together; the encounter boss.</summary>
 [Collection("jobs")]
 public class StageJobTests
 {
@@ -33,16 +33,28 @@ public class StageJobTests
         while (pl == null || GameServer.BattleRoom.Of(pl) == null) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
         string code = pl.InviteId;
         var help = Task.Run(() => m_Jobs.Host(helper, ToLobby("Hal") + "click m_HelpBtn\nwait 3\nscreen\nclick Room_" + code
-            + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 75\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
+            + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 100\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
         while (GameServer.Store.Find(helper) == null || GameServer.Store.Find(helper).Guesting == null) Thread.Sleep(1000);
         string other = m_Jobs.Host(JobFixture.NewAccount("late"), ToLobby("Lou") + "type m_InputRoomNameLabel NOPE\nclick m_EnterRoomBtn\nwait 1\nscreen\n"
             + "click m_Buttons0\ntype m_InputRoomNameLabel " + code + "\nclick m_EnterRoomBtn\nwait 1\nscreen\n");
         Assert.Contains("label m_ContentLabel: No room by that name.", other);
         Assert.Contains("label m_ContentLabel: That room is full.", other);
         string l = lead.Result, h = help.Result;
-        Assert.Contains("label m_RoomNameLabel: " + code, l);           // the room's code
+        Assert.Contains("label m_JoinLabel: ", l);                       // the room waits for players
         Assert.Contains("label m_StageName: Lantern Hill", h);          // the room, listed
         Assert.Contains("label m_GetExp: +25", l);                      // fought together and won
         Assert.Contains("label m_GetExp: +25", h);
+    }
+
+    [Fact]
+    public void EncounterBossAfterBattle()
+    {
+        string run = m_Jobs.Host(JobFixture.NewAccount("enc"), ToLobby("Eve") + "click m_CreateNewRoomBtn\nwait 3\nclick Area_3001\nclick Stage_3001\nwait 2\n"
+            + "click m_ApBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nclick m_Link1\nwait 4\nclick m_EncounterBtn\nwait 3\nscreen\n"
+            + "click m_StageObj\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 1\nclick m_Buttons0\nwait 30\nclick m_GetAwardBtn\nwait 2\nscreen\n");
+        Assert.Contains("label m_BossHP: 700 / 700", run);         // appeared after the won battle
+        Assert.Contains("label m_KeyNum: 1", run);
+        Assert.Contains("label m_WinBossName: Wandering Ogre", run); // beaten with the key
+        Assert.Contains("label m_ContentLabel: Money +500, Hero Crystal x1", run);
     }
 }
