@@ -155,10 +155,6 @@ namespace GameServer
 			return true;
 		}
 
-		static M2C_UpdatePoint PointsOf(Player pl)
-		{
-			return new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints, iTotalFreePoint = (int)pl.FreePoints };
-		}
 
 		/// <summary>Refills stamina to the level's limit for _PRICEDATA_ 6's points; full stamina or too few points: a note.</summary>
 		static void EnergyResume(Session s, C2M_EnergyResume p)
@@ -181,7 +177,7 @@ namespace GameServer
 			}
 			pl.Ap = limit;
 			pl.LastApTime = DateTime.Now.Ticks;
-			s.Send(new M2C_EnergyResume { resources = pl.Resources(), points = PointsOf(pl) });
+			s.Send(new M2C_EnergyResume { resources = pl.Resources(), points = Points(pl) });
 		}
 
 		// ---- profile ----

@@ -194,7 +194,7 @@ namespace GameServer
 			int old = e.nElementAtk;
 			e.nElementAtk = 0;
 			for (int r = 0; r < e.cElementRank; r++) e.nElementAtk += ElementAtk(e);
-			s.Send(new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints, iTotalFreePoint = (int)pl.FreePoints });
+			s.Send(Points(pl));
 			s.Send(new M2C_EquipUpdateElement { equipData = e, oldElementAtk = old });
 		}
 

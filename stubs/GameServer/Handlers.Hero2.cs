@@ -99,7 +99,7 @@ namespace GameServer
 				return;
 			}
 			pod.lFinishTime = Math.Min(pod.lFinishTime, DateTime.Now.Ticks);
-			s.Send(PointsOf(pl));
+			s.Send(Points(pl));
 			s.Send(new M2C_UpdateGYM { GYMData = new[] { pod } });
 		}
 

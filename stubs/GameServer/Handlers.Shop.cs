@@ -61,10 +61,6 @@ namespace GameServer
 
 		// ---- paying ----
 
-		static M2C_UpdatePoint ShopPoints(Player pl)
-		{
-			return new M2C_UpdatePoint { iPoint = (int)pl.Points, iTotalPoint = (int)pl.Points, iFreePoint = (int)pl.FreePoints, iTotalFreePoint = (int)pl.FreePoints };
-		}
 
 		/// <summary>Pays a price in its coin (_ASSOCIATION_DATA_.CoinType); when short, sends the client's shortage note.</summary>
 		static bool Pay(Session s, _ASSOCIATION_DATA_.CoinType coin, int price)
@@ -91,7 +87,7 @@ namespace GameServer
 				return false;
 			}
 			s.Send(pl.Resources());
-			s.Send(ShopPoints(pl));
+			s.Send(Points(pl));
 			return true;
 		}
 
