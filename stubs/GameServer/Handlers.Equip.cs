@@ -1,6 +1,6 @@
 // Stand-in for the game's map server: the equipment and item requests (lock, merge, rank up, sell,
-// element, open a box, use fragments), computed from the player's own lists and
-// the game tables the client reads for the same rules (_GAMEVAL_ rows by rank, _EXPDATA_, _ITEMDATA_).
+// element, dismantle, open a box, use fragments), computed from the player's own lists and
+// the game tables the client reads for the same rules (_GAMEVAL_ rows by rank, _EXPDATA_, _ITEMDATA_, _WORKBASE_).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,6 +29,7 @@ namespace GameServer
 			On<C2M_SellEquipS>(SellEquipS);
 			On<C2M_EquipUpdateElement>(EquipUpdateElement);
 			On<C2M_EquipElementAgain>(EquipElementAgain);
+			On<C2M_BreakEquip>(BreakEquip);
 			On<C2M_SendOpenBox>(SendOpenBox);
 			On<C2M_UseFragmentItem>(UseFragmentItem);
 		}
@@ -36,7 +37,7 @@ namespace GameServer
 		static void EquipTables()
 		{
 			if (s_EquipTables) return;
-			var names = new[] { "equip", "item", "gameval", "exp", "price" };
+			var names = new[] { "equip", "item", "gameval", "exp", "price", "workbase" };
 			_GAMEDATA_.LoadDataFromXML1(n => names.Contains(n) ? new XmlTextReader(Server.SettingFile(n + ".xml")) : null);
 			s_EquipTables = true;
 		}
@@ -196,6 +197,34 @@ namespace GameServer
 			for (int r = 0; r < e.cElementRank; r++) e.nElementAtk += ElementAtk(e);
 			s.Send(Points(pl));
 			s.Send(new M2C_EquipUpdateElement { equipData = e, oldElementAtk = old });
+		}
+
+		/// <summary>Dismantle in the workshop: the _WORKBASE_ row rank x 100 + workshop level (as WorkBaseWnd previews it)
+		/// costs its money and gives each of its items between its min and max; worn or locked pieces are kept.</summary>
+		static void BreakEquip(Session s, C2M_BreakEquip p)
+		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA e = FindEquip(pl, p.Equip.lUniqueID);
+			DB_BUILD_DATA build = pl.Builds.Find(b => b.uBuildID == 4);
+			EquipTables();
+			_WORKBASE_ w = e == null || build == null ? null : _GAMEDATA_<uint, _WORKBASE_>.GetData((uint)(e.cRank * 100 + build.cLevel));
+			if (w == null || Worn(pl, e) || Locked(e) || pl.Money < w.uCost) return;
+			int[] min = { w.uItem1Min, w.uItem2Min, w.uItem3Min, w.uItem4Min }, max = { w.uItem1Max, w.uItem2Max, w.uItem3Max, w.uItem4Max };
+			var ids = new List<uint>();
+			var nums = new List<int>();
+			var items = new List<DB_ITEM_DATA>();
+			for (int i = 0; i < 4; i++)
+			{
+				int num = s_Random.Next(min[i], max[i] + 1);
+				if (w.unItemIDs[i] == 0 || num <= 0) continue;
+				ids.Add(w.unItemIDs[i]);
+				nums.Add(num);
+				items.Add(pl.AddItem(w.unItemIDs[i], num));
+			}
+			pl.Money -= w.uCost;
+			pl.Equips.Remove(e);
+			SendChanges(s, items);
+			s.Send(new M2C_BreakEquip { Equip = e, ItemIDS = ids.ToArray(), ItemNumS = nums.ToArray() });
 		}
 
 		/// <summary>A box (type 22) gives the items of param1 in the counts of param2 and the money of param3;

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 29-34 and 37: the equipment hub, list and details, merge, rank up, sell; items from the bag.</summary>
+/// <summary>Jobs 29-34 and 36-38: the equipment hub, list and details, merge, rank up, sell, dismantle; items from the bag and where they drop.</summary>
 [Collection("jobs")]
 public class EquipJobTests
 {
@@ -72,5 +72,27 @@ public class EquipJobTests
             + "click ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\n");
         Assert.Contains("Opened: Bow Shard Equipment:Hunting Bow.", o);
         Assert.Contains("Opened: Small Chest Items: Forge Coke. Hero Crystal.  Gold: 300.", o);
+    }
+
+    [Fact]
+    public void WorkshopDismantlesForMaterials()
+    {
+        string o = Run("eqw", "click m_TownBtnVer3\nwait 6\nclick m_BuildButtonObjects4\nwait 3\nclick EquipUnit(Clone) 5\nclick m_OKBtn\nwait 1\nscreen\n"
+            + "click m_Buttons0\nwait 3\nscreen\nclick m_ResultOKBtn\nwait 1\nscreen\n");
+        Assert.Contains("label m_ContentLabel: Dismantle Hunting Bow for 100 gold?", o);
+        string result = o.Substring(o.IndexOf("label m_BreakEquipName: Hunting Bow"));
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(result.Remove(result.IndexOf("window")), "button ItemUnit").Count);
+        Assert.Contains("label m_ItemNum: Free equipment　1/5", o);
+    }
+
+    [Fact]
+    public void FindWhereAnItemDropsAndStartThatStage()
+    {
+        string o = Run("eqf", "click m_ActivityBtnVer3\nwait 4\nclick m_CreateNewRoomBtn\nwait 3\nclick Area_3001\nclick Stage_3001\nwait 2\nclick m_ApBtn\nwait 25\n"
+            + "click Sprite2DShow(Clone)\nwait 3\nclick m_Link1\nwait 6\nclick m_BuildButtonObjects6\nwait 2\nclick m_StoryBtn\nwait 1\nclick m_StoryS0/m_ItemIcon\nwait 1\n"
+            + "click m_FindBtn\nwait 3\nscreen\nclick Stage_3001\nwait 2\nclick m_ApBtn\nwait 8\nscreen\n");
+        Assert.Contains("label m_ItemNameLabel: Sweet Bun", o);
+        Assert.Contains("label m_StageName: Scarecrow Field", o);
+        Assert.Contains("window BattleWnd", o.Substring(o.LastIndexOf("window MainScreen")));
     }
 }

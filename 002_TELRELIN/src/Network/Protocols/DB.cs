@@ -563,8 +563,8 @@ namespace TELRELIN.Network.Protocols
                 public DateTime lClearTime = DateTime.MinValue;//Map的破解日期
                 public byte cRank = 0;             //排名
                 public bool bFakeData = false;
-                /// <summary>The stage's story, as DataTip reads it; no reply of this client fills it.</summary>
-                public MAP_STORY_DATA StoryData;
+                /// <summary>The stage's story, as DataTip reads it: a stage the map table has is part of the story.</summary>
+                public MAP_STORY_DATA StoryData { get { return _GAMEDATA_<uint, _MAPDATA_>.GetData(uMapXID) != null ? new MAP_STORY_DATA() : null; } }
                 /// <summary>A stage the player holds a record of (cleared, or opened as a fake record) is open.</summary>
                 public bool bIsUnlock() { return true; }
 
