@@ -101,7 +101,7 @@ namespace UnityEngine
     {
         const int MaxDepth = 3;
         [ThreadStatic] static int s_Depth;
-        [ThreadStatic] static Dictionary<string, string[]> s_View;
+        [ThreadStatic] static Dictionary<string, string[]> s_View, s_All;
         [ThreadStatic] static GameObject s_Root;
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 
@@ -117,8 +117,8 @@ namespace UnityEngine
                             .Where(l => l.Length > 0).Select(l => l.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).ToList();
             var root = new GameObject(name, true);
             if (rows.Count == 0) return root;
-            var prevView = s_View; var prevDepth = s_Depth; var prevRoot = s_Root;
-            s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
+            var prevView = s_View; var prevAll = s_All; var prevDepth = s_Depth; var prevRoot = s_Root;
+            s_All = s_View = rows.Skip(1).ToDictionary(r => r[0], r => r.Skip(1).ToArray());
             s_Depth = 0; s_Root = root;
             try
             {
@@ -129,7 +129,7 @@ namespace UnityEngine
                     else root.AddComponent(t);
                 }
             }
-            finally { s_View = prevView; s_Depth = prevDepth; s_Root = prevRoot; }
+            finally { s_View = prevView; s_All = prevAll; s_Depth = prevDepth; s_Root = prevRoot; }
             foreach (var r in rows.Skip(1).Where(r => r[0].StartsWith("+"))) AddPart(root, r);
             return root;
         }
@@ -208,7 +208,7 @@ namespace UnityEngine
                 string[] spec = null;
                 view?.TryGetValue(f.Name, out spec);
                 // "Class.field" in a view sets that field on a component of that class anywhere in the view.
-                if (spec == null) s_View?.TryGetValue(c.GetType().Name + "." + f.Name, out spec);
+                if (spec == null) s_All?.TryGetValue(c.GetType().Name + "." + f.Name, out spec);
                 // A hidden field is still saved with the prefab: only a view that names it sets it.
                 if (spec == null && f.IsDefined(typeof(HideInInspectorAttribute), true)) continue;
                 if (spec != null && spec.Length == 1 && spec[0] == "-") continue;

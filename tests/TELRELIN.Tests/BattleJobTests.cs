@@ -10,12 +10,12 @@ public class BattleJobTests
     // From the home screen through the new stage's story to its battle; m_Buttons0 closes the home screen's loading timeout if one shows.
     const string ToFirstBattle = "click m_Buttons0\nclick m_Close\nwait 2\nclick m_Buttons0\nclick m_Black\nwait 4\nclick m_MainStageBtnVer3\nwait 10\nclick m_Buttons0\nclick MapPointObj(Clone)\nwait 3\nclick m_ApBtn\nwait 3\nscreen\nclick m_SkipBtn\n";
 
-    [Fact(Skip = "after the merge of all areas the map's loading board stays up when the report goes back to the map; see README")]
+    [Fact]
     public void FightMainStages()
     {
         string run = m_Jobs.Host(JobFixture.NewAccount("stage"), JobFixture.CreateCharacter("Tam") + ToFirstBattle
-            + "wait 12\nscreen\nwait 40\nclick Sprite2DShow(Clone)\nwait 3\nscreen\nclick m_Link1\nwait 3\n"
-            + "click m_MainStageBtnVer3\nwait 4\nclick MapPointObj(Clone)\nwait 3\nscreen\nclick m_ApBtn\nwait 30\n"
+            + "wait 12\nscreen\nwait 40\nclick Sprite2DShow(Clone)\nwait 3\nscreen\nclick m_Link2\nwait 4\n"
+            + "click MapPointObj(Clone)\nwait 3\nscreen\nclick m_ApBtn\nwait 30\n"
             + "click Sprite2DShow(Clone)\nwait 3\nscreen\nclick m_Link1\nwait 4\nclick MapPointObj(Clone)\nwait 3\nclick m_ApBtn\nwait 2\nscreen\n");
         Assert.Contains("label m_TalkText: Slimes on the road again.", run);   // the story before a new stage
         Assert.Contains("window BattleWnd", run);

@@ -25,7 +25,7 @@ public class ShopJobTests
 
     static int Count(string text, string line) { return Regex.Matches(text, Regex.Escape(line) + "\n").Count; }
 
-    [Fact(Skip = "after the merge of all areas the draw result screen does not close; see README")]
+    [Fact]
     public void Job39_DrawTenHeroesThenTooFewPointsForOne()
     {
         string account = JobFixture.NewAccount("draw");
