@@ -96,6 +96,7 @@ namespace TELRELIN.Host
             // The developer build's map editor button on the title screen: TELRELIN_MAPEDITER=1.
             Main.m_bMapEditer = Environment.GetEnvironmentVariable("TELRELIN_MAPEDITER") == "1";
             Main.m_bEncounterBattle = true;         // encounter bosses appear after won battles
+            Main.m_bTutor = true;                   // the tutorial runs for a player whose tutorial flags are not set
             mainObject.SetActive(true);
         }
 

@@ -99,6 +99,9 @@ namespace GameServer
 				FriendPoint = (int)Num(x, "friend_point"), HeroLimit = (int)Num(x, "hero_limit"), ItemLimit = (int)Num(x, "item_limit"),
 				FriendLimit = (int)Num(x, "friend_limit"), ChatPic = (uint)Num(x, "chat_pic"), TutorFlag = Num(x, "tutor_flag"),
 			};
+			// an account whose id starts with tutor_ has not played the first-play tutorial yet (FIRST_ALL)
+			if (p.Account.StartsWith("tutor_"))
+				p.TutorFlag &= ~(long)C2M_SendTutorFlag.TUTOR_FLAG.FIRST_ALL;
 			p.Town = new DB_TOWN_DATA { lTownUID = NewUid(), lAccountID = id };
 			foreach (XElement h in x.Elements("hero"))
 			{

@@ -113,10 +113,10 @@ public class TownJobTests
         string o = Run("town64", "click m_BuildButtonObjects6\nwait 2\nscreen\nclick m_StoryBtn\nwait 1\nclick m_StoryS0/m_ReadBtn\nwait 2\nscreen\n"
             + "click m_WeaponBtn\nwait 1\nscreen\n");
         Shows(o,
-            "label m_Num: 0/4",
+            "label m_Num: 0/7",
             "label m_StoryName: Three Friends at the Gate",
             "label m_BtnName: Read again",
-            "label m_Num: 0/0");
+            "label m_Num: 0/1");
     }
 
     [Fact]
