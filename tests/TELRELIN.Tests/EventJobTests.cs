@@ -48,7 +48,7 @@ public class EventJobTests
     }
 
     /// <summary>55: a fight with the rival ranked above; the winner takes 30 points.</summary>
-    [Fact(Skip = "the arena fight's timing fails on a busy machine (it passes on its own); see README")]
+    [Fact]
     public void Arena()
     {
         Run("rival", "wait 3\n");
