@@ -75,16 +75,22 @@ namespace GameServer
 			battle.OnEnd = (b, win) =>
 			{
 				Rooms.Remove(room.Name);
+				// each report lists the room's players (BattleReportWin's Support, cards that ask for a friend; its own is left out)
+				M2C_DB_FRIEND_DATA[] all = room.Heros.Keys.Prepend(b.Player).Select(p => new M2C_DB_FRIEND_DATA { pFriendName = p.Name,
+					pFriendID = p.InviteId, iLevel = p.Level, Leader = p.Leader() }).ToArray();
 				foreach (var g in room.Heros)
 				{
 					g.Key.Guesting = null;
 					Session gs = room.Sessions[g.Key];
 					M2C_BattleEnd e = GuestEnd(b, g.Key, g.Value, win);
+					e.Support = all;
 					foreach (ProtocolBase m in new ProtocolBase[] { g.Key.Resources(), e })
 						try { gs.Send(m); } catch (Exception x) when (x is System.IO.IOException || x is ObjectDisposedException || x is InvalidOperationException) { }
 				}
 				b.Guests.Clear();
-				return BattleRoom.MapRewards(b, win);
+				M2C_BattleEnd end = BattleRoom.MapRewards(b, win);
+				end.Support = all;
+				return end;
 			};
 		}
 
