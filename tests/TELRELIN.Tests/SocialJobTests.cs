@@ -66,15 +66,15 @@ public class SocialJobTests
     public void BefriendBattleHelper()
     {
         string lobby = "wait 4\nclick m_Buttons0\nclick m_ActivityBtnVer3\nwait 4\n", leader = JobFixture.NewAccount("lead"), helper = JobFixture.NewAccount("help");
-        var lead = Task.Run(() => m_Jobs.Host(leader, JobFixture.CreateCharacter("Lea") + lobby + "click m_CreateNewRoomBtn\nwait 3\nclick m_SwitchActionModeBtns1\n"
+        var lead = Task.Run(() => m_Jobs.Host(leader, JobFixture.CreateCharacter("Bea") + lobby + "click m_CreateNewRoomBtn\nwait 3\nclick m_SwitchActionModeBtns1\n"
             + "click Area_3003\nclick Stage_3003\nclick m_PublicBtn\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 70\nclick m_StartBattleBtn\nwait 25\n"
             + "click Sprite2DShow(Clone)\nwait 3\nclick m_BackToTown\nscreen\nclick m_State2FriendS0\nwait 1\nscreen\nclick m_OKBtn\nwait 1\n"));
         GameServer.Player pl = null;
-        while (pl == null || GameServer.BattleRoom.Of(pl) == null) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
-        m_Jobs.Host(helper, JobFixture.CreateCharacter("Hal") + lobby + "click m_HelpBtn\nwait 3\nclick Room_" + pl.InviteId + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 3\n");
+        while ((pl == null || GameServer.BattleRoom.Of(pl) == null) && !lead.IsCompleted) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
+        m_Jobs.Host(helper, JobFixture.CreateCharacter("Ned") + lobby + "click m_HelpBtn\nwait 3\nclick Room_" + pl.InviteId + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 3\n");
         string run = lead.Result;
-        Assert.Contains("label m_HeroName: Hal", Last(run, "BattleReportWin"));
-        Assert.Contains("label m_PlayerName: Hal", Last(run, "AlertYesNoAddFriendWnd"));
+        Assert.Contains("label m_HeroName: Ned", Last(run, "BattleReportWin"));
+        Assert.Contains("label m_PlayerName: Ned", Last(run, "AlertYesNoAddFriendWnd"));
         Assert.Contains("label m_FriendRequest: 1", m_Jobs.Host(helper, Login + "screen\n"));
     }
 
