@@ -30,11 +30,11 @@ public class StageJobTests
         var lead = Task.Run(() => m_Jobs.Host(leader, ToLobby("Lea") + "click m_CreateNewRoomBtn\nwait 3\nclick m_SwitchActionModeBtns1\nclick Area_3003\n"
             + "click Stage_3003\nclick m_PublicBtn\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 90\nscreen\nclick m_StartBattleBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
         GameServer.Player pl = null;
-        while (pl == null || GameServer.BattleRoom.Of(pl) == null) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
+        while ((pl == null || GameServer.BattleRoom.Of(pl) == null) && !lead.IsCompleted) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
         string code = pl.InviteId;
         var help = Task.Run(() => m_Jobs.Host(helper, ToLobby("Hal") + "click m_HelpBtn\nwait 3\nscreen\nclick Room_" + code
             + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 100\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
-        while (GameServer.Store.Find(helper) == null || GameServer.Store.Find(helper).Guesting == null) Thread.Sleep(1000);
+        while ((GameServer.Store.Find(helper) == null || GameServer.Store.Find(helper).Guesting == null) && !help.IsCompleted) Thread.Sleep(1000);
         string other = m_Jobs.Host(JobFixture.NewAccount("late"), ToLobby("Lou") + "type m_InputRoomNameLabel NOPE\nclick m_EnterRoomBtn\nwait 1\nscreen\n"
             + "click m_Buttons0\ntype m_InputRoomNameLabel " + code + "\nclick m_EnterRoomBtn\nwait 1\nscreen\n");
         Assert.Contains("label m_ContentLabel: No room by that name.", other);
