@@ -28,7 +28,7 @@ public class TutorialJobTests
     {
         // After play on, each tap runs the next step; CheckTutorial then runs groups 9, 6, 8 (GYM), 6, 4 and 7 (town).
         string account = JobFixture.NewAccount("tutor");
-        string taps = string.Concat(System.Linq.Enumerable.Repeat("click TutorialWnd(Clone)\nwait 2\n", 6))
+        string taps = string.Concat(System.Linq.Enumerable.Repeat("click TutorialWnd(Clone)\nwait 2\n", 9))
             + string.Concat(System.Linq.Enumerable.Repeat("click TutorialWnd(Clone)\nwait 4\nscreen\n", 22));
         string o = m_Jobs.Host(account, JobFixture.CreateCharacter("Tv" + (account.GetHashCode() & 0xFFFF))
             + "click TutorialWnd(Clone)\nwait 4\nclick m_Buttons0\nwait 2\n" + taps);
