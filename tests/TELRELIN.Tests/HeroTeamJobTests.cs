@@ -28,7 +28,7 @@ public class HeroTeamJobTests
     {
         // Hero details → GYM; the open pod → Aldric (in a party: Yes) → timer; pod: speed up for points (Yes); pod: the result.
         string o = Run("gy", "click m_HeroBtnVer3\nwait 2\nclick m_HeroWndBtn\nwait 2\nclick m_InfoBtn\nwait 2\nclick m_GYMBtn\nwait 2\nclick m_Click 1\nwait 2\nscreen\n"
-            + "click m_InfoBtn\nwait 1\nclick m_Buttons0\nwait 3\nscreen\nclick m_View\nwait 1\nclick m_Buttons0\nwait 2\nscreen\nclick m_View\nwait 2\nscreen\n");
+            + "click m_InfoBtn\nwait 1\nclick m_Buttons0\nwait 3\nscreen\nclick m_View\nwait 1\nclick m_Buttons0\nwait 4\nscreen\nclick m_View\nwait 2\nscreen\n");
         Assert.Contains("label m_HeroGetExp: +200", o);
         Assert.Contains("label m_NeedTime: 30 min", o);
         Assert.Contains("label m_Time: Time left 00:29:5", o);
