@@ -205,7 +205,7 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			DB_EQUIP_DATA e = FindEquip(pl, p.Equip.lUniqueID);
-			DB_BUILD_DATA build = pl.Builds.Find(b => b.uBuildID == 4);
+			DB_BUILD_DATA build = pl.Builds.Find(b => b.uBuildID == (uint)_BUILD_.BuildType.WorkBase);
 			EquipTables();
 			_WORKBASE_ w = e == null || build == null ? null : _GAMEDATA_<uint, _WORKBASE_>.GetData((uint)(e.cRank * 100 + build.cLevel));
 			if (w == null || Worn(pl, e) || Locked(e) || pl.Money < w.uCost) return;
