@@ -395,6 +395,7 @@ public class MainScreenControll : MonoBehaviour
 
     bool IsQuit()
     {
+        Application.Quit();
         return true;
     }
 

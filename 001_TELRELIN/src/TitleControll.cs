@@ -238,6 +238,7 @@ public class TitleControll : MonoBehaviour {
 
     bool IsQuit()
     {
+        Application.Quit();
         return true;
     }
 

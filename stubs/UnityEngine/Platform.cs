@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Time (real clock), Debug (one line to standard error),
-// PlayerPrefs (in memory), Application (a desktop player), Screen, Input (the keys the host presses), LayerMask.
+// PlayerPrefs (in memory), Application (a desktop player; Quit ends the program after the frame), Screen, Input (the keys the host presses), LayerMask.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -77,7 +77,9 @@ namespace UnityEngine
             }
         }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
-        public static void Quit() { Debug.Log("Application.Quit"); }
+        internal static bool s_Quit;
+        /// <summary>As a device's player: the program ends once the frame that called it is over.</summary>
+        public static void Quit() { Debug.Log("Application.Quit"); s_Quit = true; }
     }
 
     public static class SleepTimeout

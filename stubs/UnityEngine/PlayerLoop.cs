@@ -37,6 +37,7 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroys();
             Input.EndFrame();
+            if (Application.s_Quit) Environment.Exit(0);
         }
 
         public static IEnumerable<GameObject> GetRootGameObjects() { return s_Roots.Where(g => !g.m_Destroyed).ToArray(); }
