@@ -101,6 +101,7 @@ public class TownPatrol : MonoBehaviour {
 			m_HeroList.Add(townPatrolHero);
 			yield return null;
 		}
+		TownWnd.g_Instance.m_IsLoadedComplete = true;
 	}
 
 	IEnumerator SetMonsters()

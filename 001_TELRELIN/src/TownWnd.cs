@@ -157,7 +157,7 @@ public class TownWnd : BaseWnd {
             yield return GData.SetBackgroundMusic("03", false);
         }
 
-        // The loading board stays up until something sets m_IsLoadedComplete. Music loading is
+        // The loading board stays up until the patrol has placed its heroes (TownPatrol.SetHeros sets m_IsLoadedComplete). Music loading is
         // awaited first, so the board never closes before it.
         while (m_IsLoadedComplete == false)
         {
