@@ -51,9 +51,10 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             ENCOUNTER,			//奇遇BOSS
             ACTIVITY_WORLD_BOSS,//活动世界BOSS
             PVP,				//PVP战斗
-            // Names that BattleWnd and BattleReportWin use for the same types.
+            // Names that BattleWnd and BattleReportWin use for the same types; the arena (its room
+            // closes back to the PVP screen) and CITY_ADVANCE (its report leads to the PVP team) are PVP.
             NONE = NULL, Battle_Awaken = SELF_BATTLE, CITY_PVE = SELF_BATTLE, Battle_Friend = SUPPORT_BATTLE,
-            CITY_TOWER = SUPPORT_BATTLE, Battle_Arena = FIGHTTOGETHER_BATTLE, CITY_ADVANCE = FIGHTTOGETHER_BATTLE,
+            CITY_TOWER = SUPPORT_BATTLE, Battle_Arena = PVP, CITY_ADVANCE = PVP,
             Battle_WorldBoss = WORLD_BOSS, Battle_Encounter = ENCOUNTER, Battle_PVP = PVP,
             // Battles that end with no report; no server type is sent as these.
             CHECK_POINT = 100, PRACTICE = 101,
