@@ -124,7 +124,7 @@ public class AccountJobTests
             + "screen\nclick SettingObj(Clone) 1\nwait 1\nclick BannerLargeObj(Clone) 2\nscreen\nclick m_BannerLargeBackBtn\n"
             + "click SettingObj(Clone) 2\nwait 1\nclick m_BattleExplanationButton\nwait 1\nclick m_PageRightButton\nscreen\n"
             + "click m_BlackBtn\nwait 1\nclick m_SettingButton\nwait 1\nclick m_BGMAddButton\nclick m_CloseButton\n"
-            + "click m_SettingButton\nwait 1\nshow m_BGMVolumeBar\n");
+            + "click m_SettingButton\nwait 1\nshow m_BGMVolumeBar\nclick m_CloseButton\nkey Escape\nwait 1\nclick m_Buttons0\nwait 1\nscreen\n");
         Shows(output,
             "label m_SettingNameLabel: Transfer code",
             "object m_BannerPicS0 width 100 atlas government sprite 1",
@@ -132,5 +132,7 @@ public class AccountJobTests
             "label m_PartLabel: Battle 2/3",
             "object m_BGMVolumeBar width 162",
             "label m_ContentLabel: Quit the game?");
+        // Escape asks again after No, and its Yes ends the host: the screen after it prints nothing.
+        Assert.Matches(@"object m_BGMVolumeBar width 162.*\n\z", output);
     }
 }

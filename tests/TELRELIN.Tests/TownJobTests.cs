@@ -37,6 +37,7 @@ public class TownJobTests
         string o = Run("town59", "screen\nclick m_BuildButtonObjects1\n" + back + "click m_BuildButtonObjects2\n" + back
             + "click m_BuildButtonObjects4\n" + back + "click m_BuildButtonObjects7\n" + back + "click m_BuildButtonObjects8\nwait 2\nscreen\n");
         Assert.Contains("label m_BuildNameLabels6: Library", o);
+        Assert.DoesNotContain("window LoadingBoard", o);        // closed once the town is loaded
         Assert.DoesNotContain("m_BuildNameLabels5", o);
         foreach (string wnd in new[] { "GYMWnd", "Hostel", "WorkBaseWnd", "TowerWnd", "AssociationWnd" })
             Assert.Contains("window " + wnd + "(Clone)", o);
