@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 裝備選單: hub opened by the home equipment button; it leads to the equipment list, merge, rank
-/// up, sell and element windows, like SelectHeroWnd does for heroes. One instance in g_Instance.
+/// up, exceed, sell and element windows, like SelectHeroWnd does for heroes. One instance in g_Instance.
 /// </summary>
 public class SelectEquipWnd : BaseWnd
 {
@@ -11,6 +11,7 @@ public class SelectEquipWnd : BaseWnd
     public GameObject m_EquipWndBtn;      //EquipWnd
     public GameObject m_EquipMergeBtn;    //EquipMergeWnd
     public GameObject m_EquipRankUpBtn;   //EquipRankUpWnd
+    public GameObject m_EquipExceedBtn;   //EquipExceedWnd
     public GameObject m_EquipSellBtn;     //EquipSellWnd
     public GameObject m_EquipElementBtn;  //EquipUpdateElementWnd
     public GameObject m_Mark;             //关闭
@@ -30,6 +31,7 @@ public class SelectEquipWnd : BaseWnd
         UIEventListener.Get(g_Instance.m_EquipWndBtn).onClick = g_Instance.onClickEquipWndBtn;
         UIEventListener.Get(g_Instance.m_EquipMergeBtn).onClick = g_Instance.onClickEquipMergeBtn;
         UIEventListener.Get(g_Instance.m_EquipRankUpBtn).onClick = g_Instance.onClickEquipRankUpBtn;
+        UIEventListener.Get(g_Instance.m_EquipExceedBtn).onClick = g_Instance.onClickEquipExceedBtn;
         UIEventListener.Get(g_Instance.m_EquipSellBtn).onClick = g_Instance.onClickEquipSellBtn;
         UIEventListener.Get(g_Instance.m_EquipElementBtn).onClick = g_Instance.onClickEquipElementBtn;
         UIEventListener.Get(g_Instance.m_Mark).onClick = g_Instance.onClose;
@@ -106,6 +108,15 @@ public class SelectEquipWnd : BaseWnd
         if (EquipRankUpWnd.g_Instance != null)
         {
             EquipRankUpWnd.g_Instance.OnClickMainEquip(null);
+        }
+    }
+
+    public void onClickEquipExceedBtn(GameObject obj)
+    {
+        OpenWnd(EquipExceedWnd.CreateEquipExceedWnd());
+        if (EquipExceedWnd.g_Instance != null)
+        {
+            EquipExceedWnd.g_Instance.OnClickMainEquip(null);
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's map server: the equipment and item requests (lock, merge, rank up, sell,
+// Stand-in for the game's map server: the equipment and item requests (lock, merge, rank up, exceed, sell,
 // element, dismantle, open a box, use fragments), computed from the player's own lists and
 // the game tables the client reads for the same rules (_GAMEVAL_ rows by rank, _EXPDATA_, _ITEMDATA_, _WORKBASE_).
 using System;
@@ -18,6 +18,8 @@ namespace GameServer
 		const uint MergeExpRow = 12002, MergeCostRow = 12003, SellPriceRow = 12004, RankUpCostRow = 12007, RankUpItemsRow = 13001;
 		/// <summary>The rank-up materials, as EquipRankUpWnd counts them.</summary>
 		static readonly uint[] RankUpItems = { 106, 107, 108 };
+		/// <summary>The limit stones an exceed takes, as EquipExceedWnd.ShowExceedNeed counts them ("0/10").</summary>
+		const int ExceedStones = 10;
 		static bool s_EquipTables;
 		static readonly Random s_Random = new Random();
 
@@ -26,6 +28,7 @@ namespace GameServer
 			On<C2M_EquipLock>(EquipLock);
 			On<C2M_EquipMerge>(EquipMerge);
 			On<C2M_RankUpEquip>(RankUpEquip);
+			On<C2M_EquipExceed>(EquipExceed);
 			On<C2M_SellEquipS>(SellEquipS);
 			On<C2M_EquipUpdateElement>(EquipUpdateElement);
 			On<C2M_EquipElementAgain>(EquipElementAgain);
@@ -149,6 +152,30 @@ namespace GameServer
 			SendChanges(s, null);
 			s.Send(new M2C_SellEquipS { equips = sold.Select(e => e.lUniqueID).ToArray(), Money = pl.Money,
 				pResultMessage = "Sold " + sold.Count + " for " + money + " gold." });
+		}
+
+		/// <summary>Exceed: a hero's own (exclusive) piece takes the limit stones (the item of type EQUIP_SURMOUNT) and its
+		/// level cap rises by 5 (nExceed, as PlayerParams.GetEquipMaxLevel reads it); refused, the piece comes back unchanged.</summary>
+		static void EquipExceed(Session s, C2M_EquipExceed p)
+		{
+			Player pl = s.Player;
+			DB_EQUIP_DATA e = FindEquip(pl, p.lEquipID);
+			if (e == null)
+			{
+				s.Send(new M2C_Note { Params = new[] { "That equipment is gone." } });
+				return;
+			}
+			EquipTables();
+			_ITEMDATA_ stone = _GAMEDATA_<uint, _ITEMDATA_>.GetDataList().FirstOrDefault(i => i.cType == (byte)_ITEMDATA_.ITEMTYPE.EQUIP_SURMOUNT);
+			var changed = new List<DB_ITEM_DATA>();
+			string refused = e.EquipData == null || e.EquipData.uExclusiveHero == 0 ? "Only a hero's own equipment can be exceeded."
+				: stone == null || !TakeItem(pl, stone.id, ExceedStones, changed) ? "Not enough " + stone?.pName + ": an exceed takes " + ExceedStones + "." : null;
+			if (refused == null)
+			{
+				e.nExceed++;
+				SendChanges(s, changed);
+			}
+			s.Send(new M2C_EquipExceed { equipData = e, pResultMessage = refused ?? e.EquipData.pName + " can now reach level " + (e.GetLevelLimit() + e.nExceed * 5) + "." });
 		}
 
 		/// <summary>Element rows as UpdateElementUnit reads them: the items of row 10101 + type in the amounts of

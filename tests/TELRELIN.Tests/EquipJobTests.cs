@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Jobs 29-34 and 36-38: the equipment hub, list and details, merge, rank up, sell, dismantle; items from the bag and where they drop.</summary>
+/// <summary>Jobs 29-38: the equipment hub, list and details, merge, rank up, exceed, sell, dismantle; items from the bag and where they drop.</summary>
 [Collection("jobs")]
 public class EquipJobTests
 {
@@ -66,12 +66,19 @@ public class EquipJobTests
     }
 
     [Fact]
-    public void BagOpensABoxAndTurnsShardsIntoEquipment()
+    public void BagOpensABoxAndTurnsShardsIntoEquipmentThatTheHubExceeds()
     {
         string o = Run("eqi", "click m_ItemButton\nwait 2\nclick ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\nclick m_Buttons0\n"
-            + "click ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\n");
+            + "click ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\nclick m_Buttons0\nclick ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\n"
+            + "click m_Buttons0\nclick m_DisAbleObj7\nwait 2\nclick m_EquipBtnVer3\nwait 1\nclick m_EquipExceedBtn\nwait 2\nclick EquipUnit(Clone)\nwait 1\n"
+            + "click m_ExceedOKBtn\nwait 3\nscreen\nclick m_Buttons0\nclick m_ExceedOKBtn\nwait 3\nscreen\n");
         Assert.Contains("Opened: Bow Shard Equipment:Hunting Bow.", o);
         Assert.Contains("Opened: Small Chest Items: Forge Coke. Hero Crystal.  Gold: 300.", o);
+        // the page makes Dalia's own piece; the exceed takes the new player's 10 seals, a second one finds none
+        Assert.Contains("Opened: Hymnal Page Equipment:Dalia's Hymnal.", o);
+        Assert.Contains("label m_ContentLabel: Dalia's Hymnal can now reach level 15.", o);
+        Assert.Contains("label m_EquipLevel: LV.1/15", o);
+        Assert.Contains("label m_ContentLabel: Not enough Oath Seal: an exceed takes 10.", o);
     }
 
     [Fact]
