@@ -5,7 +5,8 @@ using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 /// <summary>
-/// 儲值: lists the point packs of _IABDATA_. Buying one asks the server for an order number
+/// 儲值: lists the point packs of _IABDATA_. Buying one asks the server for the purchase limits
+/// (C2M_SetIabLimit → M2C_SetIabLimit → GoIabBilling), then for an order number
 /// (C2M_GetPayOrderNo → M2C_GetPayOrderNoResult → GameBossPlugin.GameBossPay); points are only
 /// added when the server reports a checked purchase (M2C_InAppBilling). If no such report comes,
 /// the window says that the purchase did not go through.
@@ -105,7 +106,7 @@ public class ChargeWnd : BaseWnd
         CommonAskWnd.CreateCommonYesNoWnd(_STRINGDATA_.GetString(3509), pack.pName + "  NT$" + pack.nPrice, () =>
         {
             m_SelectSku = pack.pSku;
-            GoIabBilling();
+            MainScreenControll.g_Instance.PostPacket(new C2M_SetIabLimit());
             return true;
         }, null);
     }
@@ -123,7 +124,7 @@ public class ChargeWnd : BaseWnd
         send.payIdentity = m_SelectSku;
         MainScreenControll.g_Instance.PostPacket(send);
         m_Paying = true;
-        m_StateLabel.text = "Waiting for the payment...";
+        m_StateLabel.text = _STRINGDATA_.GetString(3510);
         StartCoroutine(WaitBilling());
     }
 
@@ -135,7 +136,7 @@ public class ChargeWnd : BaseWnd
             yield break;
         }
         m_Paying = false;
-        m_StateLabel.text = "The purchase did not go through. No points were added.";
+        m_StateLabel.text = _STRINGDATA_.GetString(3511);
         CommonAskWnd.CreateCommonAskWnd(_STRINGDATA_.GetString(3509), m_StateLabel.text, null, null);
     }
 
@@ -146,7 +147,7 @@ public class ChargeWnd : BaseWnd
     {
         m_Paying = false;
         m_SelectSku = string.Empty;
-        m_StateLabel.text = "Purchase complete.";
+        m_StateLabel.text = _STRINGDATA_.GetString(3512);
         ShowPoint();
     }
 }

@@ -16,6 +16,8 @@ namespace GameServer
 	{
 		/// <summary>Box places bought (M2C_HeroExpand / M2C_EquipExpand; the self data's iHeroExpand / iEquipExpand).</summary>
 		public int HeroExpand, EquipExpand;
+		/// <summary>The point packs bought (M2C_SetIabLimit.cIabLimitData, type 1); made at the first purchase asked.</summary>
+		public DB_IABLIMIT_DATA IabLimit;
 	}
 
 	public static partial class Handlers
@@ -39,6 +41,7 @@ namespace GameServer
 			On<C2M_GetDrawEquipInfo>(GetDrawEquipInfo);
 			On<C2M_HeroExpand>(HeroExpand);
 			On<C2M_EquipExpand>(EquipExpand);
+			On<C2M_SetIabLimit>(SetIabLimit);
 			On<C2M_GetPayOrderNo>(GetPayOrderNo);
 			On<C2M_GetAssociationData>(GetAssociationData);
 			On<C2M_BuyCommodity>(BuyCommodity);
@@ -190,7 +193,19 @@ namespace GameServer
 			s.Send(new M2C_EquipExpand { nLimitAdd = s.Player.EquipExpand });
 		}
 
-		// ---- point purchase: only the order number; the billing stand-in answers unpaid ----
+		// ---- point purchase: the limit check and the order number; the billing stand-in answers unpaid ----
+
+		/// <summary>Before billing: the player's point packs bought (never raised here, as no purchase is paid)
+		/// against the limit of their _IABLIMITDATA_ row.</summary>
+		static void SetIabLimit(Session s, C2M_SetIabLimit p)
+		{
+			Need("iablimit");
+			Player pl = s.Player;
+			if (pl.IabLimit == null) pl.IabLimit = new DB_IABLIMIT_DATA { lAID = pl.Id, cType = 1, lCreateTime = DateTime.Now };
+			_IABLIMITDATA_ row = _GAMEDATA_<uint, _IABLIMITDATA_>.GetData(pl.IabLimit.cType);
+			bool over = row != null && pl.IabLimit.iTotleBuy >= row.nLimit;
+			s.Send(new M2C_SetIabLimit { cResult = (byte)(over ? _IABLIMITDATA_.IabLimitResult.IAB_BASIC_LIMIT_OVER : _IABLIMITDATA_.IabLimitResult.IAB_INFO), cIabLimitData = pl.IabLimit });
+		}
 
 		static void GetPayOrderNo(Session s, C2M_GetPayOrderNo p)
 		{

@@ -65,13 +65,14 @@ public class ShopJobTests
     }
 
     [Fact]
-    public void Job43_BuyingPointsIsNotPaidAndAddsNone()
+    public void Job43_BuyingPointsAsksTheLimitIsNotPaidAndAddsNone()
     {
         string account = JobFixture.NewAccount("charge");
         string o = Home(account, "click m_ShopBtnVer3\nwait 2\nclick Charge_points_60\nclick m_Buttons0\nwait 7\nscreen\n");
         Assert.Contains("label m_ContentLabel: The purchase did not go through. No points were added.", o);
         Assert.Contains("label m_PointLabel: 100", o);
         Assert.Equal(100, GameServer.Store.Find(account).FreePoints + GameServer.Store.Find(account).Points);
+        Assert.NotNull(GameServer.Store.Find(account).IabLimit);   // the purchase limit was asked before billing
     }
 
     [Fact]

@@ -6,6 +6,12 @@ namespace TELRELIN.GameData
     public class _IABLIMITDATA_ : _GAMEDATA_<_IABLIMITDATA_>
     {
         /// <summary>
+        /// The purchases (DB_IABLIMIT_DATA.iTotleBuy) of the row's type (DB_IABLIMIT_DATA.cType, the
+        /// row id) that the basic limit allows.
+        /// </summary>
+        public int nLimit = GetInt("limit");
+
+        /// <summary>
         /// M2C_SetIabLimit.cResult: the limits are sent and the purchase may go to billing, or the
         /// basic or the advanced limit is already reached.
         /// </summary>
