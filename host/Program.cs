@@ -1,6 +1,6 @@
 // The start: plays the Unity player's part and no more. It builds the scene's root objects as the
 // game's scene holds them, steps the player loop in real time (about 30 frames a second) and runs
-// the commands typed on standard input, one a line: screen, click NAME [N], tap NAME [N], type NAME TEXT, key NAME, show NAME,
+// the commands typed on standard input, one a line: screen, click NAME [N], type NAME TEXT, key NAME, show NAME,
 // wait SECONDS, quit. End of input also ends.
 using System;
 using System.Linq;
@@ -142,8 +142,6 @@ namespace TELRELIN.Host
                         return Click(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "show":
                         return Show(parts[1]);
-                    case "tap":
-                        return Tap(parts[1], parts.Length > 2 ? int.Parse(parts[2], CultureInfo.InvariantCulture) : 0);
                     case "key":
                         Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1]));
                         Frame();
@@ -221,40 +219,27 @@ namespace TELRELIN.Host
             return slash < 0 ? FindNewest(name) : FindNewest(name.Substring(slash + 1), name.Substring(0, slash));
         }
 
-        /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them.</summary>
+        /// <summary>Taps the newest active object of that name, or the nth (from 1) in the order screen lists them;
+        /// an object whose collider is switched off takes no tap.</summary>
         public string Click(string name, int nth = 0)
         {
             GameObject go = Find(name, nth);
             if (go == null)
                 return "no active object " + name + "\n";
-            // A finger that presses and lifts on the object where it is (for the objects that follow presses), then the tap.
+            if (ColliderOff(go))
+                return "not tappable " + name + "\n";
+            // A finger that presses and lifts on the object where it is (UI units of 1280x720 around the centre), then the tap.
             UIEventListener listener = go.GetComponent<UIEventListener>();
             if (listener != null && listener.onPress != null)
             {
                 Vector3 at = go.transform.position;
-                Input.mousePosition = new Vector3(at.x + UnityEngine.Screen.width / 2f, at.y + UnityEngine.Screen.height / 2f, 0f);
+                Input.mousePosition = new Vector3((at.x + 640f) * UnityEngine.Screen.width / 1280f, (at.y + 360f) * UnityEngine.Screen.height / 720f, 0f);
                 UICamera.Notify(go, "OnPress", true);
                 UICamera.Notify(go, "OnPress", false);
             }
             UICamera.Notify(go, "OnClick", null);
             Frame();
             return string.Empty;
-        }
-
-        /// <summary>
-        /// A finger's tap on the newest (or Nth) object of that name, as NGUI delivers it: the pointer
-        /// over the object (UI units of 1280x720 around the centre), press, release, then click.
-        /// </summary>
-        public string Tap(string name, int nth = 0)
-        {
-            GameObject go = Find(name, nth);
-            if (go == null)
-                return "no active object " + name + "\n";
-            Vector3 p = go.transform.position;
-            Input.mousePosition = new Vector3((p.x + 640f) * UnityEngine.Screen.width / 1280f, (p.y + 360f) * UnityEngine.Screen.height / 720f, 0f);
-            UICamera.Notify(go, "OnPress", true);
-            UICamera.Notify(go, "OnPress", false);
-            return Click(name, nth);
         }
 
         /// <summary>Fills the input field of the newest active object of that name.</summary>
@@ -316,11 +301,19 @@ namespace TELRELIN.Host
                 Walk(go.transform.GetChild(i).gameObject, visit);
         }
 
+        /// <summary>A collider that is switched off lets no tap reach its object.</summary>
+        static bool ColliderOff(GameObject go)
+        {
+            return go.GetComponents<Collider>().Any(c => !c.enabled);
+        }
+
         /// <summary>
-        /// A tap reaches an object with a click listener, a button, or a component with OnClick.
+        /// A tap reaches an object with a click listener, a button, or a component with OnClick, unless its collider is off.
         /// </summary>
         static bool IsTappable(GameObject go)
         {
+            if (ColliderOff(go))
+                return false;
             UIEventListener listener = go.GetComponents<UIEventListener>().FirstOrDefault();
             if (listener != null && listener.onClick != null)
                 return true;

@@ -31,7 +31,7 @@ public class EventJobTests
     [Fact]
     public void WorldBoss()
     {
-        string shown = Run("boss", "click m_WorldBossBtn\nwait 3\nscreen\nclick m_StartBtn\nwait 1\ntap MapHeroObj(Clone) 1\nclick m_ApBtn\nwait 60\n"
+        string shown = Run("boss", "click m_WorldBossBtn\nwait 3\nscreen\nclick m_StartBtn\nwait 1\nclick MapHeroObj(Clone) 1\nclick m_ApBtn\nwait 60\n"
             + Report + "click m_Link5\nclick m_OKBtn\nwait 4\nclick m_WorldBossBtn\nwait 4\nscreen\n");
         Match hp = Regex.Match(shown, @"label m_BossHPNum: (\d+) / 50000[\s\S]*label m_BossHPNum: (\d+) / 50000");
         Assert.True(hp.Success, shown);

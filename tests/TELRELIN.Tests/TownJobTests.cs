@@ -110,9 +110,13 @@ public class TownJobTests
     [Fact]
     public void Job64_Library()
     {
-        string o = Run("town64", "click m_BuildButtonObjects6\nwait 2\nscreen\nclick m_StoryBtn\nwait 1\nclick m_StoryS0/m_ReadBtn\nwait 2\nscreen\n"
+        // a hero the player does not own shows an unknown card that takes no tap
+        string o = Run("town64", "click m_BuildButtonObjects6\nwait 2\nscreen\nclick m_HeroS0\nwait 1\nclick m_StoryBtn\nwait 1\nclick m_StoryS0/m_ReadBtn\nwait 2\nscreen\n"
             + "click m_WeaponBtn\nwait 1\nscreen\n");
+        Assert.DoesNotContain("button m_HeroS", o);
+        Assert.DoesNotContain("HeroDetailWnd", o);
         Shows(o,
+            "not tappable m_HeroS0",
             "label m_Num: 0/7",
             "label m_StoryName: Three Friends at the Gate",
             "label m_BtnName: Read again",
