@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Resources.Load (text assets, views = prefab text files, blank
-// placeholders for art), TextAsset, and Instantiate's deep copy of an object tree.
+// Stand-in for the Unity engine: Resources.Load (text assets, views = prefab text files, null for a
+// view that is not shipped, blank placeholders for art), TextAsset, and Instantiate's deep copy of an object tree.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -50,12 +50,20 @@ namespace UnityEngine
                     result = typeof(Component).IsAssignableFrom(type) ? root.GetComponent(type) ?? (type.IsAbstract ? null : root.AddComponent(type)) : root;
                 }
             }
-            if (result == null && type != typeof(TextAsset)) result = Placeholder(path, type);
+            // A view the project does not ship loads nothing, as on a device; missing art stays a blank placeholder.
+            if (result == null && type != typeof(TextAsset) && !IsView(path, type)) result = Placeholder(path, type);
             if (result != null) s_Loaded[key] = result;
             return result;
         }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        /// <summary>A window or part of the UI folders (THSGUIEx/, CalraRio/), asked for as an object or one of its components.</summary>
+        static bool IsView(string path, Type type)
+        {
+            bool ui = path != null && (path.StartsWith("THSGUIEx/", StringComparison.OrdinalIgnoreCase) || path.StartsWith("CalraRio/", StringComparison.OrdinalIgnoreCase));
+            return ui && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type));
+        }
 
         static string LastPart(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }
 
