@@ -172,7 +172,7 @@ namespace GameServer
 			}
 			if (!SpendPoints(pl, _PRICEDATA_.GetEnergyResume()))
 			{
-				s.Send(new M2C_Note { uNoteID = 4213, Params = new string[0] });
+				Note(s, NotePointShort);
 				return;
 			}
 			pl.Ap = limit;

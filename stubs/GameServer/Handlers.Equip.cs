@@ -84,7 +84,11 @@ namespace GameServer
 		static void EquipLock(Session s, C2M_EquipLock p)
 		{
 			DB_EQUIP_DATA e = FindEquip(s.Player, p.lEquip);
-			if (e == null) return;
+			if (e == null)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			e.flag ^= EquipLockFlag;
 			s.Send(new M2C_EquipLock { dbEquip = e });
 		}
@@ -95,9 +99,14 @@ namespace GameServer
 			Player pl = s.Player;
 			DB_EQUIP_DATA eater = FindEquip(pl, p.Eater);
 			List<DB_EQUIP_DATA> foods = p.Foods.Select(id => FindEquip(pl, id)).ToList();
-			if (eater == null || foods.Count == 0 || foods.Any(f => f == null || f == eater || Worn(pl, f) || Locked(f))) return;
-			long cost = foods.Sum(f => ByRank(MergeCostRow, f.cRank));
-			if (pl.Money < cost) return;
+			long cost = foods.Sum(f => f == null ? 0 : ByRank(MergeCostRow, f.cRank));
+			uint refused = eater == null || foods.Any(f => f == null) ? NoteGone : foods.Count == 0 || foods.Contains(eater) ? 2859u
+				: foods.Any(f => Worn(pl, f)) ? NoteWorn : foods.Any(Locked) ? 2863u : pl.Money < cost ? NoteMoneyShort : 0;
+			if (refused != 0)
+			{
+				Note(s, refused);
+				return;
+			}
 			long exp = 0;
 			foreach (DB_EQUIP_DATA f in foods)
 			{
@@ -122,13 +131,21 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			DB_EQUIP_DATA e = FindEquip(pl, p.lEquipUID);
-			if (e == null || e.cRank >= 5) return;
+			if (e == null || e.cRank >= 5)
+			{
+				Note(s, e == null ? NoteGone : 2519u);
+				return;
+			}
 			EquipTables();
 			_GAMEVAL_ need = _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(RankUpItemsRow + (e.EquipData != null && e.EquipData.uExclusiveHero != 0 ? 100 : 0) + e.cRank - 1));
 			int cost = ByRank(RankUpCostRow, e.cRank);
 			int[] counts = need == null ? new int[3] : new[] { need.Val1, need.Val2, need.Val3 };
 			if (need == null || pl.Money < cost || RankUpItems.Where((id, i) => counts[i] > 0 && (pl.Items.Find(x => x.ItemID == id)?.Num ?? 0) < counts[i]).Any())
+			{
+				// the client's own texts: top rank, money short (EquipRankUpWnd), materials short
+				Note(s, need == null ? 2519u : pl.Money < cost ? 541u : 2520u);
 				return;
+			}
 			var changed = new List<DB_ITEM_DATA>();
 			for (int i = 0; i < RankUpItems.Length; i++)
 				TakeItem(pl, RankUpItems[i], counts[i], changed);
@@ -161,11 +178,19 @@ namespace GameServer
 			EquipTables();
 			_GAMEVAL_ ids = _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(10101 + p.nType));
 			_GAMEVAL_ amounts = e == null ? null : _GAMEDATA_<uint, _GAMEVAL_>.GetData((uint)(10001 + e.cRank - 1));
-			if (e == null || ids == null || amounts == null || e.cElementRank >= e.cRank || p.nType < 0 || p.nType > 5) return;
+			if (e == null || ids == null || amounts == null || e.cElementRank >= e.cRank || p.nType < 0 || p.nType > 5)
+			{
+				Note(s, e != null && e.cElementRank >= e.cRank ? 2856u : NoteGone);
+				return;
+			}
 			int times = p.nType == 0 ? amounts.Val6 : 1;
 			int[] need = { ids.Val1, ids.Val2, ids.Val3, ids.Val4, ids.Val5 };
 			int[] num = { amounts.Val1, amounts.Val2, amounts.Val3, amounts.Val4, amounts.Val5 };
-			if (need.Where((id, i) => id > 0 && num[i] * times > 0 && (pl.Items.Find(x => x.ItemID == id)?.Num ?? 0) < num[i] * times).Any()) return;
+			if (need.Where((id, i) => id > 0 && num[i] * times > 0 && (pl.Items.Find(x => x.ItemID == id)?.Num ?? 0) < num[i] * times).Any())
+			{
+				Note(s, 2854);
+				return;
+			}
 			var changed = new List<DB_ITEM_DATA>();
 			for (int i = 0; i < need.Length; i++)
 				if (need[i] > 0) TakeItem(pl, (uint)need[i], num[i] * times, changed);
@@ -188,7 +213,12 @@ namespace GameServer
 			EquipTables();
 			_PRICEDATA_ price = _GAMEDATA_<uint, _PRICEDATA_>.GetData(151);
 			int cost = price == null ? 0 : price.Point;
-			if (e == null || e.cElement == 0 || e.cElementRank != e.cRank || pl.FreePoints + pl.Points < cost) return;
+			if (e == null || e.cElement == 0 || e.cElementRank != e.cRank || pl.FreePoints + pl.Points < cost)
+			{
+				// EquipElementResult's own texts: no element, element below the rank, points short
+				Note(s, e == null ? NoteGone : e.cElement == 0 ? 2860u : e.cElementRank != e.cRank ? 2861u : NotePointShort);
+				return;
+			}
 			long free = Math.Min(pl.FreePoints, cost);
 			pl.FreePoints -= free;
 			pl.Points -= cost - free;
@@ -208,7 +238,11 @@ namespace GameServer
 			DB_BUILD_DATA build = pl.Builds.Find(b => b.uBuildID == (uint)_BUILD_.BuildType.WorkBase);
 			EquipTables();
 			_WORKBASE_ w = e == null || build == null ? null : _GAMEDATA_<uint, _WORKBASE_>.GetData((uint)(e.cRank * 100 + build.cLevel));
-			if (w == null || Worn(pl, e) || Locked(e) || pl.Money < w.uCost) return;
+			if (w == null || Worn(pl, e) || Locked(e) || pl.Money < w.uCost)
+			{
+				Note(s, e == null ? NoteGone : build == null ? 4011u : w == null ? NoteGone : Worn(pl, e) ? NoteWorn : Locked(e) ? 2863u : NoteMoneyShort);
+				return;
+			}
 			int[] min = { w.uItem1Min, w.uItem2Min, w.uItem3Min, w.uItem4Min }, max = { w.uItem1Max, w.uItem2Max, w.uItem3Max, w.uItem4Max };
 			var ids = new List<uint>();
 			var nums = new List<int>();
@@ -235,7 +269,11 @@ namespace GameServer
 			DB_ITEM_DATA box = pl.Items.Find(i => i.lUniqueID == p.item_uid);
 			EquipTables();
 			_ITEMDATA_ data = box == null ? null : _GAMEDATA_<uint, _ITEMDATA_>.GetData(box.ItemID);
-			if (data == null || data.cType != (byte)_ITEMDATA_.ITEMTYPE.OPENBOX) return;
+			if (data == null || data.cType != (byte)_ITEMDATA_.ITEMTYPE.OPENBOX)
+			{
+				Note(s, data == null ? NoteGone : NoteWrongItem);
+				return;
+			}
 			var items = new List<DB_ITEM_DATA>();
 			TakeItem(pl, box.ItemID, 1, items);
 			for (int i = 0; i < data.uParam1.Length; i++)
@@ -253,7 +291,11 @@ namespace GameServer
 			DB_ITEM_DATA frag = pl.Items.Find(i => i.lUniqueID == p.item);
 			EquipTables();
 			_ITEMDATA_ data = frag == null ? null : _GAMEDATA_<uint, _ITEMDATA_>.GetData(frag.ItemID);
-			if (data == null || data.uParam1.Length == 0) return;
+			if (data == null || data.uParam1.Length == 0)
+			{
+				Note(s, data == null ? NoteGone : NoteWrongItem);
+				return;
+			}
 			int need = data.uParam2.Length > 0 ? Math.Max(1, (int)data.uParam2[0]) : 1;
 			var items = new List<DB_ITEM_DATA>();
 			var equips = new List<DB_EQUIP_DATA>();
@@ -264,7 +306,11 @@ namespace GameServer
 				if (data.cType != (byte)_ITEMDATA_.ITEMTYPE.HERO_FRARMENT && equip != null)
 					equips.Add(pl.AddEquip(equip.id, Math.Max((byte)1, equip.cInitRank)));
 			}
-			if (items.Count == 0) return;
+			if (items.Count == 0)
+			{
+				Note(s, NoteFewFragments);
+				return;
+			}
 			s.Send(new M2C_UseFragmentItem { items = items.Distinct().ToArray(), equips = equips.ToArray() });
 		}
 	}

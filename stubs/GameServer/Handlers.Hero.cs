@@ -52,29 +52,51 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>One star more at the level cap, for the rank's crystals (items 101..105) and gold; back to level 1.</summary>
+		/// <summary>Has the gold and the items (id, count)? Else the string of the client's own text for what is short:
+		/// gold, or the rank's material.</summary>
+		static uint Short(Player pl, long money, uint itemsShort, params (uint id, int num)[] items)
+		{
+			return pl.Money < money ? NoteMoneyShort
+				: items.Any(i => i.num > 0 && (pl.Items.Find(x => x.ItemID == i.id)?.Num ?? 0) < i.num) ? itemsShort : 0u;
+		}
+
+		/// <summary>One star more at the level cap, for the rank's crystals (items 101..105) and gold; back to level 1.
+		/// Refused: the note of HeroRankUpWnd's own text (top rank, not at the cap, crystals, gold).</summary>
 		static void RankUpHero(Session s, C2M_RankUpHero p)
 		{
 			DB_HERO_DATA h = Hero(s.Player, p.lHeroUID);
-			if (h != null && h.rank >= 1 && h.rank < 6 && h.level >= h.GetLevelLimit()
-				&& Pay(s, Val(12005, h.rank), ((uint)(100 + h.rank), Val(15000u + h.rank, h.rank))))
+			(uint, int) crystals = h == null ? (0u, 0) : ((uint)(100 + h.rank), Val(15000u + h.rank, h.rank));
+			uint refused = h == null ? NoteGone : h.rank < 1 || h.rank >= 6 ? 2519u : h.level < h.GetLevelLimit() ? 540u
+				: Short(s.Player, Val(12005, h.rank), 2515, crystals);
+			if (refused != 0)
 			{
-				h.rank++;
-				h.level = 1;
-				h.exp = 0;
+				Note(s, refused);
+				return;
 			}
-			s.Send(new M2C_RankUpHero { hero = h ?? new DB_HERO_DATA() });
+			Pay(s, Val(12005, h.rank), crystals);
+			h.rank++;
+			h.level = 1;
+			h.exp = 0;
+			s.Send(new M2C_RankUpHero { hero = h });
 		}
 
-		/// <summary>Five levels more on the cap, for the rank's stones (items 201..203) and gold; four times at most.</summary>
+		/// <summary>Five levels more on the cap, for the rank's stones (items 201..203) and gold; four times at most.
+		/// Refused: the note of HeroExceedWnd's own text (no more breaks, not at the cap, stones, gold).</summary>
 		static void HeroLevelLimitUp(Session s, C2M_HeroLevelLimitUp p)
 		{
 			DB_HERO_DATA h = Hero(s.Player, p.lHeroUID);
 			uint row = 14000u + (h == null ? 0u : h.rank);
-			if (h != null && h.nExceed < 4 && h.level >= h.GetLevelLimit()
-				&& Pay(s, Val(12006, h.rank), (201, Val(row, 1)), (202, Val(row, 2)), (203, Val(row, 3))))
-				h.nExceed++;
-			s.Send(new M2C_HeroLevelLimitUp { hero = h ?? new DB_HERO_DATA() });
+			(uint, int)[] stones = { (201, Val(row, 1)), (202, Val(row, 2)), (203, Val(row, 3)) };
+			uint refused = h == null ? NoteGone : h.nExceed >= 4 ? 2518u : h.level < h.GetLevelLimit() ? 540u
+				: Short(s.Player, Val(12006, h.rank), 2517, stones);
+			if (refused != 0)
+			{
+				Note(s, refused);
+				return;
+			}
+			Pay(s, Val(12006, h.rank), stones);
+			h.nExceed++;
+			s.Send(new M2C_HeroLevelLimitUp { hero = h });
 		}
 
 		/// <summary>The hero takes the equipment; a hero who wore it before takes the hero's old one in exchange.</summary>

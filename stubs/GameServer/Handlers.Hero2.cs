@@ -38,7 +38,11 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			int team = p.TeamIndex;
-			if (team < 0 || team > 5) return;
+			if (team < 0 || team > 5)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			List<DB_HERO_DATA> party;
 			if (p.Teamtype == 1)
 				party = p.TeamHeros.Select(h => Hero(pl, h.lUniqueID)).Where(h => h != null).Distinct().Take(PartySize).ToList();
@@ -92,10 +96,9 @@ namespace GameServer
 			Player pl = s.Player;
 			DB_GYM_DATA pod = pl.Gyms.Find(g => g.lGID == p.lUniqueID);
 			_GYM_ gym = pod == null ? null : _GAMEDATA_<uint, _GYM_>.GetData(pod.uGYMLevel);
-			if (gym == null) return;
-			if (!SpendPoints(pl, gym.nSpeedNeedPoint))
+			if (gym == null || !SpendPoints(pl, gym.nSpeedNeedPoint))
 			{
-				s.Send(new M2C_Note { uNoteID = 4213 });
+				Note(s, gym == null ? NoteGone : NotePointShort);
 				return;
 			}
 			pod.lFinishTime = Math.Min(pod.lFinishTime, DateTime.Now.Ticks);
@@ -110,7 +113,11 @@ namespace GameServer
 			DB_GYM_DATA pod = pl.Gyms.Find(g => g.lGID == p.lUniqueID);
 			DB_HERO_DATA h = pod == null ? null : Hero(pl, pod.lHeroUniqueID);
 			_GYM_ gym = pod == null ? null : _GAMEDATA_<uint, _GYM_>.GetData(pod.uGYMLevel);
-			if (h == null || gym == null || pod.lFinishTime > DateTime.Now.Ticks) return;
+			if (h == null || gym == null || pod.lFinishTime > DateTime.Now.Ticks)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			Need("exp");
 			long old = Math.Max(h.exp, _EXPDATA_.g_HeroExp.GetExp(h.level));
 			h.exp = Math.Min(old + gym.uExpAdd, _EXPDATA_.g_HeroExp.GetExp(h.GetLevelLimit() + 1));
@@ -129,7 +136,11 @@ namespace GameServer
 		static void HostelHeroAddFeel(Session s, C2M_HeroAddFeel p)
 		{
 			DB_HERO_DATA h = Hero(s.Player, p.lHeroUID);
-			if (h == null) return;
+			if (h == null)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			int add = h.feeling_time.Date == DateTime.Today ? 0 : Math.Max(0, Math.Min(1, FeelLimit() - h.nFeeling));
 			h.nFeeling += add;
 			h.feeling_time = DateTime.Now;
@@ -141,7 +152,11 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			DB_HERO_DATA h = Hero(pl, p.HeroUId);
-			if (h == null) return;
+			if (h == null)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			Need("item");
 			var used = new List<DB_ITEM_DATA>();
 			foreach (long uid in p.SendItemUids)

@@ -1,12 +1,13 @@
 // Stand-in for the game's map server: the shop jobs. Hero and equipment draws and their odds, the
 // hero and equipment box expansion, the order number of a point purchase (the purchase itself goes
 // to the billing stand-in, which answers unpaid: no points are added here), and the association
-// commodity shop. Prices and the pools come from the client's own tables (price, hero, equip,
-// association, item, iab).
+// commodity shop. Prices come from the client's own tables (price, hero, equip, association, item, iab);
+// the pools from drawcard.xml (heroes, the server's own table) and drawequip.xml (_DRAWEQUIPDATA_).
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using System.Xml.Linq;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
@@ -50,7 +51,7 @@ namespace GameServer
 		{
 			if (shopTablesLoaded) return;
 			shopTablesLoaded = true;
-			string[] names = { "price", "hero", "equip", "item", "association", "iab" };
+			string[] names = { "price", "hero", "equip", "item", "association", "iab", "drawequip" };
 			_GAMEDATA_.LoadDataFromXML1(name =>
 			{
 				if (Array.IndexOf(names, name) < 0) return null;
@@ -79,11 +80,12 @@ namespace GameServer
 					if (pl.FriendPoint < price) note = NoteFriendPointShort; else pl.FriendPoint -= price;
 					break;
 				default:
+					Note(s, NoteNotOnSale);
 					return false;
 			}
 			if (note != 0)
 			{
-				s.Send(new M2C_Note { uNoteID = note, Params = new string[0], bShowTitle = true });
+				Note(s, note);
 				return false;
 			}
 			s.Send(pl.Resources());
@@ -102,16 +104,49 @@ namespace GameServer
 			return row != null;
 		}
 
-		static T Pick<T>(List<T> pool) { return pool[ShopRandom.Next(pool.Count)]; }
+		/// <summary>One entry of a draw pool: a hero or equipment id, the rank it comes at, its weight in that draw.</summary>
+		struct DrawRow { public uint Id; public int Rank, Weight; }
 
-		static DB_HERO_DATA NewHero(Player pl, _HERODATA_ h)
+		static List<XElement> s_HeroDraws;
+
+		/// <summary>The hero pool of a draw type: the rows of drawcard.xml (the server's own table, which the client
+		/// skips) with a weight in the column of that C2M_DrawCard.Colume.</summary>
+		static List<DrawRow> HeroPool(C2M_DrawCard.Colume type)
 		{
-			var hero = new DB_HERO_DATA { lUniqueID = Store.NewUid(), playerID = pl.Id, heroID = h.id, level = 1, rank = Math.Max((byte)1, h.cInitRank) };
+			if (s_HeroDraws == null)
+				s_HeroDraws = XDocument.Load(Server.SettingFile("drawcard.xml")).Root.Elements().ToList();
+			string column = type.ToString().ToLowerInvariant();
+			return s_HeroDraws.Select(x => new DrawRow { Id = (uint?)x.Attribute("heroid") ?? 0, Rank = (int?)x.Attribute("rank") ?? 1,
+				Weight = (int?)x.Attribute(column) ?? 0 }).Where(r => r.Weight > 0 && _HERODATA_.GetData(r.Id) != null).ToList();
+		}
+
+		/// <summary>The equipment pool of a draw type: _DRAWEQUIPDATA_ (drawequip.xml), whose instance of each
+		/// C2M_DrawEquip.Colume holds that column of every row: the ids, the ranks and each draw type's weights.</summary>
+		static List<DrawRow> EquipPool(C2M_DrawEquip.Colume type)
+		{
+			_DRAWEQUIPDATA_ weights = _GAMEDATA_<uint, _DRAWEQUIPDATA_>.GetData((uint)type);
+			if (weights == null || type <= C2M_DrawEquip.Colume.SELLTYPE) return new List<DrawRow>();
+			return weights.nProbs.Select((w, i) => new DrawRow { Id = (uint)_DRAWEQUIPDATA_.g_Equip.nProbs[i],
+				Rank = Math.Max(1, _DRAWEQUIPDATA_.g_Rank.nProbs[i]), Weight = w })
+				.Where(r => r.Weight > 0 && _EQUIPDATA_.GetData(r.Id) != null).ToList();
+		}
+
+		/// <summary>One row of a pool, by weight.</summary>
+		static DrawRow Pick(List<DrawRow> pool)
+		{
+			int roll = ShopRandom.Next(pool.Sum(r => r.Weight));
+			return pool.First(r => (roll -= r.Weight) < 0);
+		}
+
+		static DB_HERO_DATA NewHero(Player pl, DrawRow row)
+		{
+			var hero = new DB_HERO_DATA { lUniqueID = Store.NewUid(), playerID = pl.Id, heroID = row.Id, level = 1, rank = (byte)row.Rank };
 			pl.Heros.Add(hero);
 			return hero;
 		}
 
-		/// <summary>1 hero, or 10 and one more (additionalDBHeroData) for a ten draw; all join the player's heroes.</summary>
+		/// <summary>1 hero, or 10 and one more (additionalDBHeroData, from the ten draw's _ADD pool) for a ten draw;
+		/// all join the player's heroes, and the draw counts for the newcomer award of a hero draw.</summary>
 		static void DrawCard(Session s, C2M_DrawCard p)
 		{
 			ShopTables();
@@ -121,15 +156,23 @@ namespace GameServer
 			bool special = type == C2M_DrawCard.Colume.SPECIAL_1_ONEDRAW || type == C2M_DrawCard.Colume.SPECIAL_1_TENDRAW;
 			_ASSOCIATION_DATA_.CoinType coin;
 			int price;
-			List<_HERODATA_> pool = _GAMEDATA_<uint, _HERODATA_>.GetDataList().ToList();
-			if (!DrawPrice(ten, friend, special, out coin, out price) || pool.Count == 0 || !Pay(s, coin, price)) return;
+			List<DrawRow> pool = HeroPool(type), extra = ten && !friend ? HeroPool(type + 1) : pool;
+			if (!DrawPrice(ten, friend, special, out coin, out price) || pool.Count == 0 || extra.Count == 0)
+			{
+				Note(s, NoteNotOnSale);
+				return;
+			}
+			if (!Pay(s, coin, price)) return;
 			var reply = new M2C_DrawCard { DrawType = p.DrawType };
 			reply.heros = Enumerable.Range(0, ten ? 10 : 1).Select(i => NewHero(s.Player, Pick(pool))).ToArray();
-			if (ten) reply.additionalDBHeroData = NewHero(s.Player, Pick(pool));
+			if (ten) reply.additionalDBHeroData = NewHero(s.Player, Pick(extra));
 			s.Send(reply);
+			AwardState a = Awards(s.Player);
+			a.Record(s.Player, (byte)_AWARDDATA_.AwardFinType.NEWCOMER_DRAWHERO).Count++;
+			SendAwardState(s, a);
 		}
 
-		/// <summary>1 equipment, or 11 for a ten draw; all join the player's equipment.</summary>
+		/// <summary>1 equipment, or 10 and one more (from the ten draw's _ADD pool) for a ten draw; all join the player's equipment.</summary>
 		static void DrawEquip(Session s, C2M_DrawEquip p)
 		{
 			ShopTables();
@@ -139,37 +182,46 @@ namespace GameServer
 			bool special = type == C2M_DrawEquip.Colume.SPECIAL_ONE_DRAW || type == C2M_DrawEquip.Colume.SPECIAL_TEN_DRAW;
 			_ASSOCIATION_DATA_.CoinType coin;
 			int price;
-			List<_EQUIPDATA_> pool = _GAMEDATA_<uint, _EQUIPDATA_>.GetDataList().ToList();
-			if (!DrawPrice(ten, friend, special, out coin, out price) || pool.Count == 0 || !Pay(s, coin, price)) return;
+			List<DrawRow> pool = EquipPool(type), extra = type == C2M_DrawEquip.Colume.POINTTENDRAW ? EquipPool(C2M_DrawEquip.Colume.POINTTENDRAW_ADD) : pool;
+			if (!DrawPrice(ten, friend, special, out coin, out price) || pool.Count == 0 || extra.Count == 0)
+			{
+				Note(s, NoteNotOnSale);
+				return;
+			}
+			if (!Pay(s, coin, price)) return;
 			var reply = new M2C_DrawEquip { DrawEquipType = p.DrawEquipType };
 			reply.DBEquips = Enumerable.Range(0, ten ? 11 : 1).Select(i =>
 			{
-				_EQUIPDATA_ e = Pick(pool);
-				return s.Player.AddEquip(e.id, Math.Max((byte)1, e.cInitRank));
+				DrawRow e = Pick(i < 10 ? pool : extra);
+				return s.Player.AddEquip(e.Id, (byte)e.Rank);
 			}).ToArray();
 			s.Send(reply);
 		}
 
-		/// <summary>The odds of a pool: each rank in it gets its share of the rows, in percent, from the lowest rank up.</summary>
-		static int[] RankOdds(int[] ranks)
+		/// <summary>The odds of a pool: each rank in it gets its share of the weights, in percent, from the lowest rank up.</summary>
+		static int[] RankOdds(List<DrawRow> pool)
 		{
-			return ranks.Distinct().OrderBy(r => r).Select(r => ranks.Count(x => x == r) * 100 / ranks.Length).ToArray();
+			int total = Math.Max(1, pool.Sum(r => r.Weight));
+			return pool.Select(r => r.Rank).Distinct().OrderBy(r => r).Select(rank => pool.Where(r => r.Rank == rank).Sum(r => r.Weight) * 100 / total).ToArray();
 		}
 
+		/// <summary>The odds of the single draw of the type asked (C2M_GetDrawInfo.Type: point, friend points, special).</summary>
 		static void GetDrawInfo(Session s, C2M_GetDrawInfo p)
 		{
 			ShopTables();
-			List<_HERODATA_> pool = _GAMEDATA_<uint, _HERODATA_>.GetDataList().ToList();
-			int[] ranks = pool.Select(h => (int)Math.Max((byte)1, h.cInitRank)).ToArray();
-			s.Send(new M2C_GetDrawInfo { DrawHeroId = pool.Select(h => (int)h.id).ToArray(), DrawHeroRank = ranks, DrawRankProb = RankOdds(ranks) });
+			var type = (C2M_GetDrawInfo.Type)p.DrawType;
+			List<DrawRow> pool = HeroPool(type == C2M_GetDrawInfo.Type.Reputation ? C2M_DrawCard.Colume.FREEONEDRAW
+				: type == C2M_GetDrawInfo.Type.Special ? C2M_DrawCard.Colume.SPECIAL_1_ONEDRAW : C2M_DrawCard.Colume.POINTONEDRAW);
+			s.Send(new M2C_GetDrawInfo { DrawHeroId = pool.Select(r => (int)r.Id).ToArray(), DrawHeroRank = pool.Select(r => r.Rank).ToArray(), DrawRankProb = RankOdds(pool) });
 		}
 
 		static void GetDrawEquipInfo(Session s, C2M_GetDrawEquipInfo p)
 		{
 			ShopTables();
-			List<_EQUIPDATA_> pool = _GAMEDATA_<uint, _EQUIPDATA_>.GetDataList().ToList();
-			int[] ranks = pool.Select(e => (int)Math.Max((byte)1, e.cInitRank)).ToArray();
-			s.Send(new M2C_GetDrawEquipInfo { DrawEquipId = pool.Select(e => (int)e.id).ToArray(), DrawEquipRank = ranks, DrawRankProb = RankOdds(ranks) });
+			var type = (C2M_GetDrawEquipInfo.Type)p.DrawType;
+			List<DrawRow> pool = EquipPool(type == C2M_GetDrawEquipInfo.Type.Reputation ? C2M_DrawEquip.Colume.REPUTATIONONEDRAW
+				: type == C2M_GetDrawEquipInfo.Type.Special ? C2M_DrawEquip.Colume.SPECIAL_ONE_DRAW : C2M_DrawEquip.Colume.POINTONEDRAW);
+			s.Send(new M2C_GetDrawEquipInfo { DrawEquipId = pool.Select(r => (int)r.Id).ToArray(), DrawEquipRank = pool.Select(r => r.Rank).ToArray(), DrawRankProb = RankOdds(pool) });
 		}
 
 		// ---- box expansion: nLimitAdd is all the places bought so far (PlayerParams.m_nHeroExpand) ----
@@ -196,7 +248,11 @@ namespace GameServer
 		{
 			ShopTables();
 			_IABDATA_ pack = _GAMEDATA_<string, _IABDATA_>.GetData(p.payIdentity ?? string.Empty);
-			if (pack == null) return;
+			if (pack == null)
+			{
+				Note(s, NoteNotOnSale);
+				return;
+			}
 			s.Send(new M2C_GetPayOrderNoResult { payIdentity = pack.pSku, orderNo = "ORD" + Store.NewUid().ToString("D8"), amount = pack.nPrice });
 		}
 
@@ -231,8 +287,10 @@ namespace GameServer
 		static void BuyCommodity(Session s, C2M_BuyCommodity p)
 		{
 			DB_ASSOCIATION_DATA data = Commodities(s.Player);
-			if (p.nCommodityIndex < 0 || p.nCommodityIndex >= CommoditySlots || data.bCommodityPurchaseds[p.nCommodityIndex] != 0) return;
-			_ASSOCIATION_DATA_ row = _GAMEDATA_<uint, _ASSOCIATION_DATA_>.GetData(data.unCommodityIDs[p.nCommodityIndex]);
+			_ASSOCIATION_DATA_ row = p.nCommodityIndex < 0 || p.nCommodityIndex >= CommoditySlots || data.bCommodityPurchaseds[p.nCommodityIndex] != 0 ? null
+				: _GAMEDATA_<uint, _ASSOCIATION_DATA_>.GetData(data.unCommodityIDs[p.nCommodityIndex]);
+			if (row == null)
+				Note(s, NoteNotOnSale);
 			if (row == null || !Pay(s, (_ASSOCIATION_DATA_.CoinType)row.bCoinType, row.nPrice)) return;
 			if (row.bCommodityType == (byte)_ASSOCIATION_DATA_.CommodityType.Equip)
 				s.Send(new M2C_Equips { equips = new[] { s.Player.AddEquip(row.unCommoditySubID, 1) } });

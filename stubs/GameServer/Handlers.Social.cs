@@ -67,7 +67,11 @@ namespace GameServer
 		static void ReadMail(Session s, C2M_ReadMail p)
 		{
 			M2C_DB_MAIL_DATA m = Mail(s.Player, p.lUniqueID);
-			if (m == null) return;
+			if (m == null)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			m.SetRead(true);
 			s.Send(new M2C_ReadMail { lUniqueID = m.lUniqueID });
 		}
@@ -76,7 +80,11 @@ namespace GameServer
 		static void DelMail(Session s, C2M_DelMail p)
 		{
 			M2C_DB_MAIL_DATA m = Mail(s.Player, p.lUniqueID);
-			if (m == null || (HasAward(m) && !m.IsGetAward())) return;
+			if (m == null || (HasAward(m) && !m.IsGetAward()))
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			s.Player.Mails.Remove(m);
 			s.Send(new M2C_DelMail { lUniqueID = m.lUniqueID });
 		}
@@ -190,7 +198,11 @@ namespace GameServer
 		static void CheckAdd(Session s, C2M_CheckAdd p)
 		{
 			Player me = s.Player, inviter = Store.FindByInviteId(p.FriendID);
-			if (inviter == null || !me.Invited.ContainsKey(inviter.InviteId)) return;
+			if (inviter == null || !me.Invited.ContainsKey(inviter.InviteId))
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			if (!p.IsAgree)
 			{
 				Reject(s, inviter);
@@ -224,7 +236,11 @@ namespace GameServer
 		static void DelAddFriend(Session s, C2M_DelAddFriend p)
 		{
 			Player me = s.Player, invitee = Store.FindByInviteId(p.pUserID == me.InviteId ? p.pFriendID : p.pUserID);
-			if (invitee == null || !me.Applied.ContainsKey(invitee.InviteId)) return;
+			if (invitee == null || !me.Applied.ContainsKey(invitee.InviteId))
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			me.Applied.Remove(invitee.InviteId);
 			invitee.Invited.Remove(me.InviteId);
 			s.Send(new M2C_DelAddFriend { pFriendID = invitee.InviteId });
@@ -234,7 +250,11 @@ namespace GameServer
 		static void DelFriend(Session s, C2M_DelFriend p)
 		{
 			Player me = s.Player, friend = Store.FindByInviteId(p.pFriendID);
-			if (friend == null || !me.Friends.Remove(friend.InviteId)) return;
+			if (friend == null || !me.Friends.Remove(friend.InviteId))
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			friend.Friends.Remove(me.InviteId);
 			s.Send(new M2C_DelFriend { pFriendID = friend.InviteId });
 			friend.Push(new M2C_DelFriend { pFriendID = me.InviteId });
@@ -291,7 +311,11 @@ namespace GameServer
 		static void GetOtherChatDetailData(Session s, C2M_GetOtherChatDetailData p)
 		{
 			Player other = Store.FindById(p.lOtherLoginID);
-			if (other == null) return;
+			if (other == null)
+			{
+				Note(s, 39);
+				return;
+			}
 			DB_HERO_DATA[] party = other.Heros.Where(h => h.acParty != null && h.acParty.Length > 0 && h.acParty[0] != 0).Take(5).ToArray();
 			s.Send(new M2C_GetOtherChatDetailData { nLevel = (uint)other.Level, pOtherName = other.Name, pGuildName = string.Empty,
 				nLeaderHero = other.ChatPic, pIntro = other.Intro, pInvite = other.InviteId, dbHeroDatas = party,

@@ -105,7 +105,10 @@ namespace GameServer
 			DB_BUILD_DATA d = pl.Builds.Find(x => x.lBID == p.lBID);
 			_BUILD_ b = d == null ? null : TownRow<_BUILD_>(d.uBuildID);
 			if (b == null || d.lGetTime <= DateTime.Now.Ticks || !TownPay(s, b.nCostSpeedPoint[d.cLevel - 1]))
+			{
+				Note(s, b == null ? BuildMissing : d.lGetTime <= DateTime.Now.Ticks ? NoteGone : NotePointShort);
 				return;
+			}
 			d.lGetTime = DateTime.Now.Ticks;
 			s.Send(new M2C_UpdateBuild { BuildDataS = new[] { d } });
 		}
@@ -137,7 +140,10 @@ namespace GameServer
 			Player pl = s.Player;
 			DateTime[] times = pl.Town.lCreateMonsterDateTimes;
 			if (p.nMonsterIndex < 0 || p.nMonsterIndex >= times.Length || times[p.nMonsterIndex] > DateTime.Now)
+			{
+				Note(s, NoteGone);
 				return;
+			}
 			times[p.nMonsterIndex] = DateTime.Now.AddMinutes(MonsterRespawnMinutes);
 			TownTreasures(pl).Add(p.nMonsterIndex);
 			s.Send(new M2C_SetTownTreasure { nMonsterIndex = p.nMonsterIndex, dbTownData = pl.Town });
@@ -148,7 +154,10 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			if (!TownTreasures(pl).Remove(p.nMonsterIndex))
+			{
+				Note(s, NoteGone);
 				return;
+			}
 			TownRow<_TOWN_TREASURE_DATA_>(0);
 			var rows = _GAMEDATA_<uint, _TOWN_TREASURE_DATA_>.GetDataList();
 			int roll = townRandom.Next(Math.Max(1, rows.Sum(r => r.nRate)));
@@ -164,7 +173,10 @@ namespace GameServer
 		{
 			DB_HERO_DATA h = s.Player.Heros.Find(x => x.lUniqueID == p.lHeroUID);
 			if (h == null)
+			{
+				Note(s, NoteGone);
 				return;
+			}
 			_GAMEVAL_ limit = TownRow<_GAMEVAL_>(51);
 			int add = Math.Max(0, Math.Min(PatrolFeel, (limit != null ? limit.Val1 : int.MaxValue) - h.nFeeling));
 			h.nFeeling += add;

@@ -42,7 +42,11 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			DB_HERO_DATA h = pl.Heros.Find(x => (x.flag & GymFlag) == 0);
-			if (h == null) return;
+			if (h == null)
+			{
+				Note(s, NoteGone);
+				return;
+			}
 			Need("exp");
 			long old = Math.Max(h.exp, _EXPDATA_.g_HeroExp.GetExp(h.level));
 			h.exp = Math.Max(old, _EXPDATA_.g_HeroExp.GetExp(Math.Min(h.level + 1, h.GetLevelLimit())));

@@ -13,6 +13,15 @@ namespace GameServer
 	{
 		/// <summary>A2C_CreateCharacter.cResult; the client shows strings 1083, 1084, 1085 for 1, 2, 3.</summary>
 		public const byte NameEmpty = 1, NameTaken = 2, HasCharacter = 3;
+		/// <summary>M2C_Note strings of refusals: what the request names is gone (a list out of date); equipment a hero wears;
+		/// an item that is not used that way; too few fragments; nothing of that kind on sale.</summary>
+		public const uint NoteGone = 8103, NoteWorn = 8104, NoteWrongItem = 8105, NoteFewFragments = 8106, NoteNotOnSale = 8107;
+
+		/// <summary>Refuses a request with the M2C_Note of a string the client shows, under its Notice title.</summary>
+		static void Note(Session s, uint stringID)
+		{
+			s.Send(new M2C_Note { uNoteID = stringID, Params = new string[0], bShowTitle = true });
+		}
 
 		static readonly Dictionary<ProtocolID, Action<Session, ProtocolBase>> Table = new Dictionary<ProtocolID, Action<Session, ProtocolBase>>();
 
