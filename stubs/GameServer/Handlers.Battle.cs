@@ -45,6 +45,8 @@ namespace GameServer
 			}
 			pl.Ap -= map.aMapWaveData[p.cMapDifficulty].m_CostAP;
 			s.Send(pl.Resources());
+			if (p.cParty > 0)
+				s.Send(new M2C_UpdateLastUseParty { cParty = pl.LastParty = p.cParty });
 			BattleRoom started = BattleRoom.Start(s, p.cBattleType, map, p.cMapDifficulty, heroes, null, IsRoomBattle(p) ? pl.InviteId : null);
 			Battle2Started(started, area, p);
 		}

@@ -107,6 +107,9 @@ namespace GameServer
 			g.Money += e.iMoney;
 			g.Exp += e.iExp;
 			hero.exp += e.iExp;
+			// the levels the exp reaches, as MapRewards works them out for the leader
+			if (_EXPDATA_.g_PlayerExp != null) g.Level = Math.Max(g.Level, _EXPDATA_.g_PlayerExp.FindLevel(g.Exp));
+			if (_EXPDATA_.g_HeroExp != null) hero.level = Math.Max(hero.level, _EXPDATA_.g_HeroExp.FindLevel(hero.exp));
 			e.updateHeros = new[] { hero };
 			e.GetAward = new BattleResultGet { nAddExp = e.iExp, nAddMoney = e.iMoney };
 			return e;
@@ -201,6 +204,8 @@ namespace GameServer
 	public static partial class Handlers
 	{
 		const uint EncounterKey = 204;
+		/// <summary>The string of the note when the player has no Encounter Key (EncounterBattleWnd's own).</summary>
+		public const uint NoteNoKey = 1737;
 		const byte EncounterAward = (byte)_AWARDDATA_.AwardFinType.AFT_ENCOUNTERBOSSCOUNT;
 
 		static void RegisterEncounter()
@@ -221,7 +226,13 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			_MAPDATA_ map = EncounterMap();
-			if (map == null || pl.Encounter != null && pl.Encounter.lEndTime > DateTime.Now.Ticks || pl.EncounterBeaten != 0) return;
+			// a boss still here (the client asks when its own copy is gone or out of date) comes back as it is;
+			// none while a beaten boss's reward waits
+			if (map == null || pl.Encounter != null && pl.Encounter.lEndTime > DateTime.Now.Ticks || pl.EncounterBeaten != 0)
+			{
+				s.Send(new M2C_TriggerEncounterBattle { DBEncounter = pl.Encounter ?? new DB_ENCOUNTERBATTLE_DATA() });
+				return;
+			}
 			_MONSTERDATA_ boss = _GAMEDATA_<uint, _MONSTERDATA_>.GetData(map.uBoss);
 			pl.Encounter = new DB_ENCOUNTERBATTLE_DATA { lPlayerID = pl.Id, uMapAreaID = map.id,
 				iDifficultyLV = 0, iBossHP = boss.iHP.ElementAtOrDefault(0), lEndTime = DateTime.Now.AddHours(1).Ticks };
@@ -233,7 +244,11 @@ namespace GameServer
 		{
 			Player pl = s.Player;
 			DB_ITEM_DATA key = pl.Items.Find(i => i.ItemID == EncounterKey && i.Num > 0);
-			if (key == null || pl.Encounter == null) return;
+			if (key == null || pl.Encounter == null)
+			{
+				Note(s, pl.Encounter == null ? NoteGone : NoteNoKey);
+				return;
+			}
 			key.Num--;
 			s.Send(new M2C_CheckOpenEncounterBattleItem { DBItem = key });
 		}
@@ -257,6 +272,8 @@ namespace GameServer
 						AwardRecord = new DB_AWARD_RECORD { uid = Store.NewUid(), playerid = pl.Id, AwardType = EncounterAward, Count = pl.EncounterBeaten } });
 					pl.Encounter = null;
 				}
+				else // the boss as it is now (its HP left); M2C_UpdateEncounterBoss would open the win window
+					b.Reply(new M2C_TriggerEncounterBattle { DBEncounter = pl.Encounter });
 				return null;
 			};
 		}
@@ -266,7 +283,11 @@ namespace GameServer
 			Player pl = s.Player;
 			_MONSTERDATA_ boss = _GAMEDATA_<uint, _MONSTERDATA_>.GetData((uint)pl.EncounterBeaten);
 			_MAPDATA_ map = EncounterMap();
-			if (boss == null || map == null) return;
+			if (boss == null || map == null)
+			{
+				Note(s, 200);
+				return;
+			}
 			pl.EncounterBeaten = 0;
 			pl.Money += map.aMapWaveData[0].m_Money;
 			var items = boss.aMonsterData[0].m_DropItems.Select(i => pl.AddItem(i, 1)).ToArray();

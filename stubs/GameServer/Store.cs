@@ -16,6 +16,8 @@ namespace GameServer
 		public string Account, Name, InviteId, Verify;
 		public byte Servant;
 		public int Level, Ap, FriendPoint, HeroLimit, ItemLimit, FriendLimit, MapLogins;
+		/// <summary>The party (1..6) of the player's last battle, as acParty numbers it; the first until a battle.</summary>
+		public int LastParty = 1;
 		public long Exp, Money, Reputation, Points, FreePoints, TutorFlag, LastApTime;
 		public uint ChatPic;
 		public string Intro = string.Empty;
@@ -40,7 +42,8 @@ namespace GameServer
 				pName = Name, cServant = Servant, ResourcesData = Resources(), pInviteId = InviteId, nChatPicXid = ChatPic,
 				HeroLimit = HeroLimit, ItemLimit = ItemLimit, FriendLimitEx = FriendLimit,
 				lLeader = Heros.Count > 0 ? Heros[0].lUniqueID : 0, lLoginTime = DateTime.Now.Ticks, lTutorFlag = TutorFlag, sBattleUID = BattleRoom.UidOf(this),
-				pIntro = Intro, iHeroExpand = HeroExpand, iEquipExpand = EquipExpand,
+				pIntro = Intro, iHeroExpand = HeroExpand, iEquipExpand = EquipExpand, nLastUseParty = LastParty,
+				EncounterBattle = Encounter ?? new DB_ENCOUNTERBATTLE_DATA(),
 			};
 		}
 
