@@ -110,14 +110,13 @@ namespace GameServer
 		static List<XElement> s_HeroDraws;
 
 		/// <summary>The hero pool of a draw type: the rows of drawcard.xml (the server's own table, which the client
-		/// skips) with a weight in the column of that C2M_DrawCard.Colume.</summary>
+		/// skips; columns prob0.. by C2M_DrawCard.Colume) with a weight in the column of that type.</summary>
 		static List<DrawRow> HeroPool(C2M_DrawCard.Colume type)
 		{
 			if (s_HeroDraws == null)
 				s_HeroDraws = XDocument.Load(Server.SettingFile("drawcard.xml")).Root.Elements().ToList();
-			string column = type.ToString().ToLowerInvariant();
-			return s_HeroDraws.Select(x => new DrawRow { Id = (uint?)x.Attribute("heroid") ?? 0, Rank = (int?)x.Attribute("rank") ?? 1,
-				Weight = (int?)x.Attribute(column) ?? 0 }).Where(r => r.Weight > 0 && _HERODATA_.GetData(r.Id) != null).ToList();
+			return s_HeroDraws.Select(x => new DrawRow { Id = (uint?)x.Attribute("prob0") ?? 0, Rank = Math.Max(1, (int?)x.Attribute("prob1") ?? 1),
+				Weight = (int?)x.Attribute("prob" + (int)type) ?? 0 }).Where(r => r.Weight > 0 && _HERODATA_.GetData(r.Id) != null).ToList();
 		}
 
 		/// <summary>The equipment pool of a draw type: _DRAWEQUIPDATA_ (drawequip.xml), whose instance of each
