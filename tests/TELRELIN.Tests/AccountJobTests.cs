@@ -107,13 +107,15 @@ public class AccountJobTests
             "cannot be used",
             "Your introduction was saved.");
         string again = m_Jobs.Host(account, Login + "click m_SelfDataBtn\nwait 1\nscreen\nshow m_HeroLeader\nclick m_ChatBtn\nwait 2\n"
-            + "click m_SetBtn\nwait 1\nclick HeroUnit(Clone) 2\nclick m_SetChatHeroBtn\nwait 2\nscreen\nshow m_HeroLeader\n");
+            + "click m_SetBtn\nwait 1\nclick HeroUnit(Clone) 2\nclick m_SetChatHeroBtn\nwait 2\nscreen\nshow m_HeroLeader\n"
+            + "click m_TalkBtn\nwait 1\ntype m_TalkContext Hi\nclick m_TalkBtn\nwait 2\nclick MyTalkUnit(Clone)\nwait 2\nscreen\n");
         Shows(again,
             "label m_PlayerName: Pim",
             "label m_Intro: Hello there",
             "object m_HeroLeader width 100 atlas face sprite large-1 x -450",
             "Leader picture,Changed",
-            "object m_HeroLeader width 100 atlas face sprite large-1 x -460");
+            "object m_HeroLeader width 100 atlas face sprite large-1 x -460",
+            "label m_HeroName: Corin\n  button m_TeamHeros3\n  button m_ExitBtn");   // own chat line: the last party used
     }
 
     [Fact]

@@ -77,8 +77,11 @@ public class EquipJobTests
     [Fact]
     public void WorkshopDismantlesForMaterials()
     {
-        string o = Run("eqw", "click m_TownBtnVer3\nwait 6\nclick m_BuildButtonObjects4\nwait 3\nclick EquipUnit(Clone) 5\nclick m_OKBtn\nwait 1\nscreen\n"
+        // the piece shown first is worn: refused; then the free Hunting Bow
+        string o = Run("eqw", "click m_TownBtnVer3\nwait 6\nclick m_BuildButtonObjects4\nwait 3\nclick m_OKBtn\nwait 1\nclick m_Buttons0\nwait 2\nscreen\nclick m_Buttons0\n"
+            + "click EquipUnit(Clone) 5\nclick m_OKBtn\nwait 1\nscreen\n"
             + "click m_Buttons0\nwait 3\nscreen\nclick m_ResultOKBtn\nwait 1\nscreen\n");
+        Assert.Contains("label m_ContentLabel: A hero wears this equipment: take it off first.", o);
         Assert.Contains("label m_ContentLabel: Dismantle Hunting Bow for 100 gold?", o);
         string result = o.Substring(o.IndexOf("label m_BreakEquipName: Hunting Bow"));
         Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(result.Remove(result.IndexOf("window")), "button ItemUnit").Count);

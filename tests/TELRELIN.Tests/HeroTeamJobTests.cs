@@ -26,14 +26,19 @@ public class HeroTeamJobTests
     [Fact]
     public void GymTrainsSpeedsUpAndGivesExp()
     {
-        // Hero details → GYM; the open pod → Aldric (in a party: Yes) → timer; pod: speed up for points (Yes); pod: the result.
-        string o = Run("gy", "click m_HeroBtnVer3\nwait 2\nclick m_HeroWndBtn\nwait 2\nclick m_InfoBtn\nwait 2\nclick m_GYMBtn\nwait 2\nclick m_Click 1\nwait 2\nscreen\n"
-            + "click m_InfoBtn\nwait 1\nclick m_Buttons0\nwait 3\nscreen\nclick m_View\nwait 1\nclick m_Buttons0\nwait 4\nscreen\nclick m_View\nwait 2\nscreen\n");
+        // A player with the points of one speed-up. Hero details → GYM; the open pod → Aldric (in a party: Yes) → timer;
+        // pod: speed up for points (Yes); pod: the result; the pod again, speed up: too few points.
+        string account = JobFixture.NewAccount("gy"), name = account.Replace("_", "");
+        lock (GameServer.Store.Lock) GameServer.Store.Create(account, name.Substring(System.Math.Max(0, name.Length - 8)), 1).FreePoints = 10;
+        const string train = "click m_Click 1\nwait 2\nscreen\nclick m_InfoBtn\nwait 1\nclick m_Buttons0\nwait 3\nscreen\nclick m_View\nwait 1\nclick m_Buttons0\nwait 4\nscreen\n";
+        string o = m_Jobs.Host(account, "wait 3\nclick m_StartBtn\nwait 8\nwait 14\nclick m_Buttons0\nwait 1\n"
+            + "click m_HeroBtnVer3\nwait 2\nclick m_HeroWndBtn\nwait 2\nclick m_InfoBtn\nwait 2\nclick m_GYMBtn\nwait 2\n" + train + "click m_View\nwait 2\nscreen\n" + train);
         Assert.Contains("label m_HeroGetExp: +200", o);
         Assert.Contains("label m_NeedTime: 30 min", o);
         Assert.Contains("label m_Time: Time left 00:29:5", o);
-        Assert.Matches("(?s)m_MainPoint: 90\n.*m_Time: Time left 00:00:00\n  label m_Detail: Done: tap the pod", o);
+        Assert.Matches("(?s)m_MainPoint: 0\n.*m_Time: Time left 00:00:00\n  label m_Detail: Done: tap the pod", o);
         Assert.Matches("m_HeroName: Aldric\n  label m_HeroLevel: LV.3/10\n  label m_HeroGetExp: 200/300", o);
+        Assert.Contains("label m_ContentLabel: You do not have enough points. Go to the shop?", o);
     }
 
     [Fact]

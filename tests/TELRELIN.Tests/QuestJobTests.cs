@@ -57,12 +57,14 @@ public class QuestJobTests
     public void NewcomerStepIsClaimedOnTheHomeWidget()
     {
         string[] s = Screens(m_Jobs.Host(JobFixture.NewAccount("novice"), Home("Novice")
-            + "screen\nclick m_NewComer\nclick m_NewComerGetBtn\nwait 2\nscreen\n"));
+            + "screen\nclick m_NewComer\nclick m_NewComerGetBtn\nwait 2\nscreen\nclick m_Buttons0\n"
+            + "click m_DrawBtnVer3\nwait 3\nclick m_LotteryOne\nclick m_Buttons0\nwait 6\nclick m_SkipBtn\nwait 1\nclick m_ConfirmButton\nwait 1\nclick m_DisAbleObj8\nwait 2\nscreen\n"));
         Assert.Contains("label m_NewComerTitle: First reward", s[1]);
         Assert.Contains("label m_NewComerNum: Progress 1/1", s[1]);
         Assert.Contains("label m_NewComerTitle: First hero draw", s[2]);
         Assert.Contains("label m_NewComerNum: Progress 0/1", s[2]);
         Assert.Contains("label m_ContentLabel: Money +300", s[2]);
         Assert.Contains("label m_MainMoney: 11800", s[2]);
+        Assert.Contains("label m_NewComerNum: Progress 1/1", s[3]);   // after a hero draw
     }
 }

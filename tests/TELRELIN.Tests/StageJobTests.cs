@@ -47,12 +47,20 @@ public class StageJobTests
     }
 
     [Fact]
-    public void EncounterBossAfterBattle()
+    public void EncounterBossFromLoginBeatenWithTheKey()
     {
-        string run = m_Jobs.Host(JobFixture.NewAccount("enc"), ToLobby("Eve") + "click m_CreateNewRoomBtn\nwait 3\nclick Area_3001\nclick Stage_3001\nwait 2\n"
-            + "click m_ApBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nclick m_Link1\nwait 4\nclick m_EncounterBtn\nwait 3\nscreen\n"
-            + "click m_StageObj\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 1\nclick m_Buttons0\nwait 30\nclick m_GetAwardBtn\nwait 2\nscreen\n");
-        Assert.Contains("label m_BossHP: 700 / 700", run);         // appeared after the won battle
+        // a player whose encounter boss, met in an earlier session, is still here at 350 HP: the home screen has it
+        // from the login; beaten with the key
+        string account = JobFixture.NewAccount("enc");
+        lock (GameServer.Store.Lock)
+        {
+            GameServer.Player pl = GameServer.Store.Create(account, "Eve" + (account.GetHashCode() & 0xFFFF), 1);
+            pl.Encounter = new TELRELIN.Network.Protocols.GameClient.GameServer.DB_ENCOUNTERBATTLE_DATA { lPlayerID = pl.Id, uMapAreaID = 7001,
+                iBossHP = 350, lEndTime = System.DateTime.Now.AddHours(1).Ticks };
+        }
+        string run = m_Jobs.Host(account, "wait 3\nclick m_StartBtn\nwait 8\nwait 4\nclick m_Buttons0\nclick m_EncounterBtn\nwait 3\nscreen\n"
+            + "click m_StageObj\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 1\nclick m_Buttons0\nwait 25\nclick m_GetAwardBtn\nwait 2\nscreen\n");
+        Assert.Contains("label m_BossHP: 350 / 700", run);         // from the login
         Assert.Contains("label m_KeyNum: 1", run);
         Assert.Contains("label m_WinBossName: Wandering Ogre", run); // beaten with the key
         Assert.Contains("label m_ContentLabel: Money +500, Hero Crystal x1", run);
