@@ -16,11 +16,13 @@ public class StageJobTests
     public void FightActivityStages()
     {
         string run = m_Jobs.Host(JobFixture.NewAccount("act"), ToLobby("Ann") + "click m_CreateNewRoomBtn\nwait 3\nscreen\n"
-            + "click Area_3002\nwait 1\nscreen\nclick Stage_3002\nwait 2\nclick m_ApBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n");
+            + "click Area_3002\nwait 1\nscreen\nclick Stage_3002\nwait 2\nclick m_ApBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"
+            + "click m_Link1\nwait 4\nclick m_EncounterBtn\nwait 3\nscreen\n");
         Assert.Contains("label m_StageName: Harvest Fair", run);      // opened by this week's activity
         Assert.Contains("label m_HeroName: Dalia", run);              // the hero's own stages
         Assert.Contains("label m_StageName: Dalia's Second Test", run);
         Assert.Contains("label m_GetExp: +25", run);                  // won Dalia's First Test
+        Assert.Contains("label m_BossHP: 700 / 700", run);            // an encounter boss appeared after the won battle
     }
 
     [Fact]
