@@ -72,6 +72,7 @@ namespace GameServer
 		{
 			var room = new Room { Battle = battle, Private = isPrivate, Max = area.number == _MAPAREADATA_.Number.TOGETHER ? 3 : 2 };
 			Rooms[room.Name] = room;
+			room.Held[battle.Player] = new List<ProtocolBase>();
 			battle.OnEnd = (b, win) =>
 			{
 				Rooms.Remove(room.Name);
@@ -144,17 +145,18 @@ namespace GameServer
 			BattleHero b = BattleRoom.MakeHero(pl, hero, true);
 			b.m_vPos = new fVector2(MapWaveData.m_AreaX[1], MapWaveData.m_AreaY[1 + r.Battle.Left.Count % 3]);
 			r.Battle.Left[b.m_lHeroID] = b;
-			// the others see the new hero come in
+			// the others see the new hero come in (a window still loading once it waits in the room)
 			BattleSendHero send = b.CreateSendHero();
 			send.lPlayerID = pl.Id;
 			var come = new M2C_BattleAction { sUID = r.Name, BActionS = new[] {
 				new BAction { cType = (byte)BAction.Type.Load_Hero_Data, aBSHero = new[] { send } },
 				new BAction { cType = (byte)BAction.Type.Show_Hero_Data, aHeroIDs = new[] { b.m_lHeroID } } } };
-			r.Battle.Reply(come);
+			foreach (List<ProtocolBase> held in r.Held.Values) held.Add(come);
+			if (!r.Held.ContainsKey(r.Leader)) r.Battle.Reply(come);
 			r.Battle.ToGuests(come);
 			r.Heros[pl] = hero.lUniqueID;
 			r.Sessions[pl] = s;
-			r.Battle.Guests.Add(s);
+			r.Held[pl] = new List<ProtocolBase>();
 			pl.Guesting = r;
 			Console.Error.WriteLine("GameServer: " + pl.Name + " joined room " + r.Name);
 			s.Send(r.Battle.Create(20));
@@ -162,7 +164,8 @@ namespace GameServer
 
 		/// <summary>
 		/// C2M_BattleStart of a room's leader or guest: while the room waits, the wait (and for the leader
-		/// the start button) with the time left to join; a guest of a started room goes straight in.
+		/// the start button) with the time left to join, then the heroes that came in while its window loaded;
+		/// a guest of a started room goes straight in.
 		/// </summary>
 		static bool RoomBattleStart(Session s, C2M_BattleStart p)
 		{
@@ -176,6 +179,9 @@ namespace GameServer
 			s.Send(new M2C_BattleStart { cResult = 3, sBattleUID = r.Name, cStartType = p.cStartType,
 				cBattleStatus = (byte)(r.Started ? BattleCalcBase.BattleState.RUN : BattleCalcBase.BattleState.WAIT_FOR_START),
 				lJoinWaitTime = r.Started ? 0 : left });
+			List<ProtocolBase> came;
+			if (r.Held.TryGetValue(pl, out came)) foreach (ProtocolBase m in came) s.Send(m);
+			r.Held.Remove(pl);
 			return true;
 		}
 

@@ -4,6 +4,7 @@
 // leader starts it.
 using System;
 using System.Collections.Generic;
+using TELRELIN.Network;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
 
 namespace GameServer
@@ -21,6 +22,9 @@ namespace GameServer
 		/// <summary>The players who joined, with the hero each brought and their connection.</summary>
 		public readonly Dictionary<Player, long> Heros = new Dictionary<Player, long>();
 		public readonly Dictionary<Player, Session> Sessions = new Dictionary<Player, Session>();
+		/// <summary>The players whose battle window is still loading (no C2M_BattleStart yet), with the heroes that came in
+		/// meanwhile: a loading window drops them, so they go out once it waits in the room.</summary>
+		public readonly Dictionary<Player, List<ProtocolBase>> Held = new Dictionary<Player, List<ProtocolBase>>();
 
 		public Player Leader { get { return Battle.Player; } }
 		public string Name { get { return Battle.Uid; } }

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: UnityEngine.Object (identity, null-equality of destroyed objects,
+// Stand-in for the Unity engine: UnityEngine.Object (identity, null-equality of destroyed objects
+// and of components that no game object carries,
 // Instantiate/Destroy) and the script attributes the project uses.
 using System;
 
@@ -15,7 +16,7 @@ namespace UnityEngine
         public int GetInstanceID() { return m_InstanceID; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed || (o is Component c && c.m_GameObject == null); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public static bool operator ==(Object a, Object b)
         {

@@ -80,7 +80,9 @@ namespace UnityEngine
         internal static Component CreateComponent(Type type, GameObject go)
         {
             var prev = Component.s_Constructing;
+            var prevType = Component.s_ConstructingType;
             Component.s_Constructing = go;
+            Component.s_ConstructingType = type;
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (System.Reflection.TargetInvocationException e)
@@ -88,7 +90,7 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
-            finally { Component.s_Constructing = prev; }
+            finally { Component.s_Constructing = prev; Component.s_ConstructingType = prevType; }
             c.m_GameObject = go;
             go.m_Components.Add(c);
             if (c is MonoBehaviour mb) s_Behaviours.Add(mb);

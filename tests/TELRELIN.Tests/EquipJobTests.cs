@@ -66,12 +66,14 @@ public class EquipJobTests
     }
 
     [Fact]
-    public void BagOpensABoxAndTurnsShardsIntoEquipmentThatTheHubExceeds()
+    public void BagOpensABoxAndTurnsShardsIntoEquipmentThatTheHubExceedsAndRanksUp()
     {
         string o = Run("eqi", "click m_ItemButton\nwait 2\nclick ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\nclick m_Buttons0\n"
             + "click ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\nclick m_Buttons0\nclick ItemUnit(Clone)\nclick m_UseItemBtn\nwait 3\nscreen\n"
             + "click m_Buttons0\nclick m_DisAbleObj7\nwait 2\nclick m_EquipBtnVer3\nwait 1\nclick m_EquipExceedBtn\nwait 2\nclick EquipUnit(Clone)\nwait 1\n"
-            + "click m_ExceedOKBtn\nwait 3\nscreen\nclick m_Buttons0\nclick m_ExceedOKBtn\nwait 3\nscreen\n");
+            + "click m_ExceedOKBtn\nwait 3\nscreen\nclick m_Buttons0\nclick m_ExceedOKBtn\nwait 3\nscreen\n"
+            + "click m_Buttons0\nclick m_DisAbleObj7\nwait 2\nclick m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nclick EquipUnit(Clone)\nwait 1\n"
+            + "click m_InfoBtn\nwait 1\nclick m_RankUpBtn\nwait 1\nscreen\nclick m_RankUpOKBtn\nclick m_Buttons0\nwait 3\nscreen\n");
         Assert.Contains("Opened: Bow Shard Equipment:Hunting Bow.", o);
         Assert.Contains("Opened: Small Chest Items: Forge Coke. Hero Crystal.  Gold: 300.", o);
         // the page makes Dalia's own piece; the exceed takes the new player's 10 seals, a second one finds none
@@ -79,6 +81,9 @@ public class EquipJobTests
         Assert.Contains("label m_ContentLabel: Dalia's Hymnal can now reach level 15.", o);
         Assert.Contains("label m_EquipLevel: LV.1/15", o);
         Assert.Contains("label m_ContentLabel: Not enough Oath Seal: an exceed takes 10.", o);
+        // her own piece ranks up with the materials of its own rows (13101 + rank - 1)
+        Assert.Contains("label m_Num: 7/3", o);
+        Assert.Contains("label m_EquipLevel: LV.1/25", o);
     }
 
     [Fact]

@@ -21,6 +21,7 @@ public class HeroTeamJobTests
         string o = Run("pt", "click m_MainStageBtnVer3\nwait 4\nclick MapPointObj(Clone)\nwait 3\n" + edit + "click m_TeamObj3\nclick 003Dalia\n" + back
             + edit + "click m_ExitBtn\n" + back + edit + "click m_AutoTeamBtn\nwait 2\n" + back);
         Assert.Matches("(?s)Power 5740\n.*nameLabel: Dalia.*Power 4181\n.*Power 5740\n.*nameLabel: Dalia", o);
+        Assert.DoesNotContain("Exception: ", o);    // a tap on a roster hero is no drag: its release stops at the drag model that is not there
     }
 
     [Fact]

@@ -17,8 +17,9 @@ public sealed class JobFixture : IDisposable
     /// <summary>A fresh account id for each run, so players of different tests never meet.</summary>
     public static string NewAccount(string job) { return job + "_" + Environment.ProcessId + "_" + (++s_Count); }
 
-    /// <summary>Runs the host with the account's sign-in and the script (and a setting "NAME=value" of its environment); returns what it printed.</summary>
-    public string Host(string account, string script, string setting = null)
+    /// <summary>Runs the host with the account's sign-in and the script (and a setting "NAME=value" of its environment), then
+    /// the lines that <paramref name="then"/> gives once it returns; returns what it printed and the exceptions it logged.</summary>
+    public string Host(string account, string script, string setting = null, Func<string> then = null)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "host.dll"))
         {
@@ -29,12 +30,16 @@ public sealed class JobFixture : IDisposable
         if (setting != null) info.Environment[setting.Split('=')[0]] = setting.Split('=')[1];
         using (var p = Process.Start(info))
         {
-            p.ErrorDataReceived += (s, e) => { };
+            var errors = new System.Text.StringBuilder();
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("Exception: ")) lock (errors) errors.AppendLine(e.Data); };
             p.BeginErrorReadLine();
-            p.StandardInput.Write(script.Replace("\r", "") + "\nquit\n");
+            p.StandardInput.Write(script.Replace("\r", "") + "\n");
+            p.StandardInput.Flush();
+            p.StandardInput.Write((then != null ? then() : "") + "\nquit\n");
             p.StandardInput.Close();
             string output = p.StandardOutput.ReadToEnd();
             p.WaitForExit();
+            output += errors.ToString();
             string log = Environment.GetEnvironmentVariable("TELRELIN_JOB_LOG");
             if (!string.IsNullOrEmpty(log)) File.WriteAllText(Path.Combine(log, account + ".txt"), output);
             return output;

@@ -28,22 +28,27 @@ public class StageJobTests
     [Fact]
     public void TogetherRoom()
     {
-        string leader = JobFixture.NewAccount("lead"), helper = JobFixture.NewAccount("help");
+        string leader = JobFixture.NewAccount("lead"), helper = JobFixture.NewAccount("help"), code = null;
         var lead = Task.Run(() => m_Jobs.Host(leader, ToLobby("Lea") + "click m_CreateNewRoomBtn\nwait 3\nclick m_SwitchActionModeBtns2\nclick Area_3004\n"
             + "click Stage_3004\nclick m_PublicBtn\nwait 2\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 100\nscreen\nclick m_StartBattleBtn\nwait 25\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
-        GameServer.Player pl = null;
-        while ((pl == null || GameServer.BattleRoom.Of(pl) == null) && !lead.IsCompleted) { Thread.Sleep(1000); pl = GameServer.Store.Find(leader); }
-        string code = pl.InviteId;
-        var help = Task.Run(() => m_Jobs.Host(helper, ToLobby("Hal") + "click m_HelpBtn\nwait 3\nclick m_SwitchActionModeBtns2\nwait 1\nscreen\nclick Room_" + code
-            + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 100\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n"));
+        // the helper waits in the lobby and types the room's code the moment the room is made (the leader's window still loads)
+        var help = Task.Run(() => m_Jobs.Host(helper, ToLobby("Hal"), null, () =>
+        {
+            GameServer.Player pl = null;
+            while ((pl == null || GameServer.BattleRoom.Of(pl) == null) && !lead.IsCompleted) { Thread.Sleep(100); pl = GameServer.Store.Find(leader); }
+            code = pl.InviteId;
+            return "type m_InputRoomNameLabel " + code + "\nclick m_EnterRoomBtn\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 135\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n";
+        }));
         while ((GameServer.Store.Find(helper) == null || GameServer.Store.Find(helper).Guesting == null) && !help.IsCompleted) Thread.Sleep(1000);
         string other = m_Jobs.Host(JobFixture.NewAccount("late"), ToLobby("Lou") + "type m_InputRoomNameLabel NOPE\nclick m_EnterRoomBtn\nwait 1\nscreen\n"
-            + "click m_Buttons0\ntype m_InputRoomNameLabel " + code + "\nclick m_EnterRoomBtn\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 70\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n");
+            + "click m_Buttons0\nclick m_HelpBtn\nwait 3\nclick m_SwitchActionModeBtns2\nwait 1\nscreen\nclick Room_" + code
+            + "\nwait 1\nclick MapHeroObj(Clone)\nclick m_ApBtn\nwait 100\nclick Sprite2DShow(Clone)\nwait 3\nscreen\n");
         Assert.Contains("label m_ContentLabel: No room by that name.", other);
         string l = lead.Result, h = help.Result;
         Assert.Contains("label m_JoinLabel: ", l);                       // the room waits for players
-        Assert.Contains("label m_StageName: Bonfire Square", h);        // the room, listed
-        Assert.Contains("label m_nameLabel: Lou", l);                    // three players in the room
+        Assert.Contains("label m_StageName: Bonfire Square", other);    // the room, listed
+        Assert.Contains("label m_nameLabel: Hal", l);                    // three players in the room, the first joined at once
+        Assert.Contains("label m_nameLabel: Lou", l);
         Assert.Contains("label m_GetExp: +25", l);                      // the leader started it; all three won
         Assert.Contains("label m_GetExp: +25", h);
         Assert.Contains("label m_GetExp: +25", other);
