@@ -36,10 +36,9 @@ public class AlertForBuild : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Static, so every open dialog passes the most recently created dialog's building to its
-    /// callbacks.
+    /// Per dialog, so every open dialog passes its own building to its callbacks.
     /// </summary>
-    static DB_BUILD_DATA m_DBBuild = null;
+    DB_BUILD_DATA m_DBBuild = null;
 
     public static List<AlertForBuild> g_Asks = new List<AlertForBuild>();
 
@@ -99,7 +98,7 @@ public class AlertForBuild : MonoBehaviour
         if (wnd.m_TitleLabel != null)
             wnd.m_TitleLabel.text = title;
 
-        m_DBBuild = dbBuild;
+        wnd.m_DBBuild = dbBuild;
 
         wnd.m_ContentLabel1.text = content1;
         wnd.m_ContentLabel2.text = content2;
