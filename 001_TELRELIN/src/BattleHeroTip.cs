@@ -78,6 +78,7 @@ public class BattleHeroTip : MonoBehaviour
     private bool m_bIsHeroSkill; //当前技能类型
     private bool m_bPressState; //是否按下中
     private bool m_bIsDeath;
+    private bool m_bDragging; //本次按下已开始拖动
     private float m_StartTime; //按下时间
 
     /// <summary>
@@ -269,8 +270,9 @@ public class BattleHeroTip : MonoBehaviour
             return;
 
         // An active mask means the skill is cooling; a press only reports that and may open the
-        // detail panel, with no drag.
-        if (m_HeroSkillMaskObj.activeSelf == true)
+        // detail panel, with no drag. A release that ends a drag begun before the cooldown still
+        // ends the drag.
+        if (m_HeroSkillMaskObj.activeSelf == true && (state == true || m_bDragging == false))
         {
             //CD函数状态，提示CD冷却即可
             CallBackDelegate(5, m_lHeroID, m_bIsHeroSkill, Vector3.zero);
@@ -281,6 +283,7 @@ public class BattleHeroTip : MonoBehaviour
             if (state == true)
             {
                 //当前技能未冷却
+                m_bDragging = true;
                 m_StartTime = Time.time;
                 // The drag object starts on the pressed icon so a release without movement is seen
                 // as a press inside the icon.
@@ -293,6 +296,7 @@ public class BattleHeroTip : MonoBehaviour
             {
                 // The skill decision is made before the drag object is reset, because UseSkill
                 // reads its position.
+                m_bDragging = false;
                 UseSkill();
                 //状态恢复
                 m_DragObj.transform.localPosition = Vector3.zero;
@@ -311,7 +315,7 @@ public class BattleHeroTip : MonoBehaviour
         if (m_bIsDeath == true)
             return;
 
-        if (m_EquipSkillMaskObj.activeSelf == true)
+        if (m_EquipSkillMaskObj.activeSelf == true && (state == true || m_bDragging == false))
         {
             //当前技能CD状态，提示CD冷却即可
             CallBackDelegate(5, m_lHeroID, m_bIsHeroSkill, Vector3.zero);
@@ -322,6 +326,7 @@ public class BattleHeroTip : MonoBehaviour
             if (state == true)
             {
                 //当前技能未冷却
+                m_bDragging = true;
                 m_StartTime = Time.time;
                 m_DragObj.transform.localPosition = m_EquipPic.transform.localPosition;
                 m_DragObj.SetActive(true);
@@ -330,6 +335,7 @@ public class BattleHeroTip : MonoBehaviour
             }
             else
             {
+                m_bDragging = false;
                 UseSkill();
                 //状态恢复
                 m_DragObj.transform.localPosition = Vector3.zero;
@@ -706,6 +712,7 @@ public class BattleHeroTip : MonoBehaviour
         // Clearing the press state ends any running drag, detail or press-effect coroutines on
         // their next frame.
         m_bPressState = false;
+        m_bDragging = false;
 
         //技能拖动框
         m_DragObj.transform.localPosition = Vector3.zero;
