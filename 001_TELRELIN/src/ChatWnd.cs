@@ -278,6 +278,7 @@ public class ChatWnd : BaseWnd
                 // stay in m_ChatDataS but are skipped when drawing.
                 if (((DB_CHAT)m_ChatDataS[tmpInt]).cType != (byte)CHAT_TYPE._CT_CHAT)  // cType이 귓말이 아니면 넘어간다.
                 {
+                    m_ChatLID = m_ChatDataS[tmpInt].lID;
                     continue;
                 }
 
@@ -338,6 +339,7 @@ public class ChatWnd : BaseWnd
                 // lines cannot open a profile.
                 if (((DB_CHAT)m_ChatDataS[tmpInt]).cType != (byte)CHAT_TYPE._CT_SYSTEM) // cType이 시스템이 아니면 넘어간다..
                 {
+                    m_ChatLID = m_ChatDataS[tmpInt].lID;
                     continue;
                 }
 
