@@ -100,6 +100,8 @@ public class DialogWnd : MonoBehaviour
 
     System.Action OnBack;
 
+    Coroutine m_AutoCoroutine = null;
+
     public static DialogWnd g_Instance = null;
 
     /// <summary>
@@ -312,7 +314,9 @@ public class DialogWnd : MonoBehaviour
     {
         isAutoDialog = !isAutoDialog;
         ChangeAutoStateColor();
-        StartCoroutine(AutoDialog(isAutoDialog));
+        if (m_AutoCoroutine != null)
+            StopCoroutine(m_AutoCoroutine);
+        m_AutoCoroutine = StartCoroutine(AutoDialog(isAutoDialog));
     }
 
     void ChangeAutoStateColor()
@@ -759,9 +763,9 @@ public class DialogWnd : MonoBehaviour
     }
 
     /// <summary>
-    /// One coroutine is started per toggle. A call with isAuto false returns at once. A call with
-    /// true loops for the life of the window, advancing every AutoSpec (3 s) only while
-    /// isAutoDialog is set.
+    /// One coroutine is started per toggle, replacing the previous one. A call with isAuto false
+    /// returns at once. A call with true loops until the next toggle, advancing every AutoSpec
+    /// (3 s) only while isAutoDialog is set.
     /// </summary>
     IEnumerator AutoDialog(bool isAuto)
     {
@@ -1249,7 +1253,7 @@ public class DialogWnd : MonoBehaviour
         m_TalkerNameObj.SetActive(!string.IsNullOrEmpty(m_TalkerName.text) && m_NowDialog.cHeroType != _DIALOG_.HeroType.Talk);
         m_TalkText.gameObject.SetActive(true);
 
-        if (!string.IsNullOrEmpty(m_NowDialog.pTalk))
+        if (!string.IsNullOrEmpty(m_NowDialog.pTitle))
         {
             m_TitleLabel.text = m_NowDialog.pTitle;
             m_TitleObj.SetActive(true);
