@@ -84,6 +84,7 @@ public class EditMineralWarPartyWnd : BaseWnd
 
         pPacket.mineralWarPartyEquips = pListEquip.ToArray();
         m_MainScreenControll.PostPacket(pPacket);
+        m_MainScreenControll.m_BackEvent.Pop();
         this.Close();
     }
     
