@@ -28,8 +28,8 @@ public class EffectPointParticle : EffectBase
 	}
 	
 	/// <summary>
-	/// Built once and cached; shared materials are returned, so changing them affects every user of
-	/// those materials.
+	/// Built once and cached; per-renderer material instances are returned, so changing them affects
+	/// only this effect's particles.
 	/// </summary>
 	public override List<Material> GetMaterials()
 	{
@@ -38,11 +38,11 @@ public class EffectPointParticle : EffectBase
 			m_Materials = new List<Material>();
 			foreach (ParticleSystem particleSystem in m_ParticleSystems)
 			{
-				m_Materials.AddRange(particleSystem.GetComponent<ParticleSystemRenderer>().sharedMaterials);
+				m_Materials.AddRange(particleSystem.GetComponent<ParticleSystemRenderer>().materials);
 			}
 			foreach (ParticleEmitter particleEmitter in m_ParticleEmitters)
 			{
-				m_Materials.AddRange(particleEmitter.GetComponent<ParticleRenderer>().sharedMaterials);
+				m_Materials.AddRange(particleEmitter.GetComponent<ParticleRenderer>().materials);
 			}
 		}
 		return m_Materials;
@@ -126,6 +126,14 @@ public class EffectPointParticle : EffectBase
 		if (m_GO != null)
 		{
 			Destroy(m_GO);
+		}
+		
+		if (m_Materials != null)
+		{
+			foreach (Material material in m_Materials)
+			{
+				Destroy(material);
+			}
 		}
 		
 		Destroy(this);

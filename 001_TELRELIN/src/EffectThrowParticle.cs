@@ -34,11 +34,11 @@ public class EffectThrowParticle : EffectBase
 			m_Materials = new List<Material>();
 			foreach (ParticleSystem particleSystem in m_ParticleSystems)
 			{
-				m_Materials.AddRange(particleSystem.GetComponent<ParticleSystemRenderer>().sharedMaterials);
+				m_Materials.AddRange(particleSystem.GetComponent<ParticleSystemRenderer>().materials);
 			}
 			foreach (ParticleEmitter particleEmitter in m_ParticleEmitters)
 			{
-				m_Materials.AddRange(particleEmitter.GetComponent<ParticleRenderer>().sharedMaterials);
+				m_Materials.AddRange(particleEmitter.GetComponent<ParticleRenderer>().materials);
 			}
 
 		}
@@ -104,6 +104,14 @@ public class EffectThrowParticle : EffectBase
 		if (m_GO != null)
 		{
 			Destroy(m_GO);
+		}
+
+		if (m_Materials != null)
+		{
+			foreach (Material material in m_Materials)
+			{
+				Destroy(material);
+			}
 		}
 
 		Destroy(this);

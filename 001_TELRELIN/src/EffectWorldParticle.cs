@@ -66,14 +66,14 @@ public class EffectWorldParticle : EffectBase
             // picked up; needs OnStart to have filled both arrays first.
             foreach (ParticleSystem pPs in m_ParticleSystems)
             {
-                // Uses sharedMaterials, so any change made through this list reaches every object
-                // sharing those materials.
-                m_Materials.AddRange(pPs.GetComponent<ParticleSystemRenderer>().sharedMaterials);
+                // Uses per-renderer material instances, so a change made through this list reaches
+                // only this effect's particles.
+                m_Materials.AddRange(pPs.GetComponent<ParticleSystemRenderer>().materials);
             }
 
             foreach (ParticleEmitter pPe in m_ParticleEmitters)
             {
-                m_Materials.AddRange(pPe.GetComponent<ParticleRenderer>().sharedMaterials);
+                m_Materials.AddRange(pPe.GetComponent<ParticleRenderer>().materials);
             }
         }
 
@@ -163,6 +163,13 @@ public class EffectWorldParticle : EffectBase
         if (m_GO != null)
         {
             UnityEngine.Object.Destroy(m_GO);
+        }
+        if (m_Materials != null)
+        {
+            foreach (Material material in m_Materials)
+            {
+                UnityEngine.Object.Destroy(material);
+            }
         }
         UnityEngine.Object.Destroy(this);
     }

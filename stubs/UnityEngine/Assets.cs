@@ -15,6 +15,8 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
+        internal Material() { }
+        public Material(Material source) { m_Colors = new Dictionary<string, Color>(source.m_Colors); name = source.name; }
         public bool HasProperty(string propertyName) { return propertyName == "_Color" || propertyName == "_TintColor" || m_Colors.ContainsKey(propertyName); }
         public Color GetColor(string propertyName) { return m_Colors.TryGetValue(propertyName, out var c) ? c : Color.white; }
         public void SetColor(string propertyName, Color value) { m_Colors[propertyName] = value; }
@@ -34,6 +36,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material[] sharedMaterials { get; set; } = new Material[0];
+        Material[] m_Materials;
+        // The first read gives this renderer its own copies of the shared materials.
+        public Material[] materials
+        {
+            get { return m_Materials ?? (m_Materials = System.Array.ConvertAll(sharedMaterials, m => m == null ? null : new Material(m))); }
+        }
     }
     public class ParticleRenderer : Renderer { }
     public class ParticleSystemRenderer : Renderer { }
