@@ -337,9 +337,9 @@ public class EquipDetailWnd : BaseWnd
 
                 m_MainScreenControll.m_NextWnd.transform.parent = m_MainScreenControll.transform;
 
-                // Preselects the first listed unit with the same equip id, which may be a
-                // different copy of the item than this one.
-                EquipUnit equipUnit = wnd.m_EquipUnitList.Find(r => r.m_DBEquipData.uEquipID == m_Equip.uEquipID);
+                // Preselects the listed unit with the same unique id, so this exact copy of the
+                // item is chosen.
+                EquipUnit equipUnit = wnd.m_EquipUnitList.Find(r => r.m_DBEquipData.lUniqueID == m_Equip.lUniqueID);
 
                 if (equipUnit != null)
                     equipUnit.OnClick();
