@@ -236,6 +236,10 @@ public class EquipMergeWnd : BaseWnd
             return;
         }
 
+        m_nSumAddEXP = 0;
+        m_TargetEquipEXP.text = string.Empty;
+        m_TargetEquipLevel.text = string.Empty;
+
         foreach (var item in EquipS)
         {
             TELRELIN.Network.Protocols.GameClient.GameServer.DB_EQUIP_DATA data = item.m_DBEquipData;
@@ -295,8 +299,7 @@ public class EquipMergeWnd : BaseWnd
                 }
             }
 
-            // m_nSumAddEXP is not reset in this method, so it relies on callers such as
-            // OnMergeCancel or ResetData having set it to 0 first.
+            // m_nSumAddEXP is set to 0 above, before the food items are summed.
             m_nSumAddEXP += iBaseEXP;  //计算被添加经验
         }
 
@@ -575,11 +578,15 @@ public class EquipMergeWnd : BaseWnd
         {
             nExceed = 50;
         }
+        else if (m_Equip.cRank == 6)
+        {
+            nExceed = 60;
+        }
         if (m_Equip.EquipData.uExclusiveHero != 0)
         {
             // The cap level is 10 per rank plus 5 per nExceed step; for example rank 3 with
             // nExceed 2 gives 30 + 2 * 5 = 40. Once the equipment already holds that level's
-            // experience, the merge is refused. A rank outside 1..5 leaves the base at 0.
+            // experience, the merge is refused. A rank outside 1..6 leaves the base at 0.
             if (m_Equip.lExp >= _EXPDATA_.g_ExclusiveEquipExp.GetExp((byte)(nExceed + m_Equip.nExceed * 5)))
             {
                 CommonAskWnd.CreateCommonAskWnd(
