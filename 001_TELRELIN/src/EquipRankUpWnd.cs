@@ -287,6 +287,10 @@ public class EquipRankUpWnd : BaseWnd
             }
             return;
         }
+        foreach (GameObject obj in m_IfRankMaxHide)
+        {
+            obj.SetActive(true);
+        }
         _EQUIPDATA_ Equip = _GAMEDATA_<_EQUIPDATA_>.GetData(m_Equip.uEquipID);
         if (Equip == null)
         {
@@ -530,8 +534,11 @@ public class EquipRankUpWnd : BaseWnd
     /// </summary>
     private bool CheckCanRankUpOrNot()
     {
-        // m_Equip is expected to be set before confirming, because it is dereferenced here without
-        // a null check.
+        // Nothing can be ranked up until an equipment has been selected.
+        if (null == m_Equip)
+        {
+            return false;
+        }
         if (m_Equip.cRank == 5)
         {
             CommonAskWnd.CreateCommonAskWnd(_STRINGDATA_.GetString(3006),
