@@ -597,11 +597,11 @@ public class EquipSellWnd : BaseWnd
         if (m_Parent == null)
         {
             {
-                // Auto-pick skips only equipped items. It then keeps those below rank 3 and takes
+                // Auto-pick skips equipped and locked items. It then keeps those below rank 3 and takes
                 // at most the first 10 in display order.
                 var List = m_EquipUnitList.FindAll((EquipUnit data) =>
                 {
-                    return !GData.PlayerParams.GetEquipUser(data.m_DBEquipData);
+                    return !GData.PlayerParams.GetEquipUser(data.m_DBEquipData) && !GData.PlayerParams.GetEquipLock(data.m_DBEquipData);
                 });
                 if (List.Count == 0)
                 {

@@ -16,11 +16,15 @@ public class EquipJobTests
     [Fact]
     public void ListLockAndDetails()
     {
-        string o = Run("eql", "click m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nscreen\nclick m_LockBtn\nwait 2\nscreen\nclick m_InfoBtn\nwait 2\nscreen\n");
+        string o = Run("eql", "click m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nscreen\nclick m_LockBtn\nwait 2\nscreen\nclick m_InfoBtn\nwait 2\nscreen\n"
+            + "click m_DisAbleObj7\nwait 2\nclick m_EquipBtnVer3\nwait 1\nclick m_EquipWndBtn\nwait 2\nclick EquipUnit(Clone) 5\nwait 1\nclick m_LockBtn\nwait 2\n"
+            + "click m_DisAbleObj8\nwait 2\nclick m_EquipSellBtn\nwait 2\nclick m_AutoSelectButton\nwait 1\nscreen\n");
         Assert.Contains("label m_NumLabel: 6/50", o);
         Assert.Contains("label m_LockLabel: Locked", o);
         Assert.Contains("label m_EquipComment: A plain sword of good iron.", o);
         Assert.Contains("label m_EquipEXP: 0/40", o);
+        // the sale's auto-pick takes the one free piece that is not locked
+        Assert.Contains("label m_SellCount: 1/10", o);
     }
 
     [Fact]
