@@ -29,10 +29,15 @@ public class ExplanationAnimation0105 : MonoBehaviour
 	Type m_Type;
 
 	/// <summary>
-	/// Positions are not reset here, so the loop resumes from wherever the sprites were left.
+	/// Finger and weapon copy are put back at their start points and the hurt hero and weapon icon
+	/// are shown, so the loop starts from the beginning.
 	/// </summary>
 	void OnEnable()
 	{
+		m_Finger.transform.localPosition = new Vector3 (0, -230, -15);
+		m_DragWeapon.transform.localPosition = new Vector3 (-150, -100, -10);
+		m_HurtedHeroSD.SetActive (true);
+		m_WeaponIcon.SetActive (true);
 		StartCoroutine (Play ());
 	}
 
