@@ -275,9 +275,8 @@ public static class GData
 
 	public static void SendMessageForFieldTask(int messageID, object param)
 	{
-		// Goes through PostMessage like PostMessageForFieldTask, so both field task helpers behave
-		// the same.
-		taskScheduler.PostMessage(TaskType.FieldTask, messageID, param);
+		// Goes through SendMessage like the other SendMessage helpers.
+		taskScheduler.SendMessage(TaskType.FieldTask, messageID, param);
 	}
 
 	#endregion
