@@ -241,7 +241,7 @@ public class GYMSelectHeroWnd : BaseWnd
         //exp
         float preRate = 0.2f + 0.8f * _EXPDATA_.g_HeroExp.GetExpRate(hero.level, hero.exp);
         m_OldExp.fillAmount = preRate;
-        m_AddExp.fillAmount = 0.2f + 0.8f * _EXPDATA_.g_GeneralEquipExp.GetExpRate(hero.level, gymData.uExpAdd + hero.exp);
+        m_AddExp.fillAmount = 0.2f + 0.8f * _EXPDATA_.g_HeroExp.GetExpRate(hero.level, gymData.uExpAdd + hero.exp);
 
         string spriteName = "Data/MERC/face/" + hero.heroID + "/face";
         if (!string.IsNullOrEmpty(spriteName))
