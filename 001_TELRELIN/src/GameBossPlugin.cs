@@ -23,6 +23,8 @@ public class GameBossPlugin : MonoBehaviour {
 		// A stored init failure message makes every login fail at once with that message, and the
 		// Java login is never called.
 		if (sdkInitResult != null) {
+			OnLoginSucceeded = okAction;
+			OnLoginFailed = failAction;
 			loginFailed(sdkInitResult);
 			return;
 		}
