@@ -233,16 +233,16 @@ public class GameMainObject : MonoBehaviour
 		((Camera)m_CameraMain.GetComponent<Camera>()).aspect = AspectRatio;
 		if (((float)Screen.width)>(((float)Screen.height)*AspectRatio))
 		{
-			// Despite its name, this is the height fraction. On a 2400x1080 screen it is
-			// 1080*1.778/2400 = 0.8, so the rect is y 0.1 to 0.9; the axes look swapped compared
-			// with the size check.
+			// This is the width fraction. On a 2400x1080 screen it is
+			// 1080*1.778/2400 = 0.8, so the rect is x 0.1 to 0.9, matching
+			// the size check.
 			float fPixelRectWidth = ((float)Screen.height)* AspectRatio/((float)Screen.width);
-			((Camera)m_CameraMain.GetComponent<Camera>()).rect = new Rect(0,0.5f - fPixelRectWidth/2.0f,1,fPixelRectWidth);
+			((Camera)m_CameraMain.GetComponent<Camera>()).rect = new Rect(0.5f - fPixelRectWidth/2.0f,0,fPixelRectWidth,1);
 		}
 		else
 		{
 			float fPixelRectHeight = ((float)Screen.width)/AspectRatio /((float)Screen.height);
-			((Camera)m_CameraMain.GetComponent<Camera>()).rect = new Rect(0.5f - fPixelRectHeight/2.0f,0,fPixelRectHeight,1);
+			((Camera)m_CameraMain.GetComponent<Camera>()).rect = new Rect(0,0.5f - fPixelRectHeight/2.0f,1,fPixelRectHeight);
 		}
 
 		m_LastScreenWidth = Screen.width;
