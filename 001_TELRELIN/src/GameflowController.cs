@@ -2223,9 +2223,9 @@ public class GameflowController : MonoBehaviour
     }
 
 
-    // Month-login awards go to the keep-login display; others refresh the town resources. GetData
-    // must find uAwardID or this line throws.
-    if( _GAMEDATA_<uint,_AWARDDATA_>.GetData( recvparam.uAwardID ).FinType == _AWARDDATA_.AwardFinType.AFT_MONTHLOGIN )
+    // Month-login awards go to the keep-login display; others refresh the town resources. Only a
+    // normal award (cType 0) is looked up, and GetData must find its uAwardID or this line throws.
+    if( recvparam.cType == 0 && _GAMEDATA_<uint,_AWARDDATA_>.GetData( recvparam.uAwardID ).FinType == _AWARDDATA_.AwardFinType.AFT_MONTHLOGIN )
     {
       m_MainScreenControll.KeepLogin( recvparam );
     }
