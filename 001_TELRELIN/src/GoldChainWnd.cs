@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using TELRELIN.GameData;
 using TELRELIN.Network.Protocols.GameClient.GameServer;
@@ -184,7 +185,7 @@ public class GoldChainWnd : BaseWnd {
                     m_AtkDetail.text = _TechXml.pComment;
                     // The effect string is parsed as a fraction and shown as a percent with one
                     // decimal. For example, "0.125" becomes 12.5.
-                    m_OriginAtk = Math.Round(Double.Parse(_TechXml.pEffect) * 100, 1);
+                    m_OriginAtk = Math.Round(Double.Parse(_TechXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 }
             }
             else if (_TechData.uTechID == (uint)_Tech_.TechType.TechType_DEF) {
@@ -195,7 +196,7 @@ public class GoldChainWnd : BaseWnd {
                 if (_TechXml != null && _TechXml.bOpen) {
                     m_TotalPoints -= _TechData.cLevel;
                     m_DefDetail.text = _TechXml.pComment;
-                    m_OriginDef = Math.Round(Double.Parse(_TechXml.pEffect) * 100, 1);
+                    m_OriginDef = Math.Round(Double.Parse(_TechXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 }
             }
             else if (_TechData.uTechID == (uint)_Tech_.TechType.TechType_MONEY) {
@@ -206,7 +207,7 @@ public class GoldChainWnd : BaseWnd {
                 if (_TechXml != null && _TechXml.bOpen) {
                     m_TotalPoints -= _TechData.cLevel;
                     m_MoneyDetail.text = _TechXml.pComment;
-                    m_OriginMoney = Math.Round(Double.Parse(_TechXml.pEffect) * 100, 1);
+                    m_OriginMoney = Math.Round(Double.Parse(_TechXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 }
             }
             else if (_TechData.uTechID == (uint)_Tech_.TechType.TechType_EXP) {
@@ -217,7 +218,7 @@ public class GoldChainWnd : BaseWnd {
                 if (_TechXml != null && _TechXml.bOpen) {
                     m_TotalPoints -= _TechData.cLevel;
                     m_ExpDetail.text = _TechXml.pComment;
-                    m_OriginExp = Math.Round(Double.Parse(_TechXml.pEffect) * 100, 1);
+                    m_OriginExp = Math.Round(Double.Parse(_TechXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 }
             }
         }
@@ -252,7 +253,7 @@ public class GoldChainWnd : BaseWnd {
             // not summed.
             _Tech_ _AtkXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(100 + m_NewAtkCount));
             if (_AtkXml != null) {
-                m_NewAtk = Math.Round(Double.Parse(_AtkXml.pEffect) * 100, 1);
+                m_NewAtk = Math.Round(Double.Parse(_AtkXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 _strMessage += _STRINGDATA_.GetString(4102u) + ":" + m_OriginAtk + "%" + "->" + m_NewAtk + "%" + "\n";
             }
         }
@@ -260,7 +261,7 @@ public class GoldChainWnd : BaseWnd {
         if (m_NewDefCount > m_OldDefCount) {
             _Tech_ _DefXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(200 + m_NewDefCount));
             if (_DefXml != null) {
-                m_NewDef = Math.Round(Double.Parse(_DefXml.pEffect) * 100, 1);
+                m_NewDef = Math.Round(Double.Parse(_DefXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 _strMessage += _STRINGDATA_.GetString(4103u) + ":" + m_OriginDef + "%" + "->" + m_NewDef + "%" + "\n";
             }
         }
@@ -268,14 +269,14 @@ public class GoldChainWnd : BaseWnd {
         if (m_NewMoneyCount > m_OldMoneyCount) {
             _Tech_ _MoneyXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(300 + m_NewMoneyCount));
             if (_MoneyXml != null) {
-                m_NewMoney = Math.Round(Double.Parse(_MoneyXml.pEffect) * 100, 1);
+                m_NewMoney = Math.Round(Double.Parse(_MoneyXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 _strMessage += _STRINGDATA_.GetString(4104u) + ":" + m_OriginMoney + "%" + "->" + m_NewMoney + "%" + "\n";
             }
         }
         if (m_NewExpCount > m_OldExpCount) {
             _Tech_ _ExpXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(400 + m_NewExpCount));
             if (_ExpXml != null) {
-                m_NewExp = Math.Round(Double.Parse(_ExpXml.pEffect) * 100, 1);
+                m_NewExp = Math.Round(Double.Parse(_ExpXml.pEffect, CultureInfo.InvariantCulture) * 100, 1);
                 _strMessage += _STRINGDATA_.GetString(4105u) + ":" + m_OriginExp + "%" + "->" + m_NewExp + "%" + "\n";
             }
         }
@@ -346,34 +347,42 @@ public class GoldChainWnd : BaseWnd {
         if (m_TotalPoints <= 0)
             return;
         if (techType == _Tech_.TechType.TechType_ATK) {
+            _Tech_ _AtkXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(100 + m_NewAtkCount + 1));
+            // Nothing changes when the table has no row for the next level.
+            if (_AtkXml == null)
+                return;
             m_NewAtkCount += 1;
             m_AtkPoint.text = m_NewAtkCount.ToString();
-            _Tech_ _AtkXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(100 + m_NewAtkCount));
-            // Assumes a table row exists for the next level; a missing row throws here.
             m_AtkDetail.text = _AtkXml.pComment;
             m_AtkPoint.color = Color.green;
             m_AtkDetail.color = Color.green;
         }
         else if (techType == _Tech_.TechType.TechType_DEF) {
+            _Tech_ _DefXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(200 + m_NewDefCount + 1));
+            if (_DefXml == null)
+                return;
             m_NewDefCount += 1;
             m_DefPoint.text = m_NewDefCount.ToString();
-            _Tech_ _DefXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(200 + m_NewDefCount));
             m_DefDetail.text = _DefXml.pComment;
             m_DefPoint.color = Color.green;
             m_DefDetail.color = Color.green;
         }
         else if (techType == _Tech_.TechType.TechType_MONEY) {
+            _Tech_ _MoneyXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(300 + m_NewMoneyCount + 1));
+            if (_MoneyXml == null)
+                return;
             m_NewMoneyCount += 1;
             m_MoneyPoint.text = m_NewMoneyCount.ToString();
-            _Tech_ _MoneyXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(300 + m_NewMoneyCount));
             m_MoneyDetail.text = _MoneyXml.pComment;
             m_MoneyPoint.color = Color.green;
             m_MoneyDetail.color = Color.green;
         }
         else if (techType == _Tech_.TechType.TechType_EXP) {
+            _Tech_ _ExpXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(400 + m_NewExpCount + 1));
+            if (_ExpXml == null)
+                return;
             m_NewExpCount += 1;
             m_ExpPoint.text = m_NewExpCount.ToString();
-            _Tech_ _ExpXml = _GAMEDATA_<uint, _Tech_>.GetData(Convert.ToUInt32(400 + m_NewExpCount));
             m_ExpDetail.text = _ExpXml.pComment;
             m_ExpPoint.color = Color.green;
             m_ExpDetail.color = Color.green;
