@@ -37,7 +37,7 @@ public class HeroActivity : MonoBehaviour
 		m_Number.text = string.Empty;
 		
 		// Picks the first event targeting this map area that is active at server time; if none
-		// matches, m_Activity stays null and GetEndTime will fail when it reads date_end.
+		// matches, m_Activity stays null and GetEndTime treats the event as ended.
 		m_Activity = GData.PlayerParams.m_Activities.FirstOrDefault(x => x.target == aMapArea.id && x.IsActive(GData.ServerTime));
 		// Polls every 5 seconds by method name; renaming GetEndTime silently stops the countdown.
 		// A second SetData call starts a second repeating invoke.
@@ -55,7 +55,7 @@ public class HeroActivity : MonoBehaviour
 
 	private void GetEndTime()
 	{
-		var lSpan = m_Activity.date_end - GData.ServerTime;
+		var lSpan = m_Activity != null ? m_Activity.date_end - GData.ServerTime : TimeSpan.Zero;
 		if(lSpan.TotalSeconds > 0)
 		{
 			// Hours are floored from TotalHours so spans over a day keep counting up, e.g. 26.5
