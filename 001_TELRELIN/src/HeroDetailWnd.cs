@@ -583,6 +583,19 @@ public class HeroDetailWnd : BaseWnd
             // m_RelateData is replaced on every combo refresh, and SetRelateHero reads it later.
             // Entries go into slots by enumeration order, and SetComboHero ignores any after the
             // third.
+            m_ComboHerosIndex.Clear();
+            for (int i = 0; i < m_ComboHeroName.Length; i++)
+            {
+                m_ComboHeroName[i].text = string.Empty;
+            }
+            for (int i = 0; i < m_HeroEquipAttachObj.Length; i++)
+            {
+                if (m_HeroEquipAttachObj[i] != null)
+                {
+                    DestroyImmediate(m_HeroEquipAttachObj[i].gameObject);
+                    m_HeroEquipAttachObj[i] = null;
+                }
+            }
             if (_RELATEDDATA_.m_RelatedData.TryGetValue(heroData.id, out m_RelateData))
             {
                 if (m_RelateData != null)
@@ -602,8 +615,8 @@ public class HeroDetailWnd : BaseWnd
         }
     }
     /// <summary>
-    /// Maps a combo slot index to the hero ID shown in that slot. Entries are overwritten but never
-    /// removed, so a slot keeps its ID from an earlier hero if the current one fills fewer slots.
+    /// Maps a combo slot index to the hero ID shown in that slot. Entries are cleared on each combo
+    /// refresh before the current hero's slots are filled.
     /// </summary>
     Dictionary<int, uint> m_ComboHerosIndex = new Dictionary<int, uint>();
     /// <summary>
