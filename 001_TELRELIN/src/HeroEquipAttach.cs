@@ -336,6 +336,8 @@ public class HeroEquipAttach : MonoBehaviour
         string path = @"Data/MERC/ani/" + heroData.id + "/ani";
 
        
+            if (this.m_HeroObj != null)
+                Destroy(this.m_HeroObj);
             this.m_HeroObj = (GameObject)Instantiate(GData.dataLoadManager.LoadObject(path));
             this.m_HeroObj.layer = gameObject.layer;
             GameMainObject.InitTransform(gameObject.transform, m_HeroObj.transform, Vector3.zero);
@@ -398,6 +400,8 @@ public class HeroEquipAttach : MonoBehaviour
     {
         string path = "Data/MERC/ani/" + uXID + "/ani";
 
+        if (this.m_HeroObj != null)
+            Destroy(this.m_HeroObj);
         this.m_HeroObj = (GameObject)Instantiate(GData.dataLoadManager.LoadObject(path));
         this.m_HeroObj.layer = gameObject.layer;
 
@@ -602,6 +606,13 @@ public class HeroEquipAttach : MonoBehaviour
                 this.m_WeaponBone02 = this.m_HeroAni.skeleton.FindBone(this.m_pSlotName + "_2");
             }
         }
+        else
+        {
+            this.HideElementEffect(ref this.m_WeaponForeEffect01Object);
+            this.HideElementEffect(ref this.m_WeaponBackEffect01Object);
+            this.HideElementEffect(ref this.m_WeaponForeEffect02Object);
+            this.HideElementEffect(ref this.m_WeaponBackEffect02Object);
+        }
 
         this.ChangeDirection(true);
     }
@@ -619,6 +630,15 @@ public class HeroEquipAttach : MonoBehaviour
         }
 
         effectObject = GData.CreateEffectObject(stPath, this.transform);
+    }
+
+    private void HideElementEffect(ref GameObject effectObject)
+    {
+        if (effectObject != null)
+        {
+            DestroyImmediate(effectObject);
+        }
+        effectObject = null;
     }
 
     /// <summary>
