@@ -273,6 +273,13 @@ public class HeroEquipWnd : BaseWnd
         }
         else
         {
+            m_NowSelectEquip = null;
+            m_HeroRange.text = string.Empty;
+            if (m_HeroEquipAttachObj != null)
+            {
+                UnityEngine.Object.DestroyImmediate(m_HeroEquipAttachObj.gameObject);
+                m_HeroEquipAttachObj = null;
+            }
             m_HeroHP.text = attr[0].ToString();
             m_HeroATK.text = attr[1].ToString();
             m_HeroDEF.text = attr[2].ToString();
@@ -454,8 +461,12 @@ public class HeroEquipWnd : BaseWnd
                 m_HeroAddSPD.text = "+0";
             }
 
-            // This assumes SetHeroAni already built m_HeroEquipAttachObj, which needs a worn or
-            // selected equip.
+            // When no model exists yet, SetHeroAni builds it with this equip.
+            if (m_HeroEquipAttachObj == null)
+            {
+                m_NowSelectEquip = equip;
+                SetHeroAni();
+            }
             m_HeroEquipAttachObj.UpdateEquipPic(equip);
             m_HeroEquipAttachObj.SetAtk(1, true);
         }
@@ -482,8 +493,10 @@ public class HeroEquipWnd : BaseWnd
     //更换英雄装备
     public void ChangeHeroEquip(UnityEngine.GameObject obj)
     {
-        // This compares against the equip last previewed or loaded. m_NowSelectHero and
-        // m_NowSelectEquip must both be set before OK is pressed, or this dereference throws.
+        // This compares against the equip last previewed or loaded. m_NowSelectHero must be set
+        // before OK is pressed, or this dereference throws; with no equip chosen nothing is sent.
+        if (m_NowSelectEquip == null)
+            return;
         if (m_NowSelectHero.lEquipUID == m_NowSelectEquip.lUniqueID)
         {
             // 已经装备了同一件，不应有任何改变
