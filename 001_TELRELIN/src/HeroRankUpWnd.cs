@@ -298,6 +298,12 @@ public class HeroRankUpWnd : BaseWnd
         m_CostItem[2].gameObject.SetActive(false);
 
         iData = _GAMEDATA_<uint, _ITEMDATA_>.GetData(itemID);
+        m_CostItem[1].gameObject.SetActive(iData != null);
+        if (iData == null)
+        {
+            m_NeedMoney.text = GetUPRankNeedMoney(m_Hero.rank).ToString();
+            return;
+        }
         m_CostItem[1].m_EquipPic.atlas = GData.dataLoadManager.LoadAtlas(iData.pAtlas, false);
         m_CostItem[1].m_EquipPic.spriteName = iData.pSprite;
         m_CostItem[1].m_RankpPic.spriteName = "0111";
