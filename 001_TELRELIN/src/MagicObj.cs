@@ -160,7 +160,7 @@ public class MagicObj : MonoBehaviour
 		UISprite m_LineSkillPic = (!m_LineSkillOur.activeSelf) ? m_LineSkillEnemyPic : m_LineSkillOurPic;
 		while (true)
 		{
-			if (base.transform.localPosition.x > m_TargetPos.x)
+			if (base.transform.position.x > m_TargetPos.x)
 			{
 				m_LineSkill.transform.localScale = new Vector3(-1f, 1f, 1f);
 				// 640 is used as the half-width of the screen, so the width reaches from the hero
@@ -240,9 +240,9 @@ public class MagicObj : MonoBehaviour
 		{
 			StopCoroutine(SetArrowSkillCo());
 		}
-		// Hidden first and destroyed one frame later.
+		// Hidden first and destroyed at the end of the frame.
 		base.gameObject.SetActive(false);
-		yield return new WaitForEndOfFrame();
 		UnityEngine.Object.Destroy(base.gameObject);
+		yield return new WaitForEndOfFrame();
 	}
 }
