@@ -430,7 +430,8 @@ public class MainMapWnd : BaseWnd
 		
 		m_MapPointAreaBoxCollider.SetActive(true);
 		
-		StartCoroutine(HeroWalk(dbMapData, aMapPointObj, m_SDStandPoint.m_Index, aMapPointObj.m_Index));
+		int startIndex = (m_SDStandPoint != null && m_HeroEquipAttachObj != null) ? m_SDStandPoint.m_Index : aMapPointObj.m_Index;
+		StartCoroutine(HeroWalk(dbMapData, aMapPointObj, startIndex, aMapPointObj.m_Index));
 		
 		m_SDStandPoint = aMapPointObj;
 	}
@@ -549,8 +550,11 @@ public class MainMapWnd : BaseWnd
 		
 		aMapPointObj.m_StepObj.SetActive(true);
 		m_MapPointAreaBoxCollider.SetActive(false);
-		m_HeroEquipAttachObj.ChangeDirection(false);
-		m_HeroEquipAttachObj.transform.localPosition = new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		if (m_HeroEquipAttachObj != null)
+		{
+			m_HeroEquipAttachObj.ChangeDirection(false);
+			m_HeroEquipAttachObj.transform.localPosition = new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		}
 	}
 	
 	public void StageDetailReadyBtnDelegate()

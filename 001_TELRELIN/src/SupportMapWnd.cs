@@ -401,7 +401,8 @@ public class SupportMapWnd : BaseWnd
 		}
 		m_MapPointAreaBoxCollider.SetActive(true);
 
-		StartCoroutine(HeroWalk(dbMapData,aMapPointObj,m_SDStandPoint.m_Index,aMapPointObj.m_Index));
+		int startIndex = (m_SDStandPoint != null && m_HeroEquipAttachObj != null) ? m_SDStandPoint.m_Index : aMapPointObj.m_Index;
+		StartCoroutine(HeroWalk(dbMapData,aMapPointObj,startIndex,aMapPointObj.m_Index));
 		// The stand point is moved before the walk ends so the next walk starts from the
 		// destination.
 		m_SDStandPoint					= aMapPointObj;
@@ -409,7 +410,7 @@ public class SupportMapWnd : BaseWnd
 
 	IEnumerator HeroWalk(DB_MAP_DATA dbMapData,MapPointObj aMapPointObj,int startIndex,int endIndex)
 	{
-		float initScale					= m_HeroEquipAttachObj.transform.localScale.y;
+		float initScale					= m_HeroEquipAttachObj != null ? m_HeroEquipAttachObj.transform.localScale.y : 0f;
 		if (startIndex < endIndex)
 		{
 			m_HeroEquipAttachObj.SetMove();
@@ -500,8 +501,11 @@ public class SupportMapWnd : BaseWnd
 		m_NowDBMapData					= dbMapData;
 		aMapPointObj.m_StepObj.SetActive(true);
 		m_MapPointAreaBoxCollider.SetActive(false);
-		m_HeroEquipAttachObj.transform.localScale						= new Vector3(-initScale, initScale, 1);
-		m_HeroEquipAttachObj.transform.localPosition					= new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		if (m_HeroEquipAttachObj != null)
+		{
+			m_HeroEquipAttachObj.transform.localScale						= new Vector3(-initScale, initScale, 1);
+			m_HeroEquipAttachObj.transform.localPosition					= new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		}
 		yield break;
 	}
 
