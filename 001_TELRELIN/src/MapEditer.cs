@@ -158,7 +158,7 @@ public class MapEditer : MonoBehaviour
     /// </summary>
     public Vector3 GetPoint(int index)
     {
-        return m_MapEditerMapPoints[index].transform.position;
+        return m_MapEditerMapPoints[index].transform.localPosition;
     }
 
     /// <summary>
@@ -190,7 +190,7 @@ public class MapEditer : MonoBehaviour
         {
             // Output matches the stored layout: all rounded x;y pairs in index order, then each
             // line height, every value followed by ";".
-            strResult += (System.Math.Round(m_MapEditerMapPoints[i].transform.position.x) + ";" + System.Math.Round(m_MapEditerMapPoints[i].transform.position.y) + ";");
+            strResult += (System.Math.Round(m_MapEditerMapPoints[i].transform.localPosition.x) + ";" + System.Math.Round(m_MapEditerMapPoints[i].transform.localPosition.y) + ";");
         }
         for (int i = 0; i < m_MapEditerLines.Count; ++i)
         {
