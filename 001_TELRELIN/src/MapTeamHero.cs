@@ -35,7 +35,7 @@ public class MapTeamHero : MonoBehaviour
         Init();
         UIEventListener.Get(this.gameObject).onClick = (GameObject obj) =>
         {
-            if (m_DBHeroData != null)
+            if (m_DBHeroData != null && m_MapTeamHeroDelegate != null)
             {
                 m_MapTeamHeroDelegate(m_DBHeroData);
             }
