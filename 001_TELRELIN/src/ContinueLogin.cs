@@ -187,6 +187,10 @@ public class ContinueLogin : MonoBehaviour
 
     public void OpenTodayAward()
     {
+        if (m_MonthData == null)
+        {
+            return;
+        }
         m_AwardName.text = _GAMEDATA_<_STRINGDATA_>.GetData(651).pString;
         // Only the first positive field is shown, checked in this order: Reputation, Money, Point,
         // AP, Exp, item, equip. If none match, the detail text is left unchanged.

@@ -133,6 +133,7 @@ public class MonthLoginControl : MonoBehaviour {
                 // Example: id 209 matches Count 9.
                 if (m_AwardRecord != null && (allMonthList[i].id % 100 == m_AwardRecord.Count))
                 {
+                    m_MonthData = allMonthList[i];
                     // 要弹出来的月奖励
                     if (m_ShowMonthLoginAward == false)
                     {
@@ -297,6 +298,10 @@ public class MonthLoginControl : MonoBehaviour {
 
     public void OpenTodayAward()
     {
+        if (m_MonthData == null)
+        {
+            return;
+        }
         m_AwardName.text = TELRELIN.GameData._GAMEDATA_<uint,TELRELIN.GameData._STRINGDATA_>.GetData(651).pString;
         // Only the first positive reward kind is described, in the order reputation, money, point,
         // AP, exp, item, equip, so a day with several kinds shows just one of them.
