@@ -33,6 +33,7 @@ public class SceneEffect : MonoBehaviour
 
         // Old effect objects are destroyed right away, before the new effect's coroutine adds
         // more.
+        StopAllCoroutines();
         foreach (var obj in m_EffectObjectList)
         {
             DestroyImmediate(obj);
