@@ -177,8 +177,8 @@ public class SelectHeroWnd : BaseWnd
         }
         m_ExclamationMarkSprites[0].SetActive(isNewHero);
         m_ExclamationMarkSprites[1].SetActive(isCanEquip);
-        m_ExclamationMarkSprites[2].SetActive(isExceed);
-        m_ExclamationMarkSprites[3].SetActive(isUpgrade);
+        m_ExclamationMarkSprites[2].SetActive(isUpgrade);
+        m_ExclamationMarkSprites[3].SetActive(isExceed);
         // The fifth mark (party) is always hidden here.
         m_ExclamationMarkSprites[4].SetActive(false);
     }
