@@ -92,6 +92,7 @@ public class StageDetail : MonoBehaviour {
 			return;
 		}
 		m_DBMapData = dbMapData;
+		m_RoomObj = null;
 		m_IsPrivate = isPrivate;
 		m_ActionType = ActionType.CreateRoom;
 		m_ActionMode = actionMode;
@@ -145,6 +146,7 @@ public class StageDetail : MonoBehaviour {
 			return;
 		}
 		m_RoomObj = aRoomObj;
+		m_DBMapData = null;
 		m_IsPrivate = isPrivate;
 		m_ActionType = ActionType.Help;
 		m_ActionMode = actionMode;
@@ -320,6 +322,7 @@ public class StageDetail : MonoBehaviour {
 			DestroyImmediate( data.gameObject );
 		}
 		m_MapShowObjs.Clear();
+		m_AllGiftDatas.Clear();
 
 		//展示数据
 		if( m_AllGiftDatas.Count == 0 )
