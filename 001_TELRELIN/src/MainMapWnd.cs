@@ -155,6 +155,10 @@ public class MainMapWnd : BaseWnd
 				aMapAreaData = null;
 			}
 		}
+		if (aMapAreaData == null)
+		{
+			return;
+		}
 		
 		//关卡左右箭头
 		GameData._MAPDATA_ [] MapDatas = GameData._GAMEDATA_<uint, GameData._MAPDATA_>.GetDataList().Where(m => (m.uAreaXID == m_MapAreaID)).OrderBy(m => m.id).ToArray();

@@ -171,6 +171,10 @@ public class SupportMapWnd : BaseWnd
 		{
 			aMapAreaData				= null;
 		}
+		if (aMapAreaData == null)
+		{
+			return;
+		}
 		_MAPDATA_[] mapDatas			= _GAMEDATA_<uint, _MAPDATA_>.GetDataList().Where(m => m.uAreaXID == m_MapAreaID).OrderBy(m => m.id).ToArray();
 		_MAPDATA_ md					= null;
 		// With no stored layout, points are laid in a row 100 units apart starting at x = -537 and
