@@ -6,8 +6,18 @@ namespace UnityEngine
 {
     public class Shader : Object { }
     public class Texture : Object { }
-    public class Texture2D : Texture { }
-    public class Sprite : Object { }
+    public class Texture2D : Texture
+    {
+        internal Texture2D() { }
+        public Texture2D(int width, int height) { }
+        public void SetPixel(int x, int y, Color color) { }
+        public void Apply() { }
+    }
+    public class Sprite : Object
+    {
+        Sprite() { }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
+    }
     public class AudioClip : Object { }
     public class Animation : Behaviour { }
     public class Animator : Behaviour { }
