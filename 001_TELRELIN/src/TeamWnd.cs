@@ -101,12 +101,10 @@ public class TeamWnd : BaseWnd
 
         if (Hostel.g_Instance == null)
         {
-            // Registered only when no Hostel instance exists. It uses +=, so each call adds one
-            // more handler to the same button.
-            UIEventListener.Get(m_MainScreenControll.m_DisAbleObj[7]).onClick += delegate
-            {
-                TeamList.g_Instance.SendTeamHeroData();
-            };
+            // Registered only when no Hostel instance exists. The handler is removed before it is
+            // added, so the button holds at most one copy of it.
+            UIEventListener.Get(m_MainScreenControll.m_DisAbleObj[7]).onClick -= OnDisAbleObjClick;
+            UIEventListener.Get(m_MainScreenControll.m_DisAbleObj[7]).onClick += OnDisAbleObjClick;
         }
 
         // Any old TeamList is removed immediately rather than at frame end. That way the null
@@ -119,6 +117,19 @@ public class TeamWnd : BaseWnd
 
         // Order reads TeamList.g_Instance.m_TeamObj, so it must run after TeamList exists.
         Order();
+    }
+
+    private static void OnDisAbleObjClick(GameObject go)
+    {
+        if (TeamList.g_Instance != null)
+            TeamList.g_Instance.SendTeamHeroData();
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        if (m_MainScreenControll != null)
+            UIEventListener.Get(m_MainScreenControll.m_DisAbleObj[7]).onClick -= OnDisAbleObjClick;
     }
 
     /// <summary>
