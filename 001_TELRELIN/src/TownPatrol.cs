@@ -287,9 +287,8 @@ public class TownPatrol : MonoBehaviour {
 		if (hero.m_PatrolHeroType == DB_TOWN_DATA.PatrolHeroType.Simple)
 		{
 			hero.m_HeroSD.SetMove();
-			// The saved value is a world position but is restored as a local position, so this
-			// matches only when the parent has no offset.
-			hero.transform.localPosition = originHeroPosition;
+			// The saved value is a world position and is restored as a world position.
+			hero.transform.position = originHeroPosition;
 			hero.m_IsFighting = false;
 			// Stores where the monster died under its slot index, so the treasure can be placed
 			// there; GetTreasure resets it to -1.
@@ -306,7 +305,7 @@ public class TownPatrol : MonoBehaviour {
 		// slot object as the treasure.
 		monster.m_HeroSD.gameObject.SetActive(false);
 		monster.m_BriefcaseSprite.gameObject.SetActive(false);
-		monster.transform.localPosition = originMonsterPosition;
+		monster.transform.position = originMonsterPosition;
 		monster.GetComponent<Collider>().enabled = false;
 		monster.m_IsFighting = false;
 		m_isShowFighting = false;

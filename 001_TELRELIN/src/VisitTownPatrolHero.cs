@@ -205,9 +205,8 @@ public class VisitTownPatrolHero : MonoBehaviour
         // Hides the sprite and disables the collider, but the object stays in m_Monsters, so the
         // respawn loop never refills this slot.
         monster.m_HeroSD.gameObject.SetActive(false);
-        // The position was saved in world space but is restored as localPosition, so it matches
-        // only when the parent adds no offset.
-        monster.transform.localPosition = originMonsterPosition;
+        // The saved world position is restored as a world position.
+        monster.transform.position = originMonsterPosition;
         monster.GetComponent<Collider>().enabled = false;
         m_VisitTownWindow.m_isShowFighting = false;
     }
