@@ -136,6 +136,21 @@ public class TownWnd : BaseWnd {
 			AskBuildSpeedUp(5);
 		};
 
+		UIEventListener.Get(m_BuildSpeedUpObjects[6]).onClick = delegate(GameObject go)
+		{
+			AskBuildSpeedUp(6);
+		};
+
+		UIEventListener.Get(m_BuildSpeedUpObjects[7]).onClick = delegate(GameObject go)
+		{
+			AskBuildSpeedUp(7);
+		};
+
+		UIEventListener.Get(m_BuildSpeedUpObjects[8]).onClick = delegate(GameObject go)
+		{
+			AskBuildSpeedUp(8);
+		};
+
 
         m_Close.SetActive(false);
 

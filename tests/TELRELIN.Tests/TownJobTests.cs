@@ -48,7 +48,9 @@ public class TownJobTests
     {
         string o = Run("town60", "click m_BuildModeBtn\nclick m_BuildButtonObjects5\nwait 1\nscreen\nclick m_Buttons0\nwait 2\nscreen\n"
             + "click m_BuildSpeedUpObjects5\nwait 1\nclick m_Buttons0\nwait 2\nclick m_BuildButtonObjects3\nwait 1\nclick m_Buttons0\nwait 2\nscreen\n"
-            + "click m_BuildSpeedUpObjects3\nwait 1\nscreen\nclick m_Buttons0\nwait 2\nclick m_BuildButtonObjects7\nwait 1\nclick m_Buttons0\nwait 2\nscreen\n"
+            + "click m_BuildSpeedUpObjects3\nwait 1\nscreen\nclick m_Buttons0\nwait 2\n"
+            + "click m_BuildButtonObjects6\nwait 1\nclick m_Buttons0\nwait 2\nclick m_BuildSpeedUpObjects6\nwait 1\nscreen\nclick m_Buttons0\nwait 2\n"
+            + "click m_BuildButtonObjects7\nwait 1\nclick m_Buttons0\nwait 2\nscreen\n"
             + "click m_Buttons0\nclick m_BuildModeBtn\nclick m_BuildButtonObjects3\nwait 2\nscreen\n");
         Shows(o,
             "label m_ContentLabel1: 1000",
@@ -63,6 +65,8 @@ public class TownJobTests
         var money = System.Text.RegularExpressions.Regex.Matches(o, "label m_Money: (\\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToList();
         Assert.Contains(money[0] - 1000, money);
         Assert.Contains(money[0] - 3000, money);
+        // the library's speed-up button answers too
+        Assert.Matches("(?s)label m_BuildTimeCountLabels6: .*Spend 20 points to finish at once\\?", o);
     }
 
     [Fact]
