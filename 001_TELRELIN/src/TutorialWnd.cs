@@ -195,7 +195,8 @@ public class TutorialWnd : MonoBehaviour
 		// When no instance is registered, the existing figure is destroyed and none is built.
 		if(g_Instance == null)
 		{
-			DestroyImmediate (m_HeroAni.gameObject);
+			if (m_HeroAni != null)
+				DestroyImmediate (m_HeroAni.gameObject);
 			return;
 		}
 		uint heroId;
@@ -219,7 +220,8 @@ public class TutorialWnd : MonoBehaviour
 			}
 		}
 		// A non-numeric pPic, or an id with no hero data, hides the current figure.
-		m_HeroAni.gameObject.SetActive(false);
+		if (m_HeroAni != null)
+			m_HeroAni.gameObject.SetActive(false);
 	}
 
 	protected void SetText ( string pText, float fX, float fY , 
