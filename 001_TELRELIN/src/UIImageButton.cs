@@ -126,7 +126,7 @@ public class UIImageButton : MonoBehaviour
 		if (target != null && coll != null)
 		{
 			Vector4 dr = target.drawingDimensions;
-			Vector3 w2l = target.transform.position - transform.position;
+			Vector3 w2l = transform.InverseTransformPoint(target.transform.position);
      
 			// The center is the middle of the drawing rectangle plus the sprite's offset from the
 			// button. For example, dimensions (-50,-20,50,20) with no offset give center (0,0) and
