@@ -138,10 +138,10 @@ namespace TELRELIN.Battle
 
             fVector2 endV = new fVector2(ovalX, ovalY);
             double distance = fVector2.Distance(startV, endV);
-            // When the centre lies within tarSize of the target, the lerp factor would be 1 or
-            // more and overshoot, so this returns false instead.
+            // When the centre lies within tarSize of the target, the target's body covers the
+            // oval centre, so this returns true.
             if (distance <= tarSize)
-                return false;
+                return true;
 
             // The nearest point is tarSize units from the target toward the oval centre, so a
             // target whose edge reaches the oval counts as hit even when its centre is outside.
