@@ -187,6 +187,7 @@ namespace TELRELIN.Battle
 		
 		public static Directions GetDirectionByDegree(double degree)
 		{
+			if (degree <= (int)Directions.SW * STEP_DEGREE - HALF_STEP) degree += 8 * STEP_DEGREE;
 			foreach (Directions direction in Enum.GetValues(typeof(Directions)))
 			{
 				// The degree is in radians and matched against direction * 45°, within half a step
