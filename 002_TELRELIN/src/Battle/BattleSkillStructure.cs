@@ -687,7 +687,7 @@ namespace TELRELIN.Battle
         /// </summary>
         public BattleBuff Clone()
         {
-            // iFirstPosID is not copied, so a clone of a summon effect loses its position link;
+            // iFirstPosID is copied, so a clone of a summon effect keeps its position link;
             // the position is deep-copied so the clones move independently.
             return new BattleBuff
                 {
@@ -704,6 +704,7 @@ namespace TELRELIN.Battle
                     vFirstPos = this.vFirstPos.Clone(),
                     moveX = this.moveX,
                     moveY = this.moveY,
+                    iFirstPosID = this.iFirstPosID,
                 };
         }
     }
