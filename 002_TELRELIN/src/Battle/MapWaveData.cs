@@ -174,7 +174,7 @@ namespace TELRELIN.Battle
             },
             new fVector2[]
             {
-                new fVector2(MapWaveData.c_Aid_OffsetLeft + 1081.6666f, MapWaveData.c_Aid_OffsetTop),
+                new fVector2(MapWaveData.c_Aid_OffsetLeft + 1081.6666f, MapWaveData.c_Aid_OffsetTop - 250f),
                 new fVector2(MapWaveData.c_Aid_OffsetLeft + 1081.6666f, MapWaveData.c_Aid_OffsetTop - 333.33334f),
                 new fVector2(MapWaveData.c_Aid_OffsetLeft + 1081.6666f, MapWaveData.c_Aid_OffsetTop - 416.66666f),
                 new fVector2(MapWaveData.c_Aid_OffsetLeft + 885f, MapWaveData.c_Aid_OffsetTop - 416.66666f),
