@@ -52,8 +52,8 @@ namespace TELRELIN.Battle
             this.m_Atk = atk;
             this.m_Def = def;
             // No empty check here, unlike hitTime. An empty or non-numeric attackSpeed throws, and
-            // parsing follows the current culture's decimal separator.
-            this.m_AttackSpeed = Convert.ToSingle(attackSpeed);
+            // parsing always uses the invariant culture's '.' decimal separator.
+            this.m_AttackSpeed = Convert.ToSingle(attackSpeed, System.Globalization.CultureInfo.InvariantCulture);
             // An empty hitTime means 0.
             this.m_HitTime = hitTime != string.Empty ? Convert.ToInt32(hitTime) : 0;
             this.m_MinAttackDis = minAttackDis;
