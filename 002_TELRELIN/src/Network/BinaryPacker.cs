@@ -160,7 +160,7 @@ namespace TELRELIN.Network
         {
             PackU16((ushort)values.Length);
             foreach (SByte value in values)
-                PackData(BitConverter.GetBytes((Int16)value));
+                PackData(BitConverter.GetBytes((Int16)value), 1);
         }
 
         public void PackArray(Int16[] values)
