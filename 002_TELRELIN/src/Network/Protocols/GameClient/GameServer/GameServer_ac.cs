@@ -39,7 +39,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 		public int invite_level = 0;
 
 		/// <summary> 队长(卡牌) </summary>
-		public DB_HERO_DATA Leader = null;
+		public DB_HERO_DATA Leader = new DB_HERO_DATA();
 
 		/// <summary> 玩家上次登录时间 </summary>
 		public DateTime invite_loginTime = DateTime.MinValue;
