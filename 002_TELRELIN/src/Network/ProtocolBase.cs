@@ -119,7 +119,7 @@ public class ProtocolBase
 	private static float Float(string t)
 	{
 		float v;
-		float.TryParse(t, out v);
+		float.TryParse(t, NumberStyles.Float, CultureInfo.InvariantCulture, out v);
 		return v;
 	}
 
@@ -218,7 +218,8 @@ public class ProtocolBase
 				if (o is ProtocolBase) items.Add("{" + o.ToString() + "}");
 				else if (o is bool) items.Add((bool)o ? "1" : "0");
 				else if (o is DateTime) items.Add(((DateTime)o).ToString("yyyy/MM/dd HH:mm:ss"));
-				else if (o is float || o is double || o is string || o == null) items.Add(o == null ? string.Empty : o.ToString());
+				else if (o is float || o is double) items.Add(((IFormattable)o).ToString(null, CultureInfo.InvariantCulture));
+				else if (o is string || o == null) items.Add(o == null ? string.Empty : o.ToString());
 				else items.Add(((IFormattable)o).ToString("x", null));
 			}
 		}

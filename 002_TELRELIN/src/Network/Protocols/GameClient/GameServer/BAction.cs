@@ -295,12 +295,12 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             s += "{" + this.vPos.ToString() + "},";
             s += "{" + this.vTarPos.ToString() + "},";
             s += this.lTarHeroID.ToString("x") + ",";
-            s += this.fMoveTime.ToString() + ",";
+            s += this.fMoveTime.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             s += (this.isShowMove ? "1" : "0") + ",";
             s += this.cAttackType.ToString("x") + ",";
             s += this.iFlySpeed.ToString("x") + ",";
-            s += this.fMoveX.ToString() + ",";
-            s += this.fMoveY.ToString() + ",";
+            s += this.fMoveX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
+            s += this.fMoveY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             s += (this.isDistory ? "1" : "0") + ",";
             s += this.iEffect.ToString("x") + ",";
             s += this.iTarHeroHP.ToString("x") + ",";
@@ -311,7 +311,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             s += this.cExpressionType.ToString("x") + ",";
             s += (this.bShouldChangeMap ? "1" : "0") + ",";
             s += ArrayToString(aBattleSendPassives) + ",";
-            s += this.fExplodeTime.ToString() + ",";
+            s += this.fExplodeTime.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             s += this.iExplodeRange.ToString("x") + ",";
             return s;
         }

@@ -133,17 +133,17 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			text += eBuffType.ToString("x") + ",";
 			// Floats are written in decimal and bytes and ints in hex, so each field must keep its
 			// matching Parse call.
-			text += fContinueTime.ToString() + ",";
+			text += fContinueTime.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
 			text += iEffectAdd.ToString("x") + ",";
-			text += fEffectScale.ToString() + ",";
-			text += fEffectProbability.ToString() + ",";
+			text += fEffectScale.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
+			text += fEffectProbability.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
 			text += eClearBuffType.ToString("x") + ",";
 			text += iEffectTotal.ToString("x") + ",";
-			text += fTriggerTime.ToString() + ",";
-			text += fTimeLeft.ToString() + ",";
+			text += fTriggerTime.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
+			text += fTimeLeft.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
 			text += "{" + vFirstPos.ToString() + "}" + ",";
-			text += moveX.ToString() + ",";
-			text += moveY.ToString() + ",";
+			text += moveX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
+			text += moveY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
 			
 			return text;
 		}

@@ -121,7 +121,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             s += (this.bIsOver ? "1" : "0") + ",";
             // The float uses the default ToString, which is culture-dependent, so the parse side
             // must use a matching culture.
-            s += this.fEffectScale.ToString() + ",";
+            s += this.fEffectScale.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             s += this.iEffectValue.ToString("x") + ",";
             return s;
         }

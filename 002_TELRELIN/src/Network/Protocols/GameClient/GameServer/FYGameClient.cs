@@ -787,7 +787,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
     }
 
     /// <summary>
-    /// amount is a float. It is packed with Pack_single and printed with the default ToString, not
+    /// amount is a float. It is packed with Pack_single and printed with the invariant culture, not
     /// in hex like the integer fields.
     /// </summary>
     public class M2C_GetPayOrderNoResult : ProtocolBase
@@ -879,7 +879,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 
             retString += payIdentity + ",";
             retString += orderNo + ",";
-            retString += amount.ToString() + ",";
+            retString += amount.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             return retString;
         }
         public override bool DefaultParse(ref string p)

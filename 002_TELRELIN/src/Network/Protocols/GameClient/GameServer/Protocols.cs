@@ -1097,7 +1097,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
             string r = base.DefaultToString();
             if (r != string.Empty)
                 r = "{" + r + "},";
-            r += fProb.ToString() + ",";
+            r += fProb.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             return r;
         }
 
@@ -1210,7 +1210,7 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
                 r = "{" + r + "},";
             r += cType.ToString("x") + ",";
             // Floats use the default ToString rather than hex, unlike the integer fields.
-            r += fEffect.ToString() + ",";
+            r += fEffect.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
             return r;
         }
 

@@ -96,10 +96,10 @@ namespace TELRELIN.Network.Protocols.GameClient.GameServer
 			if (text != string.Empty)
 				text = "{" + text + "}" + ",";
 			
-			// float.ToString follows the current culture. Under a comma-decimal culture, "1,5"
-			// would break the comma-separated text.
-			text += fX.ToString() + ",";
-			text += fY.ToString() + ",";
+			// Floats are written with the invariant culture, so a comma-decimal culture cannot
+			// put "1,5" into the comma-separated text.
+			text += fX.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
+			text += fY.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",";
 			
 			return text;
 		}
