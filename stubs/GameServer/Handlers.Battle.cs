@@ -48,7 +48,7 @@ namespace GameServer
 			if (p.cParty > 0)
 				s.Send(new M2C_UpdateLastUseParty { cParty = pl.LastParty = p.cParty });
 			BattleRoom started = BattleRoom.Start(s, p.cBattleType, map, p.cMapDifficulty, heroes, null, IsRoomBattle(p) ? pl.InviteId : null);
-			Battle2Started(started, area, p);
+			RoomOrEncounterStarted(started, area, p);
 		}
 
 		static void BattleStart(Session s, C2M_BattleStart p)

@@ -11,7 +11,7 @@ namespace GameServer
 {
 	public static partial class Handlers
 	{
-		static void RegisterHero2()
+		static void RegisterHostel()
 		{
 			On<C2M_AtouTeamHero>(AtouTeamHero);
 			On<C2M_StartGYM>(StartGYM);

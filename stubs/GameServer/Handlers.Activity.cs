@@ -62,7 +62,7 @@ namespace GameServer
 		}
 
 		/// <summary>After Handlers.Battle.cs starts a battle: a room battle opens its room, an encounter battle takes the boss's HP.</summary>
-		static void Battle2Started(BattleRoom battle, _MAPAREADATA_ area, C2M_CreateBattle p)
+		static void RoomOrEncounterStarted(BattleRoom battle, _MAPAREADATA_ area, C2M_CreateBattle p)
 		{
 			if (IsRoomBattle(p)) OpenRoom(battle, area, p.bIsPrivate);
 			if (p.cBattleType == (byte)E_BattleType.EncounterBattle) EncounterStarted(battle);
