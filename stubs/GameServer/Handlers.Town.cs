@@ -1,4 +1,4 @@
-// Stand-in for the game's map server: the town (issue 16) - buildings, patrol, luck tree,
+// Stand-in for the game's map server: the town: buildings, patrol, luck tree,
 // exploration, library and visits to a friend's town. Costs and times come from the client's tables.
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Jobs 51-58: tower, world bosses, arena, mineral war, guild, mineral exchange (issue 15).</summary>
+/// <summary>Jobs 51-58: tower, world bosses, arena, mineral war, guild, mineral exchange.</summary>
 [Collection("jobs")]
 public class EventJobTests
 {

@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs 59-65 (issue 16): the town and its buildings, from a new character's home screen.</summary>
+/// <summary>Jobs 59-65: the town and its buildings, from a new character's home screen.</summary>
 [Collection("jobs")]
 public class TownJobTests
 {
