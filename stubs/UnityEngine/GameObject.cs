@@ -115,13 +115,8 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [ThreadStatic] internal static GameObject s_Constructing;
-        [ThreadStatic] internal static Type s_ConstructingType;
         internal GameObject m_GameObject;
         internal bool m_FieldsFilled;
-
-        // A component made with new (also in another component's field initializer) has no game object.
-        public Component() { if (GetType() == s_ConstructingType) m_GameObject = s_Constructing; }
 
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject == null ? null : m_GameObject.m_Transform; } }

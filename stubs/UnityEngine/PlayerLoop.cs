@@ -79,10 +79,6 @@ namespace UnityEngine
         // ---- components and lifecycle ----
         internal static Component CreateComponent(Type type, GameObject go)
         {
-            var prev = Component.s_Constructing;
-            var prevType = Component.s_ConstructingType;
-            Component.s_Constructing = go;
-            Component.s_ConstructingType = type;
             Component c;
             try { c = (Component)Activator.CreateInstance(type, true); }
             catch (System.Reflection.TargetInvocationException e)
@@ -90,7 +86,7 @@ namespace UnityEngine
                 Debug.LogException(e.InnerException ?? e);
                 c = (Component)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             }
-            finally { Component.s_Constructing = prev; Component.s_ConstructingType = prevType; }
+            // attached after its construction: a component made with new (also in a field initializer) has no game object
             c.m_GameObject = go;
             go.m_Components.Add(c);
             if (c is MonoBehaviour mb) s_Behaviours.Add(mb);
