@@ -155,6 +155,10 @@ public class MainMapWnd : BaseWnd
 				aMapAreaData = null;
 			}
 		}
+		if (aMapAreaData == null)
+		{
+			return;
+		}
 		
 		//关卡左右箭头
 		GameData._MAPDATA_ [] MapDatas = GameData._GAMEDATA_<uint, GameData._MAPDATA_>.GetDataList().Where(m => (m.uAreaXID == m_MapAreaID)).OrderBy(m => m.id).ToArray();
@@ -430,7 +434,8 @@ public class MainMapWnd : BaseWnd
 		
 		m_MapPointAreaBoxCollider.SetActive(true);
 		
-		StartCoroutine(HeroWalk(dbMapData, aMapPointObj, m_SDStandPoint.m_Index, aMapPointObj.m_Index));
+		int startIndex = (m_SDStandPoint != null && m_HeroEquipAttachObj != null) ? m_SDStandPoint.m_Index : aMapPointObj.m_Index;
+		StartCoroutine(HeroWalk(dbMapData, aMapPointObj, startIndex, aMapPointObj.m_Index));
 		
 		m_SDStandPoint = aMapPointObj;
 	}
@@ -549,8 +554,11 @@ public class MainMapWnd : BaseWnd
 		
 		aMapPointObj.m_StepObj.SetActive(true);
 		m_MapPointAreaBoxCollider.SetActive(false);
-		m_HeroEquipAttachObj.ChangeDirection(false);
-		m_HeroEquipAttachObj.transform.localPosition = new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		if (m_HeroEquipAttachObj != null)
+		{
+			m_HeroEquipAttachObj.ChangeDirection(false);
+			m_HeroEquipAttachObj.transform.localPosition = new Vector3(aMapPointObj.transform.localPosition.x, aMapPointObj.transform.localPosition.y + 4, aMapPointObj.transform.localPosition.z - 4);
+		}
 	}
 	
 	public void StageDetailReadyBtnDelegate()
