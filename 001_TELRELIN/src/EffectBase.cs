@@ -124,6 +124,17 @@ public class EffectBase : MonoBehaviour
     }
 
     /// <summary>
+    /// Destroys the per-renderer material copies that a particle's GetMaterials made, if any.
+    /// </summary>
+    protected static void DestroyMaterials(List<Material> materials)
+    {
+        if (materials == null)
+            return;
+        foreach (Material material in materials)
+            Destroy(material);
+    }
+
+    /// <summary>
     /// The end of a particle: emission stops, the live particles get nParam[6] ms to fade (rows
     /// made in code may have only six params), then backAction removes the object. A second call
     /// while it runs does nothing.

@@ -128,13 +128,7 @@ public class EffectPointParticle : EffectBase
 			Destroy(m_GO);
 		}
 		
-		if (m_Materials != null)
-		{
-			foreach (Material material in m_Materials)
-			{
-				Destroy(material);
-			}
-		}
+		DestroyMaterials(m_Materials);
 		
 		Destroy(this);
 	}

@@ -106,13 +106,7 @@ public class EffectThrowParticle : EffectBase
 			Destroy(m_GO);
 		}
 
-		if (m_Materials != null)
-		{
-			foreach (Material material in m_Materials)
-			{
-				Destroy(material);
-			}
-		}
+		DestroyMaterials(m_Materials);
 
 		Destroy(this);
 	}

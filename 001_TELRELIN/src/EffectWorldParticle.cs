@@ -164,13 +164,7 @@ public class EffectWorldParticle : EffectBase
         {
             UnityEngine.Object.Destroy(m_GO);
         }
-        if (m_Materials != null)
-        {
-            foreach (Material material in m_Materials)
-            {
-                UnityEngine.Object.Destroy(material);
-            }
-        }
+        DestroyMaterials(m_Materials);
         UnityEngine.Object.Destroy(this);
     }
 }
