@@ -112,17 +112,17 @@ public class BattleReportWin : MonoBehaviour
     }
 
     /// <summary>
-    /// Fills the first result step. CHECK_POINT and PRACTICE battles return at once, so no reward
-    /// boxes are built, the labels stay as in the prefab, m_SendData stays an empty M2C_BattleEnd
-    /// and m_BackToTown gets no click handler.
+    /// Fills the first result step. CHECK_POINT and PRACTICE battles keep only the map data and
+    /// return, so no reward boxes are built, the labels stay as in the prefab, m_SendData stays an
+    /// empty M2C_BattleEnd and m_BackToTown gets no click handler.
     /// </summary>
     public void SetReport(M2C_BattleEnd protocol, _MAPDATA_ aMapData, C2M_CreateBattle.BattleType bType, _MAPAREADATA_.Type bMapType)
     {
+        m_MapData = aMapData;
         if (bType == C2M_CreateBattle.BattleType.CHECK_POINT || bType == C2M_CreateBattle.BattleType.PRACTICE)
         {
             return;
         }
-        m_MapData = aMapData;
         foreach (DB_HERO_DATA heroData in protocol.GetAward.HeroDatas)
         {
             // Boxes are added in a fixed order: heroes, then items, then equipment.

@@ -49,13 +49,11 @@ public class EquipExceedWnd : BaseWnd
 
     public void OnBackBtn(GameObject obj)
     {
-        // When an earlier window is set, it is shown again and this window's handler is pushed
-        // back onto the back stack; otherwise the base Back runs. Either way this object is then
-        // destroyed.
+        // When an earlier window is set, it is shown again (its own back handler is still on the
+        // back stack); otherwise the base Back runs. Either way this object is then destroyed.
         if (m_LastWnd != null)
         {
             m_LastWnd.SetActive(true);
-            g_Instance.m_MainScreenControll.m_BackEvent.Push(g_Instance.OnBackBtn);
         }
         else
         {

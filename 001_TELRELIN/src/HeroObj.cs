@@ -642,11 +642,11 @@ public class HeroObj : MonoBehaviour
                     break;
                 
                 case DB_EQUIP_DATA.ELEMENT_TYPE.WATER:
-                    tPath += "Electrical/";
+                    tPath += "Water/";
                     break;
                 
                 case DB_EQUIP_DATA.ELEMENT_TYPE.THUNDER:
-                    tPath += "Water/";
+                    tPath += "Electrical/";
                     break;
                 
                 case DB_EQUIP_DATA.ELEMENT_TYPE.LIGHT:
@@ -739,11 +739,11 @@ public class HeroObj : MonoBehaviour
     {
         if (this.m_HeroObj != null)
         {
+            // The time scale is set here because every animation change calls SetAttach; only
+            // SetAtk passes a value other than 1.
+            m_HeroAni.timeScale = timeScale;
             if(m_ChangeSprite != null)
             {
-                // The time scale is set here because every animation change calls SetAttach; only
-                // SetAtk passes a value other than 1.
-                m_HeroAni.timeScale = timeScale;
                 SkeletonRenderer mSkeletonRenderer = m_HeroObj.GetComponent<SkeletonRenderer>();
                 // When the weapon is not in wp_01, wp_01 is blanked again so it does not show
                 // alongside the real weapon.

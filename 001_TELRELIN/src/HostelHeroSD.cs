@@ -126,6 +126,7 @@ public class HostelHeroSD : MonoBehaviour
         var SDAddValue = UnityEngine.Object.Instantiate(GData.dataLoadManager.LoadObject("THSGUIEx/TownWnd/AddValue")) as GameObject;
         SDAddValue.transform.SetParent(Hostel.g_Instance.transform);
         SDAddValue.transform.localPosition = m_SmallHeroEquipAttach.transform.position;
+        SDAddValue.GetComponent<UILabel>().text = nValue.ToString();
         UnityEngine.Object.Destroy(SDAddValue.gameObject, 2.0f);
     }
 }

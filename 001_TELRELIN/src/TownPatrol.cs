@@ -386,6 +386,7 @@ public class TownPatrol : MonoBehaviour {
         GameObject addValue = Instantiate(GData.dataLoadManager.LoadObject("THSGUIEx/TownWnd/AddValue")) as GameObject;
 		addValue.transform.position = showTransform.position;
 		addValue.transform.SetParent(TownWnd.g_Instance.transform);
+		addValue.GetComponent<UILabel>().text = stValue;
 		Destroy(addValue.gameObject, 2f);
 	}
 

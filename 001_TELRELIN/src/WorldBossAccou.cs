@@ -39,6 +39,7 @@ public class WorldBossAccou : BaseWnd
         m_PresonalAccouNum.text = presNum.ToString();
         m_AwardItem.gameObject.SetActive(false);
         m_HeroHurt = presNum;
+        UIEventListener.Get(m_OKBtn).onClick = CloseWnd;
         if (finalATK)
         {
             _WORLDBOSSDATA_ world = _GAMEDATA_<uint, _WORLDBOSSDATA_>.GetData(22);
@@ -50,11 +51,6 @@ public class WorldBossAccou : BaseWnd
             m_AwardItem.gameObject.SetActive(true);
             m_AwardItem.SetMapShowObj(null, null, item);
         }
-
-
-        // Bound after the award lookup; the early returns above skip it, leaving the OK button
-        // without a handler.
-        UIEventListener.Get(m_OKBtn).onClick = CloseWnd;
     }
 
     /// <summary>

@@ -46,10 +46,11 @@ public class HeroTeamJobTests
     public void HostelPokeAndGiftGrowTheAffectionBar()
     {
         // Bag → Sweet Bun (a gift) → Use: the hostel with Aldric; poke him; the gift panel: the bun (+10 for him), send, confirm.
-        string o = Run("ho", "click m_ItemButton\nwait 2\nclick m_UseItemBtn\nwait 2\nscreen\nclick HostelHeroSD(Clone)\nwait 2\nshow m_FeelBarLF\n"
+        string o = Run("ho", "click m_ItemButton\nwait 2\nclick m_UseItemBtn\nwait 2\nscreen\nclick HostelHeroSD(Clone)\nwait 1\nscreen\nwait 1\nshow m_FeelBarLF\n"
             + "click m_OpenGift\nwait 2\nclick ItemUnit(Clone)(Clone)\nclick m_SendGift\nwait 2\nscreen\nclick m_SureButton\nwait 2\nscreen\nshow m_FeelBarLF\n");
         Assert.Contains("label m_FeelNumLabel: 0/100", o);
         Assert.Contains("object m_FeelBarLF width 2 ", o);
+        Assert.Contains("label AddValue(Clone): 1", o);                 // the poke's gain rises over him
         Assert.Contains("label m_ContentLabel: Give the gifts to Aldric? Affection +10", o);
         Assert.Contains("label m_FeelPercentNumLabel: 11%\n  label m_FeelNumLabel: 11/100", o);
         Assert.Contains("label m_ContentLabel: The hero liked the gift.", o);

@@ -74,9 +74,10 @@ public class TownJobTests
     {
         string account = JobFixture.NewAccount("town61");
         string o = m_Jobs.Host(account, Town("Pat" + account.Split('_').Last()) + "click m_MonstersTransform/TownPatrolHero(Clone)\nwait 4\n"
-            + "click m_MonstersTransform/TownPatrolHero(Clone)\nwait 2\nscreen\nclick m_FeelDialogObject\nwait 2\n");
+            + "click m_MonstersTransform/TownPatrolHero(Clone)\nwait 2\nscreen\nclick m_FeelDialogObject\nwait 1\nscreen\nwait 1\n");
         Assert.Contains("label m_TitleLabel: Reward", o);
         Assert.Matches("You got (500 money|50 reputation)", o);
+        Assert.Contains("label AddValue(Clone): 1", o);                 // the affection gained rises over the hero
         GameServer.Player p = GameServer.Store.Find(account);
         Assert.Equal(1, p.Heros.Sum(h => h.nFeeling));
     }
